@@ -1,0 +1,21 @@
+namespace Affect;
+
+using global::Affect;
+
+public class TreeRange
+{
+    internal TreeRange(OrderedTree tree, System.IComparable from, System.IComparable to)
+    {
+        RankNode node = tree.Find(from);
+        tree.RankOfNode(node);
+    }
+    public int Size
+    {
+        get
+        {
+            return size;
+        }
+    }
+
+    private int size;
+}

@@ -1,0 +1,81 @@
+using ni.serialization;
+
+namespace BehaviorTree.Nodes
+{
+    public class Relation : ISerializable
+    {
+        private float liking;
+        private float desire;
+        private float fear;
+        private float sadness;
+        private float trust;
+
+        public float GetLiking()
+        {
+            return this.liking;
+        }
+
+        public void SetLiking(float value)
+        {
+            this.liking = value;
+        }
+
+        public float GetDesire()
+        {
+            return this.desire;
+        }
+
+        public void SetDesire(float value)
+        {
+            this.desire = value;
+        }
+
+        public float GetFear()
+        {
+            return this.fear;
+        }
+
+        public void SetFear(float value)
+        {
+            this.fear = value;
+        }
+
+        public float GetSadness()
+        {
+            return this.sadness;
+        }
+
+        public void SetSadness(float value)
+        {
+            this.sadness = value;
+        }
+
+        public float GetTrust()
+        {
+            return this.trust;
+        }
+
+        public void SetTrust(float value)
+        {
+            this.trust = value;
+        }
+
+        public void serialize(JsonSerializer s)
+        {
+            s.add("l", this.liking);
+            s.add("d", this.desire);
+            s.add("f", this.fear);
+            s.add("s", this.sadness);
+            s.add("t", this.trust);
+        }
+
+        public void unSerialize(JsonSerializer s)
+        {
+            this.liking = s.getFloat("l", 0f);
+            this.desire = s.getFloat("d", 0f);
+            this.fear = s.getFloat("f", 0f);
+            this.sadness = s.getFloat("s", 0f);
+            this.trust = s.getFloat("t", 0f);
+        }
+    }
+}

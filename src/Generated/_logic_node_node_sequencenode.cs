@@ -1,0 +1,71 @@
+using System.Collections.Generic;
+using UnityEngine;
+using Affect;
+using BehaviorTree.Nodes;
+using Game.Work;
+using Hashing;
+
+namespace BehaviorTree.Composites
+{
+    public class SequenceNode : CompositeNode
+    {
+        public SequenceNode(string name) : base(name)
+        {
+        }
+
+        public SequenceNode(string name, Node2[] children) : base(name, children)
+        {
+        }
+
+        public SequenceNode(string name, List<Node2> children) : base(name, children)
+        {
+        }
+
+        public override NodeStatus Evaluate(GameContext entity, TreeRunner context, NodeStatus state = NodeStatus.Running)
+        {
+            var ctx = context.GetCurrentState();
+            if (ctx.childTasks == null)
+            {
+                ctx.childTasks = GetChildren();
+                ctx.childIndex = 0;
+            }
+
+            if (state == NodeStatus.Success)
+            {
+                return NodeStatus.Success;
+            }
+
+            if (state == NodeStatus.Failure)
+            {
+                ctx.childIndex++;
+            }
+
+            var c = ctx.childTasks;
+            {
+                for (var i = ctx.childIndex; i < c.Count; ++i)
+                {
+                    ctx.childIndex = i;
+                    var child = c[i];
+
+                    context.PushTask(child);
+
+                    var result = child.Evaluate(entity, context, NodeStatus.Running);
+
+                    if (result == NodeStatus.Running)
+                    {
+                        return NodeStatus.Running;
+                    }
+                    if (result == NodeStatus.Success)
+                    {
+                        context.PopTask(child);
+                        return NodeStatus.Success;
+                    }
+
+                    context.PopTask(child);
+                }
+            }
+
+            return NodeStatus.Failure;
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace Game.Work {
+    public class IfWorkCancelledNode : global::Affect.Node2 {
+        public IfWorkCancelledNode() : base("IfWorkCancelled") {
+        }
+
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+            global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+
+            if(wt.IsCancelled == true) {
+                return global::Hashing.NodeStatus.Success;
+            }
+
+            return global::Hashing.NodeStatus.Failure;
+        }
+    }
+}

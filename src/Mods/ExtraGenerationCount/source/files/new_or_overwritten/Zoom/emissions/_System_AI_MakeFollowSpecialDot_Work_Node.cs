@@ -1,0 +1,389 @@
+using ni.utils.str;
+using System;
+
+namespace Game.Work {
+    public class UnitWorkNode : global::Affect.Node2 {
+        private readonly global::Affect.SmallList<ni.game.spots.Dot> nearbyDots = new global::Affect.SmallList<ni.game.spots.Dot>(8);
+
+        public UnitWorkNode() : base("UnitWorkNode") {
+        }
+
+        private global::Hashing.NodeStatus RunActorWork(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+            WorkContext myData = new WorkContext();
+            global::Affect.TreeRunner.NodeState state = dt.GetCurrentState();
+
+            myData.workerBlackboard = entity.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
+
+            global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+
+            ni.game.logic.workqueue.AddEntityToQueueEvent work = wt.CurrentWork;
+
+            myData.Target = work.myEntity;
+            if(!myData.Target.isAlive())
+            {
+                UnityEngine.Debug.LogError("itemWorkOn not alive");
+                return global::Hashing.NodeStatus.Success;
+            }
+
+            ni.game.logic.features.ActorWorkFeature actorWorkFeature = work.myActorWorkFeature;
+            System.Collections.Generic.List<Str> actorRoles = actorWorkFeature.getActorRoles();
+
+            myData.targetBlackboard = myData.Target.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
+            global::Game.Units.MeshComponent mainLayer = entity.getComponent<global::Game.Units.MeshComponent>(global::Game.Units.MeshComponent.MeshComponentTypeId);
+            myData.animator = mainLayer.GetMeshAnimator();
+            global::Game.Units.ActorComponent actorData = entity.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId);
+            myData.role = actorData.Actor.getRole();
+
+            global::Game.Units.ActorComponent taskData = myData.Target.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId);
+
+            float sequenceDuration = actorWorkFeature.getWorkTime() / 1000f;
+
+            if(sequenceDuration == 0f) {
+                sequenceDuration = myData.animator.getSequenceDuration(actorWorkFeature.getActorData(myData.role, 0).myActorSequence) + myData.animator.getSequenceDuration(Str.create(actorWorkFeature.getActorData(myData.role, 0).myActorSequence + "In")) - 0.05f;
+            }
+
+            float windowAnimationDuration = sequenceDuration * global::TweenEditor.ErrorLog.GetConfig().getWorkTimeCoeff(myData.Target) * wt.GetWorkTimeScale();
+            if(state.childIndex == 0) { // first worker
+                if(myData.targetBlackboard.Variables.Get(myData.role) == null) {
+                    myData.targetBlackboard.Variables.Set(myData.role, 0);
+                }
+
+                ni.game.logic.features.ActorData actorData_ = actorWorkFeature.getActorData(myData.role, (int)myData.targetBlackboard.Variables.Get(myData.role));
+                myData.targetBlackboard.Variables.Set(myData.role, (int)myData.targetBlackboard.Variables.Get(myData.role) + 1);
+
+                state.childIndex = ++work.myWorkersAtWorkPlace;
+
+                if(state.childIndex == 1) {
+                    ni.game.logic.workqueue.UnitWorkQueue.removeCheckMark(myData.Target, false);
+                    ni.utils.EntityUtils.setUnderConstruction(myData.Target, true);
+                }
+
+                if(state.childIndex == work.getTotalActorsAmount()) {
+                    myData.targetBlackboard.Variables.Set(LastTimeSnapshotKey, global::TweenEditor.GameClock.GetGameTime(true));
+                    myData.targetBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_workPercentage, 0f);
+
+                    global::TweenEditor.ErrorLog.Events.fireEvent<ni.game.logic.workqueue.BeforeWorkOnItemEvent>(new ni.game.logic.workqueue.BeforeWorkOnItemEvent(myData.Target));
+
+                    for(int i = 0; i < actorRoles.Count; i++) {
+                        System.Collections.Generic.List<Entity> workers = work.getWorkers(actorRoles[i]);
+
+                        if(workers != null)
+                        {
+                            for(int j = 0; j < workers.Count; j++)
+                            {
+                                actorWorkFeature.doActionsBeforeWorkWorker(workers[j], actorRoles[i]);
+                            }
+                        }
+                    }
+
+                    if(!actorWorkFeature.isUnbindBlocked())
+                    {
+                        taskData.Actor.unbind(myData.Target);
+                    }
+
+                    actorWorkFeature.doActionsBeforeWorkTarget(myData.Target, null);
+
+                    if((windowAnimationDuration > 0) && actorWorkFeature.isProgressBarVisible())
+                    {
+                        if(actorWorkFeature.isProgressBarOverTarget())
+                        {
+                            AddProgressBar(myData.Target, myData.targetBlackboard, actorWorkFeature.getProgressBarResourceName(), false);
+                        }
+                        else
+                        {
+                            AddProgressBar(entity, myData.targetBlackboard, actorWorkFeature.getProgressBarResourceName());
+                        }
+
+                    }                    
+
+                    global::TweenEditor.ErrorLog.Events.fireEvent<ni.game.logic.workqueue.StartWorkOnItemEvent>(new ni.game.logic.workqueue.StartWorkOnItemEvent(myData.Target, entity));
+
+                }
+
+                myData.animator.setSequence(actorData_.myActorSequence, ni.animation.mesh.SequenceSwitchType.Normal);
+
+                myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_actorSequenceOnWork, actorData_.myActorSequence);
+                myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData_.myActorSequenceOnFinish);
+
+                float oldFPS = myData.animator.getCurrentSequenceFPS();
+
+                myData.animator.setCurrentSequenceFPS((int)(oldFPS / wt.GetWorkTimeScale()));
+
+                myData.workerBlackboard.Variables.Remove(ni.game.logic.SystemStrings.str_workingProcess);
+                myData.workerBlackboard.Variables.Set(OriginalWorkFpsKey, oldFPS);
+
+                ni.utils.EntityUtils.processRotation(entity, myData.Target, actorData_.myOrientationCamera, actorData_.myRotateTargetToActor, actorData_.myRotateActorToTargetDot, actorData_.myRotateTargetToActorDot);
+
+                dt.SetStringVariable(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData_.myActorSequenceOnFinish.String);
+                dt.SetBoolVariable(ni.game.logic.SystemStrings.str_actorBagOnFinish, (actorData_.myResult == ni.game.logic.SystemStrings.str_bagResult));
+
+                if(!String.IsNullOrEmpty(actorWorkFeature.soundPath))
+                {
+                    if(actorWorkFeature.mySoundDuringAction)
+                    {
+                        ni.game.logic.actions.PlaySoundAction.processAudioSource(entity, actorWorkFeature.soundPath, 0, actorWorkFeature.mySoundDelayBetweenSounds, actorWorkFeature.mySoundLabel, -1);
+                    }
+                    else
+                    {
+                        ni.game.logic.actions.PlaySoundAction.processAudioSource(entity, actorWorkFeature.soundPath, actorWorkFeature.mySoundCount, actorWorkFeature.mySoundDelayBetweenSounds, actorWorkFeature.mySoundLabel, -1);
+                    }
+                }
+            }
+
+            if(work.myWorkersAtWorkPlace != actorWorkFeature.getTotalActorsCount()) {
+                return global::Hashing.NodeStatus.Running;
+            }
+
+            Str str = myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_workingProcess) as Str;
+
+            if((Str)str == ni.game.logic.SystemStrings.str_stopping) {
+                if((Str)myData.animator.getCurrentSequenceName(true) != myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_actorSequenceOnWork)) {
+                    global::TweenEditor.ErrorLog.GetLogger(null)?.Log("worker" + myData.animator.getName() + " was working in sequence " + myData.animator.getCurrentSequenceName(true) + " expected sequence: " + myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_actorSequenceOnWork));
+                    if(myData.workerBlackboard.Variables.Contains(OriginalWorkFpsKey)) {
+                        myData.targetBlackboard.Variables.Set(myData.role, null);
+                        myData.animator.setCurrentSequenceFPS(ni.utils.math.TypeConvert.asInt(myData.workerBlackboard.Variables.Get(OriginalWorkFpsKey)));
+
+                        myData.workerBlackboard.Variables.Remove(OriginalWorkFpsKey);
+                    }
+
+                    myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_workingProcess, ni.game.logic.SystemStrings.str_stopped);
+                }
+
+                return global::Hashing.NodeStatus.Running;
+            }
+            else if(str == ni.game.logic.SystemStrings.str_stopped) {
+                if(state.childIndex != actorWorkFeature.getTotalActorsCount()) {
+                    return global::Hashing.NodeStatus.Success;
+                }
+
+                myData.targetBlackboard.Variables.Remove(ni.game.logic.SystemStrings.str_acceptedForWork);
+
+                RemoveProgressBar(myData.targetBlackboard);
+
+                ni.game.logic.features.FeatureBase workCompletedFeature = actorWorkFeature.getWorkCompletedFeature();
+
+                if(workCompletedFeature == null) {
+                    workCompletedFeature = taskData.Actor.getFeature(ni.game.logic.SystemStrings.str_workCompleted);
+                }
+
+                for(int k = 0; k < actorWorkFeature.getActorRoles().Count; k++)
+                {
+                    nearbyDots.Clear();
+                    global::Game.Units.MemoryComponent memoryComponent = myData.Target.getComponent<global::Game.Units.MemoryComponent>(global::Game.Units.MemoryComponent.MemoryComponentTypeId);
+                    memoryComponent.CollectDots(actorWorkFeature.getActorData(actorWorkFeature.getActorRoles()[k], 0).myInteractionDot, nearbyDots);
+                    for(int m = 0; m < nearbyDots.Count(); m++)
+                    {
+                        memoryComponent.Forget(nearbyDots.Get(m).myId);
+                    }
+                }
+
+                ni.utils.EntityUtils.setUnderConstruction(myData.Target, false);
+
+                if(workCompletedFeature != null) {
+                    workCompletedFeature.doActions(myData.Target, new global::SortedSets.ActionCallback(myData.SpawnCompletionEffect));
+                }
+
+                ni.game.logic.features.FeatureBase returnedToBaseFeature = actorWorkFeature.getReturnedToBaseFeature();
+
+                if(returnedToBaseFeature == null) {
+                    returnedToBaseFeature = taskData.Actor.getFeature(ni.game.logic.SystemStrings.str_returnedToBase);
+                }
+
+                if(returnedToBaseFeature != null) {
+                    myData.workerBlackboard.Variables.Add(ni.game.logic.SystemStrings.str_returnedToBase, returnedToBaseFeature);
+                }
+
+                myData.workerBlackboard.Variables.Remove(ni.game.logic.SystemStrings.str_workPercentage);
+
+                global::TweenEditor.ErrorLog.Events.fireEvent<ni.game.logic.workqueue.FinishWorkOnItemEvent>(new ni.game.logic.workqueue.FinishWorkOnItemEvent(entity, myData.Target));
+
+                return global::Hashing.NodeStatus.Success;
+            }
+
+            object cpWorkingProcess1 = myData.targetBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_workPercentage);
+            object msWorkingAnimationValue3 = myData.targetBlackboard.Variables.Get(LastTimeSnapshotKey);
+            float percentage = (cpWorkingProcess1 == null) ? 0f : (float)cpWorkingProcess1;
+            float tNow = global::TweenEditor.GameClock.GetGameTime(true);
+            float aMPE = windowAnimationDuration * (1f - percentage) - (tNow - (float)msWorkingAnimationValue3);
+
+            if(aMPE > 0)
+            {
+                if(state.childIndex == actorWorkFeature.getTotalActorsCount())
+                {
+                    float newPercentage = 1f - aMPE / windowAnimationDuration;
+
+                    myData.targetBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_workPercentage, newPercentage);
+                    myData.targetBlackboard.Variables.Set(LastTimeSnapshotKey, tNow);
+
+                    SetProgress(myData.targetBlackboard, newPercentage);
+                }
+
+                return global::Hashing.NodeStatus.Running;
+            }
+
+            myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_workingProcess, ni.game.logic.SystemStrings.str_stopping);
+            if(actorWorkFeature.mySoundDuringAction)
+            {
+                ni.game.logic.actions.PlaySoundAction.stopAudioSource(entity, actorWorkFeature.mySoundLabel);
+            }
+
+            myData.animatorComponent = entity.getComponent<global::Game.Units.AnimatorComponent>(global::Game.Units.AnimatorComponent.AnimatorComponentTypeId);
+            myData.animatorComponent.StopAnimation(new global::SortedSets.ActionCallback(myData.StopWork), ni.animation.mesh.SequenceSwitchType.Normal);
+            return global::Hashing.NodeStatus.Running;
+        }
+
+        private global::Hashing.NodeStatus RunSimpleWork(Entity q)
+        {
+            global::Game.Units.Blackboard v = q.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
+            global::BehaviorTree.Composites.WorkerComponent x = q.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+            Entity w = x.CurrentWork.myEntity;
+            if ((Str)v.Variables.Get(ni.game.logic.SystemStrings.str_workingProcess) != ni.game.logic.SystemStrings.str_arrived)
+            {
+                global::TweenEditor.ErrorLog.Events.fireEvent<ni.game.logic.workqueue.WorkerArrivedEvent>(new ni.game.logic.workqueue.WorkerArrivedEvent(q, w));
+                v.Variables.Set(ni.game.logic.SystemStrings.str_workingProcess, ni.game.logic.SystemStrings.str_arrived);
+            }
+            if (x.IsCancelled)
+            {
+                v.Variables.Remove(ni.game.logic.SystemStrings.str_workingProcess);
+                return global::Hashing.NodeStatus.Success;
+            }
+            return global::Hashing.NodeStatus.Running;
+        }
+
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+            if(entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId).CurrentWork.myIsActorWorkFeature) {
+                return RunActorWork(entity, dt, previousState);
+            }
+
+            return RunSimpleWork(entity);
+        }
+
+        private static void RemoveProgressBar(global::Game.Units.Blackboard q)
+        {
+            ni.ui.ProgressBarControl a = UnitWorkNode.GetProgressBar(q);
+            if (a != null)
+            {
+                UnitWorkNode.activeProgressBars.Remove(a);
+                a.setActive(false);
+                ni.ui.ProgressBarControl.pushToPool(a);
+                q.Variables.Remove(UnitWorkNode.ProgressBarKey);
+            }
+        }
+
+        public static ni.ui.ProgressBarControl GetProgressBar(global::Game.Units.Blackboard q)
+        {
+            return q.Variables.Get(UnitWorkNode.ProgressBarKey) as ni.ui.ProgressBarControl;
+        }
+
+        private static void SetProgress(global::Game.Units.Blackboard q, float a)
+        {
+            ni.ui.ProgressBarControl progressBar = UnitWorkNode.GetProgressBar(q);
+            if (progressBar != null)
+            {
+                progressBar.setValue(a, false);
+            }
+        }
+
+        private static void AddProgressBar(Entity q, global::Game.Units.Blackboard a, Str w, bool x = true)
+        {
+            global::Game.Units.MeshComponent y = q.getComponent<global::Game.Units.MeshComponent>(global::Game.Units.MeshComponent.MeshComponentTypeId);
+            ni.ui.ProgressBarControl z = ni.ui.ProgressBarControl.getFromPool(w);
+            UnitWorkNode.activeProgressBars.Add(z);
+            z.setActive(true);
+            a.Variables.Set(UnitWorkNode.ProgressBarKey, z);
+            global::BehaviorTree.Composites.PositionComponent aa = q.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
+            float ab = y.GetMeshAnimator().getBoundsMaxY(aa) + 0.08f;
+            if (x)
+            {
+                ab = y.GetMeshAnimator().getBoundsMaxY(aa) + 0.08f;
+            }
+            else
+            {
+                ab = 0f;
+            }
+            aa.GetOwner().addChild(z, new UnityEngine.Vector3(0f, ab, ni.ui.ProgressBarControl.PROGRESSBAR_Z - aa.Z), false);
+        }
+
+        private static ListenerRegistry listeners = new ListenerRegistry();
+        private static readonly System.Collections.Generic.HashSet<ni.ui.ProgressBarControl> activeProgressBars = new System.Collections.Generic.HashSet<ni.ui.ProgressBarControl>();
+        private static readonly Str OriginalWorkFpsKey = Str.create("originalWorkFPS");
+        private static readonly Str ProgressBarKey = Str.create("workProgressBar");
+        private static readonly Str LastTimeSnapshotKey = Str.create("lastTimeSnapshot");
+
+        private class ListenerRegistry
+        {
+            public ListenerRegistry()
+            {
+                global::TweenEditor.ErrorLog.Events.registerListener<ni.game.logic.TriggerCompletedEvent>(new ni.events.EventCallback<ni.game.logic.TriggerCompletedEvent>(this.OnTriggerCompleted));
+                global::TweenEditor.ErrorLog.Events.registerListener<ni.game.based.LevelUnLoadedEvent>(new ni.events.EventCallback<ni.game.based.LevelUnLoadedEvent>(this.OnLevelUnloaded));
+            }
+
+            private void ReleaseAll()
+            {
+                foreach (ni.ui.ProgressBarControl progressBar in UnitWorkNode.activeProgressBars)
+                {
+                    progressBar.setActive(false);
+                    ni.ui.ProgressBarControl.pushToPool(progressBar);
+                }
+                UnitWorkNode.activeProgressBars.Clear();
+            }
+
+            private void OnTriggerCompleted(ni.game.logic.TriggerCompletedEvent q)
+            {
+                if (q.TRIGGER_ACTION == "levelCompleted")
+                {
+                    this.ReleaseAll();
+                }
+            }
+
+            private void OnLevelUnloaded(ni.game.based.LevelUnLoadedEvent q)
+            {
+                this.ReleaseAll();
+            }
+        }
+
+        private sealed class WorkContext
+        {
+            public Entity Target;
+            public global::Game.Units.Blackboard workerBlackboard;
+            public global::Game.Units.Blackboard targetBlackboard;
+            public Str role;
+            public ni.animation.mesh.MeshAnimator animator;
+            public global::Game.Units.AnimatorComponent animatorComponent;
+
+            public void SpawnCompletionEffect()
+            {
+                global::BehaviorTree.Composites.PositionComponent position = this.Target.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
+                global::Game.Units.ParticlesComponent x = this.Target.getComponent<global::Game.Units.ParticlesComponent>(global::Game.Units.ParticlesComponent.ParticlesComponentTypeId);
+                if (x != null)
+                {
+                    ni.game.based.ParticlesObject particlesObject = x.GetParticles(ni.game.logic.SystemStrings.str_workCompleted);
+                    if (particlesObject == null)
+                    {
+                        particlesObject = ni.game.based.ParticlesEffects.upwardSpray(global::TweenEditor.ErrorLog.GetConfig().particleTexture, global::TweenEditor.ErrorLog.GetConfig().particleSequence);
+                        particlesObject.play();
+                    }
+                    else
+                    {
+                        particlesObject.stop();
+                        particlesObject.play();
+                    }
+                    UnityEngine.Vector3 ownerPosition = position.GetOwner().transform.position;
+                    particlesObject.transform.position = new UnityEngine.Vector3(ownerPosition.x, ownerPosition.y, ownerPosition.z - 300f);
+                }
+            }
+
+            public void StopWork()
+            {
+                if (this.workerBlackboard.Variables.Contains(UnitWorkNode.OriginalWorkFpsKey))
+                {
+                    this.targetBlackboard.Variables.Set(this.role, null);
+                    this.animator.setCurrentSequenceFPS(ni.utils.math.TypeConvert.asInt(this.workerBlackboard.Variables.Get(UnitWorkNode.OriginalWorkFpsKey)));
+                    this.workerBlackboard.Variables.Remove(UnitWorkNode.OriginalWorkFpsKey);
+                }
+                this.animatorComponent.MarkIdle();
+                this.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_workingProcess, ni.game.logic.SystemStrings.str_stopped);
+            }
+        }
+    }
+}

@@ -1,0 +1,36 @@
+namespace Game.Units
+{
+    public class LayerComponent : global::D.ComponentBase
+    {
+        public int GetLayerNumber()
+        {
+            return this.layerNumber;
+        }
+        public void SetLayerNumber(int q)
+        {
+            if (this.layerNumber != q)
+            {
+                global::TweenEditor.ErrorLog.Events.fireEvent<global::Game.Work.LayerChangedEvent>(new global::Game.Work.LayerChangedEvent(this.Owner, this.layerNumber, q));
+            }
+            this.layerNumber = q;
+        }
+        public ni.game.based.BaseObject Owner;
+        public override void Reset()
+        {
+            this.layerNumber = -1;
+            this.Owner = null;
+        }
+        public override void serialize(ni.serialization.JsonSerializer q)
+        {
+            base.serialize(q);
+            q.add("layerNumber", this.layerNumber);
+        }
+        public override void unSerialize(ni.serialization.JsonSerializer q)
+        {
+            base.unSerialize(q);
+            this.layerNumber = q.getInt("layerNumber", -1);
+        }
+        private int layerNumber = -1;
+        public static readonly int LayerTypeId = global::Game.Systems.TypeRegistry.Register(typeof(LayerComponent)).GetId();
+    }
+}

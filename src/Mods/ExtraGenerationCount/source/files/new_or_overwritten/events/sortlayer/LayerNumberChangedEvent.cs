@@ -1,0 +1,15 @@
+using ni.events;
+using ni.game.based;
+
+namespace Game.Work {
+    public class LayerChangedEvent : AbstractEvent {
+        public LayerChangedEvent(BaseObject aCentralObject, int aOldValue, int aNewValue) {
+            this.Owner = aCentralObject;
+            this.OldLayer = aOldValue;
+            this.NewLayer = aNewValue;
+        }
+        public BaseObject Owner;
+        public int OldLayer;
+        public int NewLayer;
+    }
+}

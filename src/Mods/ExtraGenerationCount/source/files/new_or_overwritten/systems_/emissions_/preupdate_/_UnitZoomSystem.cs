@@ -1,0 +1,92 @@
+using UnityEngine;
+
+namespace Game.Units {    
+    public class PathFollowSystem : global::Game.Work.EntitySystem {
+        public PathFollowSystem() : base(global::TweenEditor.ErrorLog.Filters.Filter(new System.Type[]{typeof(PathFollowComponent), typeof(global::BehaviorTree.Composites.PositionComponent), typeof(SpeedComponent), typeof(global::BehaviorTree.Composites.MovementSettings)}).compile(), 0) {
+        }
+        protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx) {
+            if (((global::BehaviorTree.Composites.MovementSettings) entities.getComponent<global::BehaviorTree.Composites.MovementSettings>(global::BehaviorTree.Composites.MovementSettings.MovementSettingsTypeId)).UseRealTime == true) {
+                dx = global::TweenEditor.GameClock.GetRealDeltaTime();
+            }
+            PathFollowComponent comp = (PathFollowComponent) entities.getComponent<PathFollowComponent>(PathFollowComponent.PathFollowComponentTypeId);
+            if(comp.IsFollowing == true) {
+                var path = comp.Path;
+
+                int targetNode = comp.CurrentNode;
+                if(targetNode >= path.Count || (comp.StopCondition != null && comp.StopCondition())) {
+                    comp.IsFollowing = false;
+
+                    if(comp.OnFinished != null) {
+                        comp.OnFinished();
+                    }
+
+                    return;
+                }
+                
+                LayerComponent l = (LayerComponent) entities.getComponent<LayerComponent>(LayerComponent.LayerTypeId);
+                global::BehaviorTree.Composites.PositionComponent q = (global::BehaviorTree.Composites.PositionComponent) entities.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
+
+                Vector2 startPos = q.GetPosition();
+
+                float minimalMoveStep = ((SpeedComponent) entities.getComponent<SpeedComponent>(SpeedComponent.SpeedComponentTypeId)).GetSpeed() * dx * 60f;
+
+                if(minimalMoveStep > 0.25f) {
+                    minimalMoveStep = 0.25f;
+                }
+
+                Vector2 minimalMoveStepV2 = Vector2.one * minimalMoveStep;
+
+                Vector2 diff;
+
+                bool targetNodeFound = false;
+
+                for(; targetNode < path.Count; targetNode++) {
+                    var targetPos = (Vector2)path[targetNode];
+                    diff = new Vector2(targetPos.x - startPos.x, targetPos.y - startPos.y);
+
+                    if(diff.sqrMagnitude > minimalMoveStepV2.sqrMagnitude) {
+                        targetNodeFound = true;
+
+                        break;
+                    }
+                }
+
+                comp.CurrentNode = targetNode;
+
+                if(targetNodeFound == true) {
+                    var targetPos = (Vector3)path[targetNode];
+                    diff = new Vector2(targetPos.x - startPos.x, targetPos.y - startPos.y);
+
+                    Vector2 diffWithMoveSize = diff.normalized * minimalMoveStep;
+
+                    DirectionComponent dirComp = (DirectionComponent) entities.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
+                    if(dirComp != null) {
+                        Vector2 zoomWithoutNormalized = new Vector2(targetPos.x - startPos.x, (targetPos.y - startPos.y) * 2f);
+                        dirComp.Angle = global::Affect.SteeringMath.GetAngle(zoomWithoutNormalized);
+
+                        if(ni.utils.math.NIMathUtils.equal(minimalMoveStep, 0f) == true) {
+                            dirComp.SetDirection(diff.normalized, true);
+                        } else {
+                            dirComp.SetDirection(diffWithMoveSize, true);
+                        }
+                    }
+
+                    float newX = startPos.x + diffWithMoveSize.x;
+                    float newY = startPos.y + diffWithMoveSize.y;
+
+                    q.X = newX;
+                    q.Y = newY;
+
+                    l.SetLayerNumber((int) targetPos.z);
+                } else { // переходим на последнюю ноду
+                    var targetPos = (Vector3) path[path.Count - 1];
+
+                    q.X = targetPos.x;
+                    q.Y = targetPos.y;
+
+                    l.SetLayerNumber((int) targetPos.z);
+                }
+            }
+        }
+    }
+}

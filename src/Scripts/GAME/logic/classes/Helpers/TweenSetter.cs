@@ -1,0 +1,28 @@
+using System;
+using UnityEngine;
+using Object = System.Object;
+
+namespace Hashing
+{
+    public abstract class TweenSetter : ni.serialization.ISerializable
+    {
+        protected Object target;
+
+        public abstract void ApplyValue(System.Object p0);
+
+        public virtual void unSerialize(ni.serialization.JsonSerializer j)
+        {
+        }
+
+        public virtual void serialize(ni.serialization.JsonSerializer j)
+        {
+            j.@add("tweenSetterType", this.GetType().ToString());
+        }
+
+        public virtual TweenSetter SetTarget(System.Object j)
+        {
+            this.target = j;
+            return this;
+        }
+    }
+}
