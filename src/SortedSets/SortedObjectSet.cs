@@ -210,7 +210,7 @@ public class SortedObjectSet
             this.FixAfterRemove(child);
         }
     }
-    public void Remove(System.IComparable value)
+    public void Remove(object value)
     {
         this.RemoveNode(this.Find(value));
     }

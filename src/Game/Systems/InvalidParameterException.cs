@@ -1,0 +1,10 @@
+namespace Game.Systems
+{
+    public class InvalidParameterException : System.Exception
+    {
+        public InvalidParameterException(string message)
+            : base(message)
+        {
+        }
+    }
+}

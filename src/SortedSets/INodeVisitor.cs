@@ -1,0 +1,8 @@
+namespace SortedSets;
+
+using global::Affect;
+
+public interface INodeVisitor
+{
+    void A(ValueNode node);
+}

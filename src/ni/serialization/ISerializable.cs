@@ -1,0 +1,9 @@
+namespace ni.serialization
+{
+    public interface ISerializable
+    {
+        void serialize(JsonSerializer serializer);
+
+        void unSerialize(JsonSerializer serializer);
+    }
+}

@@ -1,0 +1,51 @@
+// Stands in for Unity's UnityEngine.GameObject: a named, activatable holder of components, always with a Transform.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class GameObject : Object
+    {
+        internal static readonly List<GameObject> scene = new List<GameObject>();
+
+        private readonly List<Component> components = new List<Component>();
+
+        public GameObject(string name = "New Game Object")
+        {
+            this.name = name;
+            transform = AddComponent<Transform>();
+            lock (scene)
+            {
+                scene.Add(this);
+            }
+        }
+
+        public Transform transform { get; }
+
+        public bool activeSelf { get; private set; } = true;
+
+        public void SetActive(bool value)
+        {
+            activeSelf = value;
+        }
+
+        public T AddComponent<T>() where T : Component, new()
+        {
+            var component = new T();
+            component.gameObject = this;
+            components.Add(component);
+            return component;
+        }
+
+        public T GetComponent<T>() where T : class
+        {
+            foreach (var component in components)
+            {
+                if (component is T found)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+    }
+}
