@@ -1,0 +1,31 @@
+namespace TweenEditor
+{
+    public static class GameClock
+    {
+        private static float myGameTime;
+        private static float myRealTime;
+        private static float myRealDeltaTime;
+        private static bool myPaused;
+
+        public static void Update(float deltaTime)
+        {
+            myRealDeltaTime = deltaTime;
+            myRealTime += deltaTime;
+            if (!myPaused)
+            {
+                myGameTime += deltaTime;
+            }
+        }
+
+        public static float GetTime(bool gameTime = false) => gameTime ? myGameTime : myRealTime;
+
+        public static float GetGameTime(bool gameTime) => GetTime(gameTime);
+
+        public static float GetRealDeltaTime() => myRealDeltaTime;
+
+        public static void setPause(bool pause)
+        {
+            myPaused = pause;
+        }
+    }
+}
