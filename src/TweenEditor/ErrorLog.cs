@@ -11,5 +11,10 @@ namespace TweenEditor
         {
             Debug.Log("Exception " + contextMessage + ": " + exception);
         }
+
+        public static void Update()
+        {
+            GameClock.Update(Time.deltaTime);
+        }
     }
 }

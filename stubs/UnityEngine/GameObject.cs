@@ -33,6 +33,7 @@ namespace UnityEngine
             var component = new T();
             component.gameObject = this;
             components.Add(component);
+            (component as MonoBehaviour)?.added();
             return component;
         }
 

@@ -8,5 +8,12 @@ namespace UnityEngine
         public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
+
+        // no parent here, so the local rotation is the rotation
+        public Quaternion localRotation
+        {
+            get => rotation;
+            set => rotation = value;
+        }
     }
 }

@@ -19,6 +19,13 @@ namespace TweenEditor
         void SetDelay(float delay);
         bool IsPlaying();
         ITween SetLoop(bool loop);
+        void play();
+        void start();
+        void stop(bool suppressCompletedDelegate = false);
+        void setOnComplete(Callback callback);
+        void setFinishListener(Callback callback);
+        void SetOnFinish(Callback callback);
+        void setPlaying(bool playing);
     }
 
     public enum EaseType

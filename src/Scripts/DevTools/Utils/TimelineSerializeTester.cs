@@ -1,11 +1,9 @@
 using System;
 using System.Collections.Generic;
 using ni.utils.types;
-using ni.game.based;
+using ni.tween.ease;
 using ni.utils.math;
-using ni.ui;
 using UnityEngine;
-using UnityEngine.UI;
 using Hashing;
 using Game.Units;
 using Game.Systems;
@@ -36,6 +34,12 @@ namespace TweenEditor
         public Transform targetTransform;
 
         private ITween _testingTween;
+
+        private void Start() => this.Initialize();
+
+        private void Update() => this.UpdateTweens();
+
+        private void OnGUI() => this.DrawGui();
 
         private void Initialize()
         {

@@ -1,6 +1,5 @@
 using System;
 using UnityEngine;
-using UnityEngine.UI;
 using Hashing;
 using TweenEditor;
 
@@ -8,6 +7,8 @@ namespace Game.Units
 {
 	public class ScaleZSetter : TweenSetter
 	{
+		public ScaleZSetter() { }
+
 		public ScaleZSetter(UnityEngine.Transform target)
 		{
 			this.target = target;

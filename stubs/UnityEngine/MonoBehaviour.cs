@@ -1,0 +1,36 @@
+// Stands in for Unity's UnityEngine.MonoBehaviour: a script component; its messages (Awake, Start, Update, OnGUI) are called by reflection, as Unity does.
+using System;
+using System.Collections.Generic;
+using System.Reflection;
+
+namespace UnityEngine
+{
+    public class MonoBehaviour : Component
+    {
+        internal static readonly List<MonoBehaviour> live = new List<MonoBehaviour>();
+
+        internal bool started;
+
+        internal void added()
+        {
+            lock (live)
+            {
+                live.Add(this);
+            }
+            send("Awake");
+        }
+
+        internal void send(string message)
+        {
+            for (var type = GetType(); type != typeof(MonoBehaviour); type = type.BaseType)
+            {
+                var method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
+                if (method != null)
+                {
+                    method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+                    return;
+                }
+            }
+        }
+    }
+}
