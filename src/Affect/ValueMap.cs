@@ -51,5 +51,7 @@ namespace Affect
         public bool ContainsKey(TKey key) => this.hasKey(key);
 
         public void Clear() => this.clear();
+
+        public ICollection<TValue> Values => this.map.Values;
     }
 }

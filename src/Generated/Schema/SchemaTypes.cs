@@ -177,6 +177,7 @@ namespace Schema
         void Clear();
         IChangeNotifier WatchAll();
         IChangeNotifier WatchAny();
+        int GetTypeId();
     }
 
     public interface IDataBinding
@@ -210,6 +211,12 @@ namespace Schema
         string Description { get; }
         void Refresh();
         int Version { get; }
+        void Build();
+        string ReverseName();
+        KeyDescriptor FirstKey();
+        KeyDescriptor SecondKey();
+        RowQuery Find(RowQuery query);
+        void FindRange(IdSet ids, RowQuery from, RowQuery to);
     }
 
     public enum ColumnType

@@ -193,7 +193,7 @@ namespace Schema {
       }
 
       internal void Attach(IDatabase database) {
-        Game.Work.TableStore tableStore = (Game.Work.TableStore)database.OpenTable(this.Name, this);
+        Game.Work.TableStore tableStore = (Game.Work.TableStore)database.GetTable(this.Name, this);
         table = tableStore;
         foreach(ColumnSchema columnSchema in columns.Values) {
           Column column = columnSchema.CreateColumn(tableStore, columnSchema.GetName());

@@ -216,7 +216,7 @@ namespace Game.Work {
           idColumn = column;
         }
         columns.Put(column.GetName(), column);
-        if(column.GetColumnType() == Schema.ColumnType.Blob) {
+        if(column.GetColumnType() == Schema.ColumnType.Binary) {
           blobColumns.Put(column.GetName(), (BlobColumn)column);
         }
       }
@@ -269,7 +269,7 @@ namespace Game.Work {
         try {
           result = this.SearchColumn(column, value, Schema.ComparisonOperator.Equal, Schema.MatchMode.Exact);
           if(result.Count > 0) {
-            first = result.ItemAt(0);
+            first = result[0];
           }
         } finally {
           if(result != null) {

@@ -1,0 +1,3 @@
+namespace Game.Work {
+   public delegate void RowHandler(object sender, RowEventArgs args);
+}

@@ -1,0 +1,3 @@
+namespace Schema {
+   public delegate void ChangeHandler(object sender, RowChangeArgs args);
+}

@@ -1,0 +1,8 @@
+using System;
+
+namespace Schema {
+   public class IndexMissingException: Exception {
+      public IndexMissingException(string message): base(message) {
+      }
+   }
+}

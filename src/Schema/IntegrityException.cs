@@ -1,0 +1,8 @@
+using System;
+
+namespace Schema {
+   public class IntegrityException: Exception {
+      public IntegrityException(string message): base(message) {
+      }
+   }
+}

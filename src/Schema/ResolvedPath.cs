@@ -1,0 +1,4 @@
+namespace Schema {
+   internal class ResolvedPath {
+   }
+}

@@ -1,0 +1,6 @@
+namespace Schema {
+   internal class SearchState {
+      internal KeyDescriptor First;
+      internal KeyDescriptor Second;
+   }
+}

@@ -1,0 +1,18 @@
+using System.IO;
+
+namespace Schema {
+   internal class StreamReference {
+      private Stream stream;
+
+      internal StreamReference(Game.Work.TableStore table, Stream stream) {
+        this.stream = stream;
+      }
+
+      internal Stream GetStream() {
+        if(stream.CanSeek) {
+          stream.Position = 0;
+        }
+        return stream;
+      }
+   }
+}
