@@ -24,6 +24,8 @@ namespace Affect
 
         public void Add(int id) => this.ids.Add(id);
 
+        public void Remove(int id) => this.ids.Remove(id);
+
         public int ItemAt(int index) => this.ids[index];
 
         public IEnumerator GetEnumerator() => this.ids.GetEnumerator();

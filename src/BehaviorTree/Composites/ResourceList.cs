@@ -77,6 +77,7 @@ namespace BehaviorTree.Composites {
 
       internal void RemoveRow(IActorBlackboard row) {
         rows.Remove(row);
+        idSet.Remove(row.Id);
         Removed?.Invoke(this, new RowChangeArgs(row));
       }
 
