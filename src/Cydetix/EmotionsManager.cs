@@ -7,12 +7,12 @@ namespace Affect
     {
         public static void Register(Str id, Node2 node)
         {
-            Store.put(id, node);
+            Store.Register(id, node);
         }
 
         public static Node2 Lookup(Str id)
         {
-            return Store.get(id);
+            return Store.Lookup(id);
         }
 
         public static NodeLookup Store = new NodeLookup();

@@ -13,7 +13,8 @@ namespace Affect
             m_name = name;
         }
 
-        public abstract NodeStatus Evaluate(GameContext entity, TreeRunner context, NodeStatus state = NodeStatus.Running);
+        public virtual NodeStatus Evaluate(GameContext entity, TreeRunner context, NodeStatus state = NodeStatus.Running) { return Run((Entity)entity, context, state); }
+        public virtual NodeStatus Run(Entity entity, TreeRunner dt, NodeStatus previousState = NodeStatus.Running) { return NodeStatus.Failure; }
 
         public string GetName()
         {

@@ -40,7 +40,7 @@ namespace BehaviorTree.Nodes
                 animation = m_animations[NIMathUtils.randomNormal(0, m_animations.Length)];
 
                 // set break animation
-                meshRenderingFeature.QueueAnimation(() =>
+                meshRenderingFeature.StopAnimation(() =>
                 {
                     ni.utils.EntityUtils.setCamera(entity, 6);
                     meshFeature.GetMesh().setSequence(animation.name, SequenceSwitchType.Normal);

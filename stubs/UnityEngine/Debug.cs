@@ -11,5 +11,10 @@ namespace UnityEngine
         public static void DrawLine(Vector3 start, Vector3 end)
         {
         }
+
+        public static void LogError(object message)
+        {
+            System.Console.WriteLine(message);
+        }
     }
 }

@@ -13,5 +13,7 @@ namespace UnityEngine
         public static float value => (float)random.NextDouble();
 
         public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
+
+        public static int Range(int min, int max) => max > min ? random.Next(min, max) : min;
     }
 }

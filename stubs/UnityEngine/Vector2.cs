@@ -16,6 +16,20 @@ namespace UnityEngine
 
         public float sqrMagnitude => x * x + y * y;
 
+        public static Vector2 one => new Vector2(1f, 1f);
+
+        public Vector2 normalized
+        {
+            get
+            {
+                var v = this;
+                v.Normalize();
+                return v;
+            }
+        }
+
+        public static Vector2 operator *(Vector2 a, float k) => new Vector2(a.x * k, a.y * k);
+
         public void Normalize()
         {
             float length = magnitude;

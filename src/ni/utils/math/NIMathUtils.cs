@@ -6,5 +6,21 @@ namespace ni.utils.math
         {
             return UnityEngine.Random.value - UnityEngine.Random.value;
         }
+
+        public static bool zero(float value)
+        {
+            return System.Math.Abs(value) < 1E-05f;
+        }
+
+        public static bool equal(float a, float b)
+        {
+            return zero(a - b);
+        }
+
+        // a random int in [min, max)
+        public static int randomNormal(int min, int max)
+        {
+            return UnityEngine.Random.Range(min, max);
+        }
     }
 }

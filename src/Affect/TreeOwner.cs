@@ -1,0 +1,6 @@
+namespace Affect
+{
+    public interface TreeOwner
+    {
+    }
+}

@@ -1,0 +1,37 @@
+using System.Collections.Generic;
+using Game.Work;
+using ni.game.logic.features;
+using ni.utils.str;
+
+namespace Game.Units
+{
+    public class Actor
+    {
+        private readonly Str role;
+        public readonly Dictionary<Str, FeatureBase> features = new Dictionary<Str, FeatureBase>();
+        public readonly HashSet<Entity> boundEntities = new HashSet<Entity>();
+        public ActorWorkFeature myActorWorkFeature;
+
+        public Actor(Str role)
+        {
+            this.role = role;
+        }
+
+        public Str getRole()
+        {
+            return role;
+        }
+
+        public FeatureBase getFeature(Str name)
+        {
+            FeatureBase feature;
+            features.TryGetValue(name, out feature);
+            return feature;
+        }
+
+        public void unbind(Entity target)
+        {
+            boundEntities.Remove(target);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Hashing
+{
+    public enum NodeStatus
+    {
+        Success,
+        Failure,
+        Running
+    }
+}

@@ -1,0 +1,4 @@
+namespace SortedSets
+{
+    public delegate void ActionCallback();
+}

@@ -1,0 +1,6 @@
+namespace TweenEditor
+{
+    public class TweenParams
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ni.animation.mesh
+{
+    public enum SequenceSwitchType
+    {
+        Normal
+    }
+}

@@ -1,0 +1,6 @@
+namespace ni.events
+{
+    public abstract class AbstractEvent
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace ni.events
+{
+    public interface IListenerHolder
+    {
+        void listen();
+
+        void unlisten();
+    }
+}

@@ -1,0 +1,8 @@
+using ni.events;
+
+namespace ni.game.based
+{
+    public class LevelUnLoadedEvent : AbstractEvent
+    {
+    }
+}

@@ -1,0 +1,25 @@
+namespace ni.game.spots
+{
+    public class SpotNode
+    {
+        public readonly int type;
+        public readonly float x;
+        public readonly float y;
+        public readonly int layer;
+        public readonly float radius;
+
+        public SpotNode(int type, float x, float y, int layer, float radius)
+        {
+            this.type = type;
+            this.x = x;
+            this.y = y;
+            this.layer = layer;
+            this.radius = radius;
+        }
+
+        public float distanceTo(float toX, float toY)
+        {
+            return UnityEngine.Mathf.Sqrt((x - toX) * (x - toX) + (y - toY) * (y - toY));
+        }
+    }
+}

@@ -1,0 +1,10 @@
+namespace ni.utils.math
+{
+    public static class TypeConvert
+    {
+        public static int asInt(object value)
+        {
+            return System.Convert.ToInt32(value);
+        }
+    }
+}
