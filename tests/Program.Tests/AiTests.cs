@@ -124,12 +124,12 @@ namespace Program.Tests
         public void WorkerTakesQueuedWorkWalksWorksFinishesAndParks()
         {
             var (home, worker, target, feature) = Level();
-            var completed = new Record();
+            var done = new Record();
             feature.workCompletedFeature = new FeatureBase();
-            feature.workCompletedFeature.actions.Add(completed);
-            var returned = new Record();
-            feature.returnedToBaseFeature = new FeatureBase();
-            feature.returnedToBaseFeature.actions.Add(returned);
+            feature.workCompletedFeature.actions.Add(done);
+            feature.returnedToBaseFeature = feature.workCompletedFeature;
+            feature.workCompletedWorkerFeatures.Set(Worker, feature.workCompletedFeature);
+            var animator = Get<MeshComponent>(worker, MeshComponent.MeshComponentTypeId).GetMeshAnimator();
             var log = new List<string>();
             var start = ErrorLog.Events.registerListener<StartWorkOnItemEvent>(e => log.Add("start " + e.myWorker));
             var finish = ErrorLog.Events.registerListener<FinishWorkOnItemEvent>(e => log.Add("finish " + e.myWorker));
@@ -161,13 +161,22 @@ namespace Program.Tests
                 Assert.InRange(progress.Count, 40, 70);
                 Assert.True(progress[0] < 0.1f && progress[progress.Count - 1] > 0.99f);
                 Assert.Equal(progress, progress.OrderBy(p => p));
-                Assert.Equal(new[] { "house" }, completed.Seen);
+                Assert.Equal("house", done.Seen[0]);
                 Assert.Null(UnitWorkNode.GetProgressBar(targetBoard));
                 Assert.Null(targetBoard.Variables.Get(SystemStrings.str_acceptedForWork));
-                Frames(1000, () => runner.GetRootTask() == Registry.Lookup(SystemStrings.str_idle));
+                var sequences = new List<string> { "work" };
+                Frames(1000, () =>
+                {
+                    if (sequences.Last() != animator.getCurrentSequenceName(true).String)
+                    {
+                        sequences.Add(animator.getCurrentSequenceName(true).String);
+                    }
+                    return runner.GetRootTask() == Registry.Lookup(SystemStrings.str_idle);
+                });
                 Assert.Same(Registry.Lookup(SystemStrings.str_idle), runner.GetRootTask());
+                Assert.Equal(new[] { "work", "work6", "happy", "idle" }, sequences);
                 Assert.Equal("(0.00, 0.00)", ((Vector2)position.GetPosition()).ToString());
-                Assert.Equal(new[] { "worker1" }, returned.Seen);
+                Assert.Equal(new[] { "house", "worker1", "worker1" }, done.Seen);
                 Assert.Null(Get<WorkerComponent>(worker, WorkerComponent.WorkerComponentTypeId).CurrentWork);
             }
             finally

@@ -8,7 +8,7 @@ namespace Game.Units
     public class Actor
     {
         private readonly Str role;
-        public readonly Dictionary<Str, FeatureBase> features = new Dictionary<Str, FeatureBase>();
+        public readonly Affect.ValueMap<Str, FeatureBase> features = new Affect.ValueMap<Str, FeatureBase>();
         public readonly HashSet<Entity> boundEntities = new HashSet<Entity>();
         public ActorWorkFeature myActorWorkFeature;
 
@@ -24,9 +24,7 @@ namespace Game.Units
 
         public FeatureBase getFeature(Str name)
         {
-            FeatureBase feature;
-            features.TryGetValue(name, out feature);
-            return feature;
+            return features.Get(name);
         }
 
         public void unbind(Entity target)

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using ni.game.based;
 using ni.utils.str;
 
@@ -6,13 +5,11 @@ namespace Game.Units
 {
     public class ParticlesComponent : D.ComponentBase
     {
-        public readonly Dictionary<Str, ParticlesObject> Particles = new Dictionary<Str, ParticlesObject>();
+        public readonly Affect.ValueMap<Str, ParticlesObject> Particles = new Affect.ValueMap<Str, ParticlesObject>();
 
         public ParticlesObject GetParticles(Str name)
         {
-            ParticlesObject particles;
-            Particles.TryGetValue(name, out particles);
-            return particles;
+            return Particles.Get(name);
         }
 
         public override void Reset()

@@ -10,8 +10,8 @@ namespace ni.game.logic.features
     {
         private readonly List<Str> roles = new List<Str>();
         private readonly Dictionary<Str, List<ActorData>> actors = new Dictionary<Str, List<ActorData>>();
-        public readonly Dictionary<Str, FeatureBase> beforeWorkWorkerFeatures = new Dictionary<Str, FeatureBase>();
-        public readonly Dictionary<Str, FeatureBase> workCompletedWorkerFeatures = new Dictionary<Str, FeatureBase>();
+        public readonly Affect.ValueMap<Str, FeatureBase> beforeWorkWorkerFeatures = new Affect.ValueMap<Str, FeatureBase>();
+        public readonly Affect.ValueMap<Str, FeatureBase> workCompletedWorkerFeatures = new Affect.ValueMap<Str, FeatureBase>();
         public FeatureBase beforeWorkTargetFeature;
         public FeatureBase workCompletedFeature;
         public FeatureBase returnedToBaseFeature;
@@ -70,19 +70,12 @@ namespace ni.game.logic.features
 
         public void doActionsBeforeWorkWorker(Entity worker, Str role)
         {
-            FeatureBase feature;
-            if (beforeWorkWorkerFeatures.TryGetValue(role, out feature))
-            {
-                feature.doActions(worker, null);
-            }
+            beforeWorkWorkerFeatures.Get(role)?.doActions(worker, null);
         }
 
         public void doActionsBeforeWorkTarget(Entity target, ActionCallback onComplete)
         {
-            if (beforeWorkTargetFeature != null)
-            {
-                beforeWorkTargetFeature.doActions(target, onComplete);
-            }
+            beforeWorkTargetFeature?.doActions(target, onComplete);
         }
 
         public bool isUnbindBlocked()
@@ -117,9 +110,7 @@ namespace ni.game.logic.features
 
         public FeatureBase getWorkCompletedWorkerFeature(Str role)
         {
-            FeatureBase feature;
-            workCompletedWorkerFeatures.TryGetValue(role, out feature);
-            return feature;
+            return workCompletedWorkerFeatures.Get(role);
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ni.game.logic.workqueue
         public readonly ActorWorkFeature myActorWorkFeature;
         public readonly bool myIsActorWorkFeature;
         public int myWorkersAtWorkPlace;
-        private readonly Dictionary<Str, List<Entity>> workers = new Dictionary<Str, List<Entity>>();
+        private readonly Affect.ValueMap<Str, List<Entity>> workers = new Affect.ValueMap<Str, List<Entity>>();
 
         public AddEntityToQueueEvent(Entity entity, ActorWorkFeature feature, bool isActorWorkFeature = true)
         {
@@ -34,9 +34,7 @@ namespace ni.game.logic.workqueue
 
         public List<Entity> getWorkers(Str role)
         {
-            List<Entity> list;
-            workers.TryGetValue(role, out list);
-            return list;
+            return workers.Get(role);
         }
 
         public bool needsWorker(Str role)
@@ -47,11 +45,11 @@ namespace ni.game.logic.workqueue
 
         public void addWorker(Str role, Entity worker)
         {
-            if (!workers.ContainsKey(role))
+            if (getWorkers(role) == null)
             {
-                workers.Add(role, new List<Entity>());
+                workers.Set(role, new List<Entity>());
             }
-            workers[role].Add(worker);
+            getWorkers(role).Add(worker);
         }
 
         public void removeWorker(Str role, Entity worker)
