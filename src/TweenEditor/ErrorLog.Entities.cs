@@ -1,4 +1,5 @@
 using Game.Systems;
+using ni.core;
 using ni.events;
 
 namespace TweenEditor
@@ -15,7 +16,7 @@ namespace TweenEditor
 
         private static readonly Logger errorLogger = new Logger("Error: ");
 
-        public static ErrorLog Exceptions => Instance;
+        public static ErrorManager Exceptions => errorManager;
 
         public static GameConfig GetConfig() => config;
 

@@ -9,7 +9,7 @@ namespace TweenEditor
 
         public void registerException(Exception exception, string contextMessage)
         {
-            Debug.Log("Exception " + contextMessage + ": " + exception);
+            errorManager.registerException(exception, contextMessage);
         }
 
         public static void Update()

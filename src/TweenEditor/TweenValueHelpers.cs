@@ -15,6 +15,8 @@ namespace TweenEditor
             return new Color((value >> 24) / 255f, (value >> 16 & 0xFF) / 255f, (value >> 8 & 0xFF) / 255f, (value & 0xFF) / 255f);
         }
 
+        public static T getComponent<T>(GameObject gameObject) where T : class => gameObject.GetComponent<T>();
+
         private static uint toByte(float channel) => (uint)System.Math.Round(Mathf.Clamp01(channel) * 255f);
 
         public static void SetPositionX(Transform transform, float value)

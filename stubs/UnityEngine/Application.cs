@@ -1,8 +1,21 @@
-// Stands in for Unity's UnityEngine.Application: dataPath is the project's Assets folder (settable here, since no editor sets it).
+// Stands in for Unity's UnityEngine.Application: dataPath is the project's Assets folder and persistentDataPath the
+// player's own folder (both settable here, since no editor or player sets them); Quit tells whoever runs the frames.
+using System;
+using System.IO;
+
 namespace UnityEngine
 {
     public static class Application
     {
-        public static string dataPath { get; set; } = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "Assets");
+        public static string dataPath { get; set; } = Path.Combine(Directory.GetCurrentDirectory(), "Assets");
+
+        public static string persistentDataPath { get; set; } = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Program");
+
+        public static event Action quitting;
+
+        public static void Quit()
+        {
+            quitting?.Invoke();
+        }
     }
 }

@@ -8,5 +8,11 @@ namespace UnityEngine
         public Transform transform => gameObject.transform;
 
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
+
+        internal override void destroy()
+        {
+            gameObject.remove(this);
+            base.destroy();
+        }
     }
 }

@@ -14,7 +14,7 @@ namespace UnityEngine
             }
             foreach (var behaviour in behaviours)
             {
-                if (!behaviour.started && behaviour.gameObject.activeSelf)
+                if (!behaviour.started && !behaviour.destroyed && behaviour.gameObject.activeSelf)
                 {
                     behaviour.started = true;
                     behaviour.send("Start");
@@ -22,6 +22,7 @@ namespace UnityEngine
             }
             send(behaviours, "Update");
             GUILayout.beginFrame();
+            GUI.beginFrame();
             send(behaviours, "OnGUI");
         }
 
@@ -29,7 +30,7 @@ namespace UnityEngine
         {
             foreach (var behaviour in behaviours)
             {
-                if (behaviour.started && behaviour.gameObject.activeSelf)
+                if (behaviour.started && !behaviour.destroyed && behaviour.gameObject.activeSelf)
                 {
                     behaviour.send(message);
                 }

@@ -1,4 +1,5 @@
 // Stands in for Unity's UnityEngine.GameObject: a named, activatable holder of components, always with a Transform.
+using System;
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -28,13 +29,46 @@ namespace UnityEngine
             activeSelf = value;
         }
 
-        public T AddComponent<T>() where T : Component, new()
+        public static GameObject Find(string name)
         {
-            var component = new T();
+            lock (scene)
+            {
+                return scene.Find(gameObject => gameObject.activeSelf && gameObject.name == name);
+            }
+        }
+
+        public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
+
+        public Component AddComponent(Type componentType)
+        {
+            var component = (Component)Activator.CreateInstance(componentType);
             component.gameObject = this;
             components.Add(component);
             (component as MonoBehaviour)?.added();
             return component;
+        }
+
+        internal void remove(Component component)
+        {
+            components.Remove(component);
+        }
+
+        internal override void destroy()
+        {
+            foreach (var child in transform.children.ToArray())
+            {
+                child.gameObject.destroy();
+            }
+            transform.SetParent(null);
+            foreach (var component in components.ToArray())
+            {
+                component.destroy();
+            }
+            lock (scene)
+            {
+                scene.Remove(this);
+            }
+            base.destroy();
         }
 
         public T GetComponent<T>() where T : class

@@ -1,4 +1,4 @@
-// Stands in for Unity's UnityEngine.Material: holds its shader and its colour properties.
+// Stands in for Unity's UnityEngine.Material: holds its shader and its colour and vector properties.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -6,6 +6,7 @@ namespace UnityEngine
     public class Material : Object
     {
         private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
+        private readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
 
         public Material(Shader shader)
         {
@@ -23,6 +24,17 @@ namespace UnityEngine
         public void SetColor(string name, Color value)
         {
             colors[name] = value;
+        }
+
+        public Vector4 GetVector(string name)
+        {
+            vectors.TryGetValue(name, out var vector);
+            return vector;
+        }
+
+        public void SetVector(string name, Vector4 value)
+        {
+            vectors[name] = value;
         }
     }
 }

@@ -27,6 +27,8 @@ namespace UnityEngine
             return max;
         }
 
+        public static float Min(float a, float b) => Math.Min(a, b);
+
         public static float Clamp01(float value) => Math.Clamp(value, 0f, 1f);
 
         public static float Repeat(float t, float length) => Math.Clamp(t - (float)Math.Floor(t / length) * length, 0f, length);

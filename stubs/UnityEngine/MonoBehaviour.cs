@@ -1,4 +1,4 @@
-// Stands in for Unity's UnityEngine.MonoBehaviour: a script component; its messages (Awake, Start, Update, OnGUI) are called by reflection, as Unity does.
+// Stands in for Unity's UnityEngine.MonoBehaviour: a script component; its messages (Awake, Start, Update, OnGUI, OnDestroy) are called by reflection, as Unity does.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -18,6 +18,16 @@ namespace UnityEngine
                 live.Add(this);
             }
             send("Awake");
+        }
+
+        internal override void destroy()
+        {
+            send("OnDestroy");
+            lock (live)
+            {
+                live.Remove(this);
+            }
+            base.destroy();
         }
 
         internal void send(string message)

@@ -5,6 +5,8 @@ namespace UnityEngine
 {
     public static class Resources
     {
+        public static Object Load(string path) => Load<TextAsset>(path);
+
         public static T Load<T>(string path) where T : Object
         {
             string file = Path.Combine(Application.dataPath, "Resources", path);

@@ -14,6 +14,11 @@ namespace UnityEngine
             this.z = z;
         }
 
+        public Vector3(float x, float y)
+            : this(x, y, 0f)
+        {
+        }
+
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
 
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
@@ -26,6 +31,10 @@ namespace UnityEngine
 
         public static Vector3 Cross(Vector3 a, Vector3 b) =>
             new Vector3(a.y * b.z - a.z * b.y, a.z * b.x - a.x * b.z, a.x * b.y - a.y * b.x);
+
+        public static Vector3 Min(Vector3 a, Vector3 b) => new Vector3(Mathf.Min(a.x, b.x), Mathf.Min(a.y, b.y), Mathf.Min(a.z, b.z));
+
+        public static Vector3 Max(Vector3 a, Vector3 b) => new Vector3(Mathf.Max(a.x, b.x), Mathf.Max(a.y, b.y), Mathf.Max(a.z, b.z));
 
         public static float Dot(Vector3 a, Vector3 b) => a.x * b.x + a.y * b.y + a.z * b.z;
 

@@ -278,6 +278,7 @@ namespace Program.Tests
                 Run(4);
                 Assert.Equal(1f, target.localScale.x);
                 Assert.Contains("TweenChain", File.ReadAllText(file));
+                UnityEngine.Object.Destroy(editor.gameObject);
             }
             finally
             {

@@ -2,11 +2,16 @@ using UnityEngine;
 
 namespace ni.game.based
 {
-    public class BaseObject : Component
+    public class BaseObject : MonoBehaviour
     {
         public static T createObject<T>(string name) where T : BaseObject, new()
         {
             return new GameObject(name).AddComponent<T>();
+        }
+
+        public static void destroy(Object obj, float delay)
+        {
+            Object.Destroy(obj, delay);
         }
 
         public void setActive(bool active)
@@ -18,5 +23,17 @@ namespace ni.game.based
         {
             child.transform.position = worldPositionStays ? child.transform.position : transform.position + localPos;
         }
+
+        protected virtual void onCreated()
+        {
+        }
+
+        protected virtual void onDestroyEvent()
+        {
+        }
+
+        private void Start() => onCreated();
+
+        private void OnDestroy() => onDestroyEvent();
     }
 }

@@ -1,3 +1,5 @@
+using System.Globalization;
+
 namespace ni.utils.math
 {
     public static class NIMathUtils
@@ -12,6 +14,12 @@ namespace ni.utils.math
         {
             float value;
             return float.TryParse(text, out value) ? value : 0f;
+        }
+
+        // a number as the data files write it, whatever the machine's culture
+        public static bool TryParse(string text, out float value)
+        {
+            return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
 
         public static bool zero(float value)

@@ -1,0 +1,7 @@
+namespace TweenEditor
+{
+    public enum CoreLogType
+    {
+        CORE
+    }
+}

@@ -1,0 +1,7 @@
+namespace TweenEditor
+{
+    public enum LogChannels
+    {
+        BUILD_VERSION
+    }
+}
