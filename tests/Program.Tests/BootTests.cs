@@ -73,6 +73,9 @@ namespace Program.Tests
                 Assert.NotNull(ErrorLog.getMainCamera().GetComponent<ColorGrading>());
 
                 float value = 0f;
+                var position = new Entity("crate").attach(new BehaviorTree.Composites.PositionComponent());
+                position.SetOwner(BaseObject.createObject<BaseObject>("crate"));
+                position.X = 3f;
                 var tween = new FloatTween(1f, 0f, 10f, LinearEase.EaseNone, v => value = (float)v, false);
                 tween.play();
                 TweenUtils.addTween(tween);
@@ -83,6 +86,7 @@ namespace Program.Tests
                 }
                 Assert.Equal(0.5f, GameClock.GetTime() - start, 3);
                 Assert.Equal(5f, value, 3);
+                Assert.Equal(3f, position.GetOwner().transform.position.x);
                 Assert.Contains("Build: " + ErrorLog.buildVersion, GUI.labels);
 
                 // a second start replaces the first boot manager
