@@ -1,11 +1,13 @@
 // The host: does for the first scene what the Unity player does. It makes src/ the project root, puts a GameObject with
 // Launcher into the scene, and runs frames of 1/60 s until Application.Quit() or the frame count it is given (600 by
 // default). "tween-editor" picks the tween editor's scene instead: the editor and a target with a material, and each further argument
-// is the label of a button clicked in its own frame.
+// is the label of a button clicked in its own frame. "level <n>" loads level n through the level loader after the first
+// frame, as the level-select map would; each further argument "x,y" is a mouse click at that screen point in its own frame.
 using System;
 using System.IO;
 using System.Linq;
 using ni.core;
+using ni.game.based;
 using TweenEditor;
 using UnityEngine;
 
@@ -19,7 +21,8 @@ bool quit = false;
 Application.quitting += () => quit = true;
 
 bool tweenEditor = args.FirstOrDefault() == "tween-editor";
-int frames = !tweenEditor && args.Length > 0 ? int.Parse(args[0]) : 600;
+bool level = args.FirstOrDefault() == "level";
+int frames = !tweenEditor && !level && args.Length > 0 ? int.Parse(args[0]) : 600;
 int frame = 0;
 if (tweenEditor)
 {
@@ -41,6 +44,25 @@ if (tweenEditor)
 else
 {
     new GameObject("Launcher").AddComponent<Launcher>();
+    if (level)
+    {
+        FrameLoop.RunFrame(1f / 60f);
+        frame++;
+        var loaded = (EELevelObject)LevelObject.loadLevel(int.Parse(args[1]), typeof(EELevelObject));
+        foreach (var point in args.Skip(2))
+        {
+            var xy = point.Split(',');
+            Input.QueueClick(new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0f));
+            FrameLoop.RunFrame(1f / 60f);
+            frame++;
+        }
+        for (; frame < frames && !quit; frame++)
+        {
+            FrameLoop.RunFrame(1f / 60f);
+        }
+        Console.WriteLine("Level " + loaded.getLevelNum() + ": " + string.Join(", ", Enumerable.Range(0, GameModeRules.layerCount()).Select(i => loaded.getEntities(i).Count + " entities on layer " + i))
+            + "; " + loaded.getTasksCount() + " task(s); spot graph of " + loaded.getSpotGraph().getNodesCount() + " spots; clock " + (GameClock.GetGameDeltaTime() > 0f ? "running" : "paused"));
+    }
     for (; frame < frames && !quit; frame++)
     {
         FrameLoop.RunFrame(1f / 60f);

@@ -94,6 +94,12 @@ namespace TweenEditor
             }
         }
 
+        // what is left to play takes coeff times as long
+        public void setCoeffForRemainingTime(float coeff)
+        {
+            myDuration = myTime + (myDuration - myTime) * coeff;
+        }
+
         public void stop(bool suppressCompletedDelegate = false)
         {
             myPlaying = false;

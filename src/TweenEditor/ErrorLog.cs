@@ -15,6 +15,9 @@ namespace TweenEditor
         public static void Update()
         {
             GameClock.Update(Time.deltaTime);
+            myUIDispatcher.update();
+            myCoreDirector.update(GameClock.GetRealDeltaTime());
+            myLogicDirector.update(GameClock.GetGameDeltaTime());
         }
     }
 }

@@ -4,6 +4,8 @@ using Game.Units;
 using Game.Work;
 using ni.camera;
 using ni.core;
+using ni.game.based;
+using ni.game.gameresources.events;
 using ni.game.logic;
 using taltedex.ai;
 using TweenEditor;
@@ -12,7 +14,7 @@ using UnityEngine;
 namespace taltedex
 {
     // the game's start: once the services, the data, the AI, the systems and the player's profile; each frame the clock,
-    // the systems and the tweens
+    // the clicks, the directors, the systems and the tweens
     public class TaltedexBootManager : BaseBootManager
     {
         private static DataModel myDataModel;
@@ -24,6 +26,7 @@ namespace taltedex
         private void Awake()
         {
             var camera = new GameObject("Main Camera").AddComponent<Camera>();
+            camera.transform.position = new Vector3(0f, 0f, -10f);
             camera.gameObject.AddComponent<ColorGrading>();
             CameraUtils.adjustBetween_21x9_And_4x3(camera, 5.4f);
             ErrorLog.setMainCamera(camera);
@@ -47,6 +50,23 @@ namespace taltedex
 
             ErrorLog.player.login(Environment.UserName);
             log("profile loaded: " + ErrorLog.player.getUserData());
+
+            listenEvents<ActionEvent>(onAction);
+        }
+
+        // the level's flow: REPLAY_LEVEL loads the current level again, GOTO_MAP leaves it
+        private void onAction(ActionEvent evt)
+        {
+            var level = LevelObject.getLevelObject();
+            if (evt.name == "REPLAY_LEVEL" && level != null)
+            {
+                LevelObject.loadLevel(level.getLevelNum(), level.GetType());
+            }
+            else if (evt.name == "GOTO_MAP")
+            {
+                LevelObject.unloadLevel();
+                GameClock.setPause(false);
+            }
         }
 
         private void Update()

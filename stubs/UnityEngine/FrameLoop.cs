@@ -1,4 +1,4 @@
-// Stands in for Unity's player loop, which the host and tests call: one frame sets Time.deltaTime, then calls Start on new
+// Stands in for Unity's player loop, which the host and tests call: one frame sets Time.deltaTime and the mouse button, then calls Start on new
 // behaviours, Update and OnGUI on the behaviours of active GameObjects.
 namespace UnityEngine
 {
@@ -7,6 +7,7 @@ namespace UnityEngine
         public static void RunFrame(float deltaTime)
         {
             Time.deltaTime = deltaTime;
+            Input.beginFrame();
             MonoBehaviour[] behaviours;
             lock (MonoBehaviour.live)
             {

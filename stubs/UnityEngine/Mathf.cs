@@ -13,6 +13,8 @@ namespace UnityEngine
 
         public static float Cos(float f) => (float)Math.Cos(f);
 
+        public static float Exp(float power) => (float)Math.Exp(power);
+
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
 
         public static float Sqrt(float f) => (float)Math.Sqrt(f);

@@ -18,6 +18,12 @@ namespace UnityEngine
 
         public Vector3 position { get; set; }
 
+        public Vector3 localPosition
+        {
+            get => parent == null ? position : position - parent.position;
+            set => position = parent == null ? value : parent.position + value;
+        }
+
         public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);

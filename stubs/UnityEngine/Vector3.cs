@@ -21,6 +21,8 @@ namespace UnityEngine
 
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
 
+        public static Vector3 forward => new Vector3(0f, 0f, 1f);
+
         public float magnitude => Mathf.Sqrt(x * x + y * y + z * z);
 
         public void Normalize()

@@ -320,7 +320,8 @@ namespace Program.Tests
         public void CameraSwitchKeepsTheCurrentCameraWithinTheDeviation()
         {
             var entity = Place("mesh", 0f, 0f);
-            var animator = new MeshAnimator("worker");
+            var animator = BaseObject.createObject<MeshAnimator>("worker");
+            animator.load("worker");
             var mesh = entity.attach(new MeshComponent());
             mesh.MeshAnimator = animator;
             var direction = entity.attach(new DirectionComponent());
@@ -368,7 +369,8 @@ namespace Program.Tests
             Assert.False(position.NeedsTransformUpdate);
             Assert.True(Get<PositionComponent>(broken, PositionComponent.PositionComponentTypeId).NeedsTransformUpdate);
 
-            var animator = new MeshAnimator("worker");
+            var animator = BaseObject.createObject<MeshAnimator>("worker");
+            animator.load("worker");
             var loops = 0;
             animator.setEndAnimationHook(() => loops++);
             var update = moved.attach(new UpdateComponent());
@@ -390,7 +392,8 @@ namespace Program.Tests
         [Fact]
         public void ComponentsSaveTheirStateFinishStoppingAndReset()
         {
-            var animator = new MeshAnimator("worker");
+            var animator = BaseObject.createObject<MeshAnimator>("worker");
+            animator.load("worker");
             var saved = new AnimatorComponent();
             saved.SetEnabledAtRuntime(false);
             saved.SetStopAnimationOnExit(true);

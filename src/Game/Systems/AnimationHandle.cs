@@ -1,14 +1,14 @@
 namespace Game.Systems
 {
-    public abstract class AnimationHandle
+    public interface AnimationHandle
     {
-        public abstract bool isActive();
+        bool isActive();
 
-        public abstract bool isActiveDeeply();
+        bool isActiveDeeply();
 
-        public abstract void update(float deltaTime, float deltaTimeForGameplay);
+        void update(float deltaTime, float deltaTimeForGameplay);
 
         // true when stopped at once (the callback has run), false when the callback runs at the end of the current loop
-        public abstract bool _sys_stopFinalization(SortedSets.ActionCallback onFinalized, ni.animation.mesh.SequenceSwitchType switchType);
+        bool _sys_stopFinalization(SortedSets.ActionCallback onFinalized, ni.animation.mesh.SequenceSwitchType switchType);
     }
 }

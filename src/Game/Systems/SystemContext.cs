@@ -12,6 +12,12 @@ namespace Game.Systems
             return components.TryGetValue(typeId, out component) && component is T found ? found : default(T);
         }
 
+        public T get<T>(int typeId) => getComponent<T>(typeId);
+
+        public SystemContext getOwner() => this;
+
+        internal ICollection<D.ComponentBase> getComponents() => components.Values;
+
         public T attach<T>(T component) where T : D.ComponentBase
         {
             components[TypeRegistry.Register(component.GetType()).GetId()] = component;

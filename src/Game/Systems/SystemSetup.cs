@@ -5,11 +5,13 @@ namespace Game.Systems
     public class SystemSetup
     {
         private readonly Type[] types;
+        private readonly bool any;
         private int[] typeIds;
 
-        public SystemSetup(Type[] types)
+        public SystemSetup(Type[] types, bool any = false)
         {
             this.types = types;
+            this.any = any;
         }
 
         public SystemSetup compile()
@@ -18,16 +20,18 @@ namespace Game.Systems
             return this;
         }
 
+        public SystemSetup build() => compile();
+
         public bool matches(SystemContext entity)
         {
             foreach (var typeId in typeIds)
             {
-                if (!entity.hasComponent(typeId))
+                if (entity.hasComponent(typeId) == any)
                 {
-                    return false;
+                    return any;
                 }
             }
-            return true;
+            return !any;
         }
     }
 }

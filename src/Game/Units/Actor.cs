@@ -11,6 +11,7 @@ namespace Game.Units
         public readonly Affect.ValueMap<Str, FeatureBase> features = new Affect.ValueMap<Str, FeatureBase>();
         public readonly HashSet<Entity> boundEntities = new HashSet<Entity>();
         public ActorWorkFeature myActorWorkFeature;
+        public bool spotBlocker;
 
         public Actor(Str role)
         {
@@ -26,6 +27,8 @@ namespace Game.Units
         {
             return features.Get(name);
         }
+
+        public bool isSpotBlocker() => spotBlocker;
 
         public void unbind(Entity target)
         {

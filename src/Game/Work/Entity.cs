@@ -24,6 +24,7 @@ namespace Game.Work
         {
             alive = false;
             live.Remove(this);
+            TweenEditor.ErrorLog.myEntityControl.entityRemoved(this);
         }
 
         public override string ToString()

@@ -60,6 +60,10 @@ namespace ni.serialization
 
         public void add(string key, Str value) => this.json[key] = value?.String;
 
+        public void add(string key, JsonSerializer value) => this.json[key] = value.json.DeepClone();
+
+        public void add(string key, Array value) => this.json[key] = value.items.DeepClone();
+
         public JsonSerializer addObject(string key)
         {
             var child = new JsonObject();
@@ -114,7 +118,7 @@ namespace ni.serialization
 
         public class Array
         {
-            private readonly JsonArray items;
+            internal readonly JsonArray items;
 
             internal Array(JsonArray items)
             {

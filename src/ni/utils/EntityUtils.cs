@@ -1,6 +1,10 @@
+using BehaviorTree.Composites;
 using Game.Systems;
 using Game.Units;
 using Game.Work;
+using ni.game.logic;
+using ni.game.logic.features;
+using ni.serialization;
 using ni.utils.str;
 using UnityEngine;
 
@@ -47,6 +51,70 @@ namespace ni.utils
                 var diff = new Vector2(to.X - from.X, to.Y - from.Y);
                 direction.Angle = Affect.SteeringMath.GetAngle(diff);
                 direction.SetDirection(diff, true);
+            }
+        }
+
+        // what every entity of a level has: its graphic, updater, name, layer and tracing
+        public static Entity createEntityWithCommonComponents(Entity entity)
+        {
+            entity.attach(new GraphicComponent());
+            if (entity.get<UpdaterComponent>(UpdaterComponent.type) == null)
+            {
+                entity.attach(new UpdaterComponent()).setUpdate(entity.attach(new UpdateComponent()));
+            }
+            entity.attach(new Named()).myEntity = entity;
+            entity.attach(new LayerComponent());
+            entity.attach(new Traceable());
+            return entity;
+        }
+
+        // an entity of the level as its file holds it: its type, name, sequence, place and role, then what each component writes
+        public static void serialize(Entity entity, JsonSerializer serializer)
+        {
+            var animator = entity.get<MeshAnimatorComponent>(MeshAnimatorComponent.type)?.getMeshAnimator();
+            serializer.add("type", animator != null ? SystemStrings.str_meshAnimator : SystemStrings.str_spot);
+            serializer.add("name", entity.get<Named>(Named.type).getName());
+            if (animator != null)
+            {
+                serializer.add("sequenceName", animator.getCurrentSequenceName(false));
+            }
+            var graphic = entity.get<GraphicComponent>(GraphicComponent.type);
+            serializer.add("x", graphic.myPositionX);
+            serializer.add("y", graphic.myPositionY);
+            var actor = entity.get<ActorComponent>(ActorComponent.ActorComponentTypeId);
+            if (actor != null)
+            {
+                serializer.add("role", actor.Actor.getRole());
+            }
+            foreach (var component in entity.getComponents())
+            {
+                component.serialize(serializer);
+            }
+        }
+
+        // an entity with a "role" is a place units come to: it gets a position, a memory, a blackboard and its features
+        public static void unSerialize(Entity entity, JsonSerializer serializer)
+        {
+            var role = serializer.getStr("role");
+            if (!Str.isNullOrEmpty(role))
+            {
+                var position = entity.attach(new PositionComponent());
+                position.SetOwner(entity.get<GraphicComponent>(GraphicComponent.type).getGameObject());
+                position.X = serializer.getFloat("x", 0f);
+                position.Y = serializer.getFloat("y", 0f);
+                entity.attach(new MemoryComponent());
+                entity.attach(new Blackboard());
+                entity.attach(new CustomFeaturesComponent());
+                entity.attach(new ActorComponent());
+            }
+            foreach (var component in entity.getComponents())
+            {
+                component.unSerialize(serializer);
+            }
+            var actor = entity.get<ActorComponent>(ActorComponent.ActorComponentTypeId);
+            if (actor != null)
+            {
+                actor.Actor = entity.get<CustomFeaturesComponent>(CustomFeaturesComponent.type).features;
             }
         }
 

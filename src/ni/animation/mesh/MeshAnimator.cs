@@ -1,5 +1,7 @@
 using System.Collections.Generic;
 using BehaviorTree.Composites;
+using Game.Units;
+using ni.game.based;
 using ni.serialization;
 using ni.utils.str;
 using SortedSets;
@@ -8,30 +10,35 @@ using TweenEditor;
 namespace ni.animation.mesh
 {
     // a mesh animation: named sequences of frames played at their fps, seen from one of several cameras
-    public class MeshAnimator : Game.Systems.AnimationHandle
+    public class MeshAnimator : BaseObject, Game.Systems.AnimationHandle
     {
         private static readonly Str animatorsFolder = Str.create("Animators");
 
-        private readonly string name;
         private readonly Dictionary<Str, int> frames = new Dictionary<Str, int>();
         private readonly Dictionary<Str, float> fps = new Dictionary<Str, float>();
-        private readonly Str defaultSequence;
-        private readonly int camerasCount;
-        private readonly float height;
+        private Str defaultSequence;
+        private int camerasCount;
+        private float height;
         private Str currentSequence;
         private float currentFps;
         private float time;
         private bool playing;
         private int cameraIndex;
-        private bool active = true;
+        private bool enabledAnimation = true;
         private float lastGameTime = GameClock.GetTime(true);
         private ActionCallback endAnimationHook;
         private ActionCallback onFinalized;
+        private HookHandler onHoverEnter;
+        private HookHandler onHoverLeave;
 
-        public MeshAnimator(string name)
+        public RendererHolder rendererHolder;
+
+        // the sequences of Animators/<name>
+        public void load(string animatorName)
         {
-            this.name = name;
-            var data = JsonSerializer.createFromTextFile(animatorsFolder, name, false);
+            name = animatorName;
+            rendererHolder = new RendererHolder(gameObject.AddComponent<UnityEngine.Renderer>());
+            var data = JsonSerializer.createFromTextFile(animatorsFolder, animatorName, false);
             defaultSequence = data.getStr("default");
             camerasCount = data.getInt("cameras", 1);
             height = data.getFloat("height", 0f);
@@ -50,6 +57,28 @@ namespace ni.animation.mesh
             return name;
         }
 
+        public void setEnabled(bool value)
+        {
+            enabledAnimation = value;
+        }
+
+        public void addOnHoverEnterDelegate(HookHandler handler)
+        {
+            onHoverEnter += handler;
+        }
+
+        public void addOnHoverLeaveDelegate(HookHandler handler)
+        {
+            onHoverLeave += handler;
+        }
+
+        // parts drawn over the ground stand in depth by their layer and y
+        public void updateUpPartsPosition(int layer, float y)
+        {
+            var position = transform.position;
+            transform.position = new UnityEngine.Vector3(position.x, position.y, GraphicComponent.zCoordFromLayerAndY(layer, y));
+        }
+
         public float getSequenceDuration(Str sequence)
         {
             return frames.ContainsKey(sequence) ? frames[sequence] / fps[sequence] : 0f;
@@ -57,6 +86,10 @@ namespace ni.animation.mesh
 
         public void setSequence(Str sequence, SequenceSwitchType switchType)
         {
+            if (!frames.ContainsKey(sequence))
+            {
+                throw new SequenceNotFoundException(sequence);
+            }
             currentSequence = sequence;
             currentFps = fps.ContainsKey(sequence) ? fps[sequence] : 0f;
             time = 0f;
@@ -109,19 +142,14 @@ namespace ni.animation.mesh
             cameraIndex = index;
         }
 
-        public void setActive(bool value)
+        public bool isActive()
         {
-            active = value;
+            return gameObject.activeSelf;
         }
 
-        public override bool isActive()
+        public bool isActiveDeeply()
         {
-            return active;
-        }
-
-        public override bool isActiveDeeply()
-        {
-            return active;
+            return gameObject.activeSelf && enabledAnimation;
         }
 
         public void _update()
@@ -131,7 +159,7 @@ namespace ni.animation.mesh
             lastGameTime = now;
         }
 
-        public override void update(float deltaTime, float deltaTimeForGameplay)
+        public void update(float deltaTime, float deltaTimeForGameplay)
         {
             if (!playing || currentFps <= 0f || !frames.ContainsKey(currentSequence))
             {
@@ -154,9 +182,9 @@ namespace ni.animation.mesh
             }
         }
 
-        public override bool _sys_stopFinalization(ActionCallback onFinalized, SequenceSwitchType switchType)
+        public bool _sys_stopFinalization(ActionCallback onFinalized, SequenceSwitchType switchType)
         {
-            if (!playing || !active)
+            if (!playing || !isActive())
             {
                 playing = false;
                 onFinalized();

@@ -2,6 +2,7 @@ namespace ni.animation.mesh
 {
     public enum SequenceSwitchType
     {
-        Normal
+        Normal,
+        Force
     }
 }

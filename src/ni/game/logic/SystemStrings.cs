@@ -25,5 +25,16 @@ namespace ni.game.logic
         public static readonly Str str_emptyBrain = Str.create("emptyBrain");
         public static readonly Str str_pathFollowing = Str.create("pathFollowing");
         public static readonly Str str_actionsAtPlace = Str.create("actionsAtPlace");
+        public static readonly Str str_click = Str.create("click");
+        public static readonly Str str_blocker = Str.create("blocker");
+        public static readonly Str str_blockedSpot = Str.create("blockedSpot");
+        public static readonly Str str_spot = Str.create("spot");
+        public static readonly Str str_meshAnimator = Str.create("meshAnimator");
+        public static readonly Str str_splineAnimator = Str.create("splineAnimator");
+        public static readonly Str str_spineAnimator = Str.create("spineAnimator");
+        public static readonly Str str_itemProduction = Str.create("itemProduction");
+        public static readonly Str str_autoproduction = Str.create("autoproduction");
+        public static readonly Str str_effectsphere1rotate = Str.create("effectsphere1rotate");
+        public static readonly Str str_idle0 = Str.create("idle0");
     }
 }

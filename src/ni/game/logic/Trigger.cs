@@ -1,4 +1,5 @@
 using ni.serialization;
+using ni.utils.calc;
 using ni.utils.str;
 using SortedSets.Calc;
 
@@ -11,6 +12,8 @@ namespace ni.game.logic
 
         private string myAction;
 
+        private Variable myVariable;
+
         public Trigger(LogicManager logicManager, bool isGlobal)
         {
             myLogicManager = logicManager;
@@ -22,10 +25,13 @@ namespace ni.game.logic
             Str variable = serializer.getStr("variable");
             if (!Str.isNullOrEmpty(variable))
             {
-                CalcVar.getVar(myLogicManager, variable);
+                myVariable = CalcVar.getVar(myLogicManager, variable);
             }
         }
 
         public string getAction() => myAction;
+
+        // the condition: the trigger's variable is set, or it names none
+        public bool check() => myVariable == null || myVariable.getValue() != 0f;
     }
 }

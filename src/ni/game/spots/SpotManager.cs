@@ -1,5 +1,12 @@
 using System.Collections.Generic;
+using Game.Systems;
+using Game.Units;
+using Game.Work;
 using ni.algo.graph;
+using ni.animation.mesh;
+using ni.game.based;
+using ni.utils;
+using ni.utils.str;
 using UnityEngine;
 
 namespace ni.game.spots
@@ -16,6 +23,27 @@ namespace ni.game.spots
             spots.Add(spot);
             graphValid = false;
             return spot;
+        }
+
+        // a spot that the level shows: an entity with the spot's graphic
+        public static Entity createEntityForSpot(int type, float x, float y, int layer, float radius)
+        {
+            var spot = createSpot(type, x, y, layer, radius);
+            var graphic = BaseObject.createObject<MeshAnimator>("spot");
+            spot.myEntity = EntityUtils.createEntityWithCommonComponents(new Entity("spot"));
+            graphic.setEntity(spot.myEntity);
+            spot.myEntity.get<GraphicComponent>(GraphicComponent.type).setGameObject(graphic);
+            spot.myEntity.get<LayerComponent>(LayerComponent.LayerTypeId).Owner = graphic;
+            spot.myEntity.get<Named>(Named.type).setName(Str.create("spot"));
+            return spot.myEntity;
+        }
+
+        public static void removeSpot(SystemContext entity)
+        {
+            if (spots.RemoveAll(spot => spot.myEntity == entity) > 0)
+            {
+                graphValid = false;
+            }
         }
 
         public static void clear()

@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using Game.Work;
+
 namespace ni.game.spots
 {
     public class SpotNode
@@ -7,6 +10,8 @@ namespace ni.game.spots
         public readonly float y;
         public readonly int layer;
         public readonly float radius;
+        public Entity myEntity;
+        private readonly List<Entity> blockers = new List<Entity>();
 
         public SpotNode(int type, float x, float y, int layer, float radius)
         {
@@ -20,6 +25,13 @@ namespace ni.game.spots
         public float distanceTo(float toX, float toY)
         {
             return UnityEngine.Mathf.Sqrt((x - toX) * (x - toX) + (y - toY) * (y - toY));
+        }
+
+        public List<Entity> getBlockers() => blockers;
+
+        public void addBlocker(Entity blocker)
+        {
+            blockers.Add(blocker);
         }
     }
 }

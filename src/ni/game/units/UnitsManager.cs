@@ -19,10 +19,12 @@ namespace ni.game.units
         {
             var worker = new Entity(name);
             var actor = new Actor(role);
-            var animator = new MeshAnimator(animatorName);
+            var animator = BaseObject.createObject<MeshAnimator>(name);
+            animator.load(animatorName);
+            animator.setEntity(worker);
             var basePosition = workerBase.getComponent<PositionComponent>(PositionComponent.PositionComponentTypeId);
             var position = worker.attach(new PositionComponent());
-            position.SetOwner(BaseObject.createObject<BaseObject>(name));
+            position.SetOwner(animator);
             position.X = basePosition.X;
             position.Y = basePosition.Y;
             worker.attach(new Blackboard());

@@ -27,7 +27,7 @@ namespace ni.utils.math
             return System.Math.Abs(value) < 1E-05f;
         }
 
-        public static bool equal(float a, float b)
+        public static bool equal(this float a, float b)
         {
             return zero(a - b);
         }

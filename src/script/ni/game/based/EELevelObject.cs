@@ -24,6 +24,7 @@ using Game.Work;
 using Hashing;
 using SortedSets;
 using TweenEditor;
+using ni.tween.ease;
 
 namespace ni.game.based
 {
@@ -717,7 +718,7 @@ namespace ni.game.based
                 updaterControllerComponent.SetStopAnimationOnExit(isAnimationStopped);
                 if(isAnimationStopped)
                 {
-                    updaterControllerComponent.startTween(null, SequenceSwitchType.Normal);
+                    updaterControllerComponent.StopAnimation(null, SequenceSwitchType.Normal);
                 }
                 else
                 {

@@ -1,0 +1,25 @@
+using ni.animation.mesh;
+
+namespace Game.Units
+{
+    public class MeshAnimatorComponent : D.ComponentBase
+    {
+        private MeshAnimator myMeshAnimator;
+        public SequenceSwitchType mySequenceSwitchType;
+
+        public MeshAnimator getMeshAnimator() => myMeshAnimator;
+
+        public void setMeshAnimator(MeshAnimator animator)
+        {
+            myMeshAnimator = animator;
+        }
+
+        public override void Reset()
+        {
+            myMeshAnimator = null;
+            mySequenceSwitchType = SequenceSwitchType.Normal;
+        }
+
+        public static readonly int type = Game.Systems.TypeRegistry.Register(typeof(MeshAnimatorComponent)).GetId();
+    }
+}

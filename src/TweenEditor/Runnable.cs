@@ -1,0 +1,4 @@
+namespace TweenEditor
+{
+    public delegate void Runnable();
+}

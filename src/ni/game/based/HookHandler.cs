@@ -1,0 +1,4 @@
+namespace ni.game.based
+{
+    public delegate void HookHandler();
+}

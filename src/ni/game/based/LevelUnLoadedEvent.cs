@@ -1,8 +1,0 @@
-using ni.events;
-
-namespace ni.game.based
-{
-    public class LevelUnLoadedEvent : AbstractEvent
-    {
-    }
-}
