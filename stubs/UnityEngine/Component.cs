@@ -7,6 +7,13 @@ namespace UnityEngine
 
         public Transform transform => gameObject.transform;
 
+        // as in Unity, a component's name is its GameObject's
+        public override string name
+        {
+            get => gameObject.name;
+            set => gameObject.name = value;
+        }
+
         public T GetComponent<T>() where T : class => gameObject.GetComponent<T>();
 
         internal override void destroy()

@@ -6,7 +6,7 @@ namespace UnityEngine
     {
         internal bool destroyed;
 
-        public string name { get; set; }
+        public virtual string name { get; set; }
 
         public override string ToString() => name;
 

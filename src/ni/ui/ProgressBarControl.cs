@@ -15,10 +15,15 @@ namespace ni.ui
 
         public static ProgressBarControl getFromPool(Str resourceName)
         {
+            // a bar pooled under an unloaded level went with it
             Stack<ProgressBarControl> free;
-            if (pool.TryGetValue(resourceName, out free) && free.Count > 0)
+            while (pool.TryGetValue(resourceName, out free) && free.Count > 0)
             {
-                return free.Pop();
+                var pooled = free.Pop();
+                if (pooled != null)
+                {
+                    return pooled;
+                }
             }
             var progressBar = createObject<ProgressBarControl>(resourceName.String);
             progressBar.resourceName = resourceName;

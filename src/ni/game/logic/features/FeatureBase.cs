@@ -14,7 +14,7 @@ namespace ni.game.logic.features
 
         public Str id;
 
-        // how much longer than usual the feature's timer runs
+        // how many times faster than usual the feature's timer runs
         public float timerCoeff { get; set; } = 1f;
 
         // the timer the feature runs on the entity, kept on its blackboard under the feature's id

@@ -42,6 +42,7 @@ namespace ni.game.based
         private readonly List<Entity>[] myGameObjects = initialiseLayers();
         private readonly Graph<SpotNode> myGraph = new Graph<SpotNode>();
         private readonly List<Task> myTasks = new List<Task>();
+        private bool myMovingEntities;
 
         private static readonly List<Str> spotTypeNamesList = new List<Str>(){ Str.create("spot_blue"), Str.create("spot_yellow"), Str.create("spot_green") };
         protected static readonly ArrayList<Entity> myEntitiesForBinding = new ArrayList<Entity>(1024);
@@ -155,7 +156,9 @@ namespace ni.game.based
                 buildLayerComponent.Owner = graphicComponent.getGameObject(); 
             }
 
+            myMovingEntities = true;
             buildLayerComponent.SetLayerNumber(layer);
+            myMovingEntities = false;
         }
 
         public void removeEntity(SystemContext entity)
@@ -213,6 +216,7 @@ namespace ni.game.based
                 return;
             }
 
+            myMovingEntities = true;
             var currentLayerEntities = myGameObjects[layer];
             for (var i = 0; i < currentLayerEntities.Count; i++)
             {
@@ -229,6 +233,7 @@ namespace ni.game.based
 
             myGameObjects[layer] = anotherLayerEntities;
             myGameObjects[anotherLayer] = currentLayerEntities;
+            myMovingEntities = false;
         }
 
         private void initAfterLoading()
@@ -425,6 +430,11 @@ namespace ni.game.based
                 //register to entity layer change event
                 listenEvents<LayerChangedEvent>(evt =>
                 {
+                    if (myMovingEntities)
+                    {
+                        return;
+                    }
+
                     if (evt.OldLayer != -1)
                     {
                         myGameObjects[evt.OldLayer].Remove(evt.Owner.getEntity());
