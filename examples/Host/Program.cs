@@ -2,14 +2,18 @@
 // Launcher into the scene, and runs frames of 1/60 s until Application.Quit() or the frame count it is given (600 by
 // default). "tween-editor" picks the tween editor's scene instead: the editor and a target with a material, and each further argument
 // is the label of a button clicked in its own frame. "level <n>" loads level n through the level loader after the first
-// frame, as the level-select map would; each further argument "x,y" is a mouse click at that screen point in its own frame.
+// frame, as the level-select map would. Each argument "x,y" is a mouse click at that screen point in its own frame. At the end
+// it shows the open windows and their texts.
 using System;
 using System.IO;
 using System.Linq;
 using ni.core;
 using ni.game.based;
+using ni.game.based.ui;
+using TMPro;
 using TweenEditor;
 using UnityEngine;
+using Object = UnityEngine.Object;
 
 var root = new DirectoryInfo(AppContext.BaseDirectory);
 while (!Directory.Exists(Path.Combine(root.FullName, "src", "Assets")))
@@ -22,7 +26,7 @@ Application.quitting += () => quit = true;
 
 bool tweenEditor = args.FirstOrDefault() == "tween-editor";
 bool level = args.FirstOrDefault() == "level";
-int frames = !tweenEditor && !level && args.Length > 0 ? int.Parse(args[0]) : 600;
+int frames = !tweenEditor && !level && args.Length > 0 && int.TryParse(args[0], out var count) ? count : 600;
 int frame = 0;
 if (tweenEditor)
 {
@@ -44,28 +48,26 @@ if (tweenEditor)
 else
 {
     new GameObject("Launcher").AddComponent<Launcher>();
-    if (level)
+    FrameLoop.RunFrame(1f / 60f);
+    frame++;
+    var loaded = level ? (EELevelObject)LevelObject.loadLevel(int.Parse(args[1]), typeof(EELevelObject)) : null;
+    foreach (var point in args.Where(arg => arg.Contains(',')).TakeWhile(arg => !quit))
     {
+        var xy = point.Split(',');
+        Input.QueueClick(new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0f));
         FrameLoop.RunFrame(1f / 60f);
         frame++;
-        var loaded = (EELevelObject)LevelObject.loadLevel(int.Parse(args[1]), typeof(EELevelObject));
-        foreach (var point in args.Skip(2))
-        {
-            var xy = point.Split(',');
-            Input.QueueClick(new Vector3(float.Parse(xy[0]), float.Parse(xy[1]), 0f));
-            FrameLoop.RunFrame(1f / 60f);
-            frame++;
-        }
-        for (; frame < frames && !quit; frame++)
-        {
-            FrameLoop.RunFrame(1f / 60f);
-        }
-        Console.WriteLine("Level " + loaded.getLevelNum() + ": " + string.Join(", ", Enumerable.Range(0, GameModeRules.layerCount()).Select(i => loaded.getEntities(i).Count + " entities on layer " + i))
-            + "; " + loaded.getTasksCount() + " task(s); spot graph of " + loaded.getSpotGraph().getNodesCount() + " spots; clock " + (GameClock.GetGameDeltaTime() > 0f ? "running" : "paused"));
     }
     for (; frame < frames && !quit; frame++)
     {
         FrameLoop.RunFrame(1f / 60f);
     }
+    if (loaded != null)
+    {
+        Console.WriteLine("Level " + loaded.getLevelNum() + ": " + string.Join(", ", Enumerable.Range(0, GameModeRules.layerCount()).Select(i => loaded.getEntities(i).Count + " entities on layer " + i))
+            + "; " + loaded.getTasksCount() + " task(s); spot graph of " + loaded.getSpotGraph().getNodesCount() + " spots; clock " + (GameClock.GetGameDeltaTime() > 0f ? "running" : "paused"));
+    }
+    Console.WriteLine("Windows: " + string.Join(", ", Object.FindObjectsOfType<UIWindowBase>().Select(window => window.name))
+        + "; texts: " + string.Join(" | ", Object.FindObjectsOfType<TextMeshPro>().Select(text => text.text).Where(text => text.Length > 0)));
 }
 Console.WriteLine("Ran " + frame + " frames, " + GameClock.GetTime().ToString("F1") + " s; on screen: " + string.Join(" | ", GUI.labels));

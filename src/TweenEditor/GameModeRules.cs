@@ -34,6 +34,9 @@ namespace TweenEditor
 
         public static Str getLevelFailedWindowAsset() => settings.getStr("levelFailedWindowAsset");
 
+        // each with its "name", and "story" when it keeps the best times
+        public static JsonSerializer.Array getGameplayModes() => settings.getArray("gameplayModes");
+
         public static string getSetting(string key) => settings.getString(key, null);
     }
 }

@@ -1,6 +1,7 @@
 using Game.Units;
 using Game.Work;
 using ni.animation.mesh;
+using ni.game.based;
 using ni.tween.ease;
 using UnityEngine;
 
@@ -35,6 +36,27 @@ namespace TweenEditor
                     holder.updateShader();
                 }
             }, false);
+        }
+
+        // a window grows into place
+        public static ITween createSimpleWindowTween(BaseObject window) => getScaleTweenUICamera(window.transform, 0.8f, 1f, false, 0.25f);
+
+        public static ITween getUIAlphaTween(MeshAnimatorObject target, bool loop, float from, float to, float duration)
+        {
+            return new FloatTween(duration, from, to, LinearEase.EaseNone, value => target.setAlpha((float)value), loop);
+        }
+
+        public static ITween getScaleTweenUICamera(Transform transform, float from, float to, bool loop, float duration)
+        {
+            return new FloatTween(duration, from, to, EaseFunctions.easeOut, value => transform.localScale = new Vector3(1f, 1f, 1f) * (float)value, loop);
+        }
+
+        // the animator plays its sequence once, or over and over, from now
+        public static ITween getMeshAnimatorTween(MeshAnimator animator, bool loop)
+        {
+            var tween = new FloatTween(animator.getSequenceDuration(animator.getCurrentSequenceName(false)), 0f, 1f, LinearEase.EaseNone, value => animator._update(), loop);
+            tween.Play();
+            return tween;
         }
 
         private static float easeOutElastic(float time, float start, float change, float duration)

@@ -7,21 +7,45 @@ using ni.core;
 using ni.game.based;
 using ni.game.gameresources.events;
 using ni.game.logic;
+using ni.game.logic.actions;
+using ni.controllers;
+using ni.ui;
+using taltedex.logic.actions;
+using taltedex.ui;
 using taltedex.ai;
 using TweenEditor;
 using UnityEngine;
 
 namespace taltedex
 {
-    // the game's start: once the services, the data, the AI, the systems and the player's profile; each frame the clock,
-    // the clicks, the directors, the systems and the tweens
+    // the game's start: once the services, the data, the AI, the systems, the player's profile and the main menu; each
+    // frame the screen size, the clock, the clicks, the directors, the systems and the tweens
     public class TaltedexBootManager : BaseBootManager
     {
         private static DataModel myDataModel;
 
         private EntitySystem[] mySystems;
+        private MainMenuWindow myMainMenu;
+        private int myScreenWidth = Screen.width;
+        private int myScreenHeight = Screen.height;
 
         public static DataModel getDataModel() => myDataModel;
+
+        // no fireworks are started in the scripts
+        public static void stopAndHideFireworks()
+        {
+        }
+
+        // the levels of the world's buildings, "<world>_<name>_LEVEL" each
+        public static int getSumOfBuildingLevels()
+        {
+            var sum = 0;
+            foreach (var descriptor in ErrorLog.descriptorsManager.getDescriptors())
+            {
+                sum += ErrorLog.persistentWorld.getStateInt(ErrorLog.getWorldId().String + "_" + descriptor.getName().String + "_LEVEL");
+            }
+            return sum;
+        }
 
         private void Awake()
         {
@@ -51,7 +75,16 @@ namespace taltedex
             ErrorLog.player.login(Environment.UserName);
             log("profile loaded: " + ErrorLog.player.getUserData());
 
+            ActionBase.registerAction(nameof(OpenFailedMenuAction), new OpenFailedMenuAction());
             listenEvents<ActionEvent>(onAction);
+            listenEvents<LevelPreLoadEvent>(evt => myMainMenu?.destroy());
+            openMainMenu();
+        }
+
+        private void openMainMenu()
+        {
+            myMainMenu = ErrorLog.windowMgr.openWindow<MainMenuWindow>(TaltedexStrings.str_MainMenuPath, WindowType.System, null, false);
+            log("main menu opened");
         }
 
         // the level's flow: REPLAY_LEVEL loads the current level again, GOTO_MAP leaves it
@@ -66,11 +99,18 @@ namespace taltedex
             {
                 LevelObject.unloadLevel();
                 GameClock.setPause(false);
+                openMainMenu();
             }
         }
 
         private void Update()
         {
+            if (Screen.width != myScreenWidth || Screen.height != myScreenHeight)
+            {
+                myScreenWidth = Screen.width;
+                myScreenHeight = Screen.height;
+                ErrorLog.Events.fireEvent(new ScreenSizeChangedEvent());
+            }
             ErrorLog.Update();
             float deltaTime = GameClock.GetGameDeltaTime();
             foreach (var system in mySystems)

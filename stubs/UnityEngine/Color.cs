@@ -18,6 +18,8 @@ namespace UnityEngine
 
         public static Color white => new Color(1f, 1f, 1f, 1f);
 
+        public static Color green => new Color(0f, 1f, 0f, 1f);
+
         public static Color operator -(Color x, Color y) => new Color(x.r - y.r, x.g - y.g, x.b - y.b, x.a - y.a);
     }
 }

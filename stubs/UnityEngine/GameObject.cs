@@ -24,6 +24,8 @@ namespace UnityEngine
 
         public bool activeSelf { get; private set; } = true;
 
+        public bool activeInHierarchy => activeSelf && (transform.parent == null || transform.parent.gameObject.activeInHierarchy);
+
         public void SetActive(bool value)
         {
             activeSelf = value;

@@ -1,4 +1,4 @@
-// Stands in for Unity's UnityEngine.Material: holds its shader and its colour and vector properties.
+// Stands in for Unity's UnityEngine.Material: holds its shader and its colour, vector and float properties.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -7,6 +7,7 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
         private readonly Dictionary<string, Vector4> vectors = new Dictionary<string, Vector4>();
+        private readonly Dictionary<string, float> floats = new Dictionary<string, float>();
 
         public Material(Shader shader)
         {
@@ -35,6 +36,11 @@ namespace UnityEngine
         public void SetVector(string name, Vector4 value)
         {
             vectors[name] = value;
+        }
+
+        public void SetFloat(string name, float value)
+        {
+            floats[name] = value;
         }
     }
 }

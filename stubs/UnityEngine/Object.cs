@@ -18,6 +18,23 @@ namespace UnityEngine
             }
         }
 
+        public static T[] FindObjectsOfType<T>() where T : Object
+        {
+            var found = new System.Collections.Generic.List<T>();
+            lock (GameObject.scene)
+            {
+                foreach (var gameObject in GameObject.scene)
+                {
+                    var component = gameObject.activeInHierarchy ? gameObject.GetComponent<T>() : null;
+                    if (component != null)
+                    {
+                        found.Add(component);
+                    }
+                }
+            }
+            return found.ToArray();
+        }
+
         // no scene is ever unloaded here, so every object already outlives its scene
         public static void DontDestroyOnLoad(Object target)
         {

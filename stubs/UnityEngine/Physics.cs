@@ -1,4 +1,4 @@
-// Stands in for Unity's UnityEngine.Physics: rays cast against the enabled SphereColliders of active GameObjects.
+// Stands in for Unity's UnityEngine.Physics: rays cast against the enabled SphereColliders of GameObjects active in the hierarchy.
 namespace UnityEngine
 {
     public static class Physics
@@ -16,7 +16,7 @@ namespace UnityEngine
             foreach (var gameObject in objects)
             {
                 var sphere = gameObject.GetComponent<SphereCollider>();
-                if (!gameObject.activeSelf || sphere == null || !sphere.enabled)
+                if (!gameObject.activeInHierarchy || sphere == null || !sphere.enabled)
                 {
                     continue;
                 }

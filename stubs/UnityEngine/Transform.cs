@@ -9,26 +9,34 @@ namespace UnityEngine
 
         public Transform parent { get; private set; }
 
+        // the child keeps where it stands in the world
         public void SetParent(Transform newParent)
         {
+            var stands = position;
             parent?.children.Remove(this);
             parent = newParent;
             newParent?.children.Add(this);
+            position = stands;
         }
 
-        public Vector3 position { get; set; }
+        public int childCount => children.Count;
 
-        public Vector3 localPosition
+        public Transform GetChild(int index) => children[index];
+
+        // a parent moves its children; it does not turn or scale them here
+        public Vector3 position
         {
-            get => parent == null ? position : position - parent.position;
-            set => position = parent == null ? value : parent.position + value;
+            get => parent == null ? localPosition : parent.position + localPosition;
+            set => localPosition = parent == null ? value : value - parent.position;
         }
+
+        public Vector3 localPosition { get; set; }
 
         public Quaternion rotation { get; set; } = Quaternion.identity;
 
         public Vector3 localScale { get; set; } = new Vector3(1f, 1f, 1f);
 
-        // a parent does not move its children here, so the local rotation is the rotation
+        // a parent does not turn its children here, so the local rotation is the rotation
         public Quaternion localRotation
         {
             get => rotation;

@@ -39,8 +39,10 @@ namespace Program.Tests
             public override void process(FeatureBase feature, Entity entity, SortedSets.ActionCallback complete)
             {
                 Seen.Add(entity.ToString());
-                base.process(feature, entity, complete);
+                complete?.Invoke();
             }
+
+            public override ActionBase createInstance() => new Record();
         }
 
         private static readonly Str Worker = Str.create("worker");

@@ -12,7 +12,6 @@ namespace taltedex.ui {
 	using ni.camera;
 	using ni.utils.math;
 	using ni.game.logic;
-	using ni.utils.file;
 	using ni.game.gameresources.events;
 	using ni.animation.mesh;
 	using System.Collections.Generic;

@@ -1,5 +1,4 @@
 namespace taltedex.ui {
-	using AudioSystem;
 	using UnityEngine;
 	using ni.controllers;
 	using System.Collections.Generic;
@@ -12,6 +11,7 @@ namespace taltedex.ui {
 	using ni.utils.calc;
 	using ni.game.based.text;
 	using TweenEditor;
+	using ni.tween.ease;
 	using Hashing;
 	using D;
 

@@ -52,6 +52,8 @@ namespace ni.animation.mesh
             setSequence(defaultSequence, SequenceSwitchType.Normal);
         }
 
+        public bool isAlive() => this != null;
+
         public string getName()
         {
             return name;

@@ -53,10 +53,45 @@ namespace ni.game.based
             gameObject.SetActive(active);
         }
 
-        public void addChild(BaseObject child, Vector3 localPos, bool worldPositionStays)
+        public void addChild(BaseObject child, Vector3 localPos = default, bool worldPositionStays = false)
         {
             child.transform.SetParent(transform);
             child.transform.position = worldPositionStays ? child.transform.position : transform.position + localPos;
+        }
+
+        // the first object of that name among the children, at any depth
+        public T getChildByName<T>(string name) where T : BaseObject
+        {
+            for (var i = 0; i < transform.childCount; i++)
+            {
+                var child = transform.GetChild(i);
+                var found = child.name == name ? child.GetComponent<T>() : null;
+                if ((found ??= child.GetComponent<BaseObject>()?.getChildByName<T>(name)) != null)
+                {
+                    return found;
+                }
+            }
+            return null;
+        }
+
+        // the children of that type, at any depth when recursive, until the callback returns false
+        public bool forEachChildren<T>(System.Func<BaseObject, bool> callback, bool recursive) where T : BaseObject
+        {
+            for (var i = 0; i < transform.childCount; i++)
+            {
+                var child = transform.GetChild(i);
+                var obj = child.GetComponent<T>();
+                if (obj != null && !callback(obj))
+                {
+                    return false;
+                }
+                var inner = child.GetComponent<BaseObject>();
+                if (recursive && inner != null && !inner.forEachChildren<T>(callback, true))
+                {
+                    return false;
+                }
+            }
+            return true;
         }
 
         public Entity getEntity() => myEntity;
@@ -96,7 +131,7 @@ namespace ni.game.based
         {
         }
 
-        protected void create()
+        protected internal void create()
         {
             myCreated = true;
             onCreated();

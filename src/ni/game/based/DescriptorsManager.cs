@@ -18,6 +18,8 @@ namespace ni.game.based
 
         public GameObjectDescriptor getDescriptor(Str name) => myDescriptors.getValue(name);
 
+        public ICollection<GameObjectDescriptor> getDescriptors() => myDescriptors.Values;
+
         public void resetCraftRecipes()
         {
             myCraftRecipes.Clear();

@@ -8,12 +8,15 @@ using ni.serialization;
 using ni.utils.str;
 using System.Collections.Generic;
 using taltedex;
+using taltedex.ui;
+using ni.ui;
 using TweenEditor;
 using UnityEngine;
 
 namespace ni.game.based
 {
-    // a level: its ground layer with the objects, its weather, the units of its file; one level is loaded at a time
+    // a level: its ground layer with the objects, its weather, the units of its file, and its window; one level is loaded
+    // at a time
     public class LevelObject : BaseObject
     {
         private static readonly Str levelsFolder = Str.create("Data/Levels");
@@ -44,6 +47,9 @@ namespace ni.game.based
             level.unSerialize(JsonSerializer.createFromTextFile(levelsFolder, levelNum.ToString(), false), false);
             EELevelObject.myWaitForFirstClick = true;
             level.onLoaded();
+            var ui = ErrorLog.windowMgr.openWindow<OlympicVillageUIWindow>(TaltedexStrings.str_OlympicVillageUIPath, WindowType.System, null, false);
+            ui.initialize();
+            level.addDestroyHandler(() => ui.destroy());
             ErrorLog.Events.fireEvent(new LevelLoadedEvent(level));
             ErrorLog.Events.fireEvent(new LevelSetActiveEvent(level, true));
             return level;

@@ -36,5 +36,6 @@ namespace ni.game.logic
         public static readonly Str str_autoproduction = Str.create("autoproduction");
         public static readonly Str str_effectsphere1rotate = Str.create("effectsphere1rotate");
         public static readonly Str str_idle0 = Str.create("idle0");
+        public static readonly Str str_IsTutorialActive = Str.create("IsTutorialActive");
     }
 }

@@ -2,11 +2,11 @@ using ni.utils.str;
 
 namespace ni.utils.calc
 {
-    public class Variable
+    public class Variable : CalcVarBase
     {
         private readonly Str myName;
 
-        private readonly float myValue;
+        private float myValue;
 
         public Variable(Str name, float value)
         {
@@ -17,5 +17,15 @@ namespace ni.utils.calc
         public Str getName() => myName;
 
         public float getValue() => myValue;
+
+        public void setValue(float value)
+        {
+            var oldValue = myValue;
+            myValue = value;
+            if (oldValue != value)
+            {
+                valueChanged(oldValue, value);
+            }
+        }
     }
 }

@@ -22,6 +22,11 @@ namespace ni.utils.math
             return float.TryParse(text, NumberStyles.Float, CultureInfo.InvariantCulture, out value);
         }
 
+        public static float roundXdigits(float value, int digits)
+        {
+            return (float)System.Math.Round(value, digits);
+        }
+
         public static bool zero(float value)
         {
             return System.Math.Abs(value) < 1E-05f;

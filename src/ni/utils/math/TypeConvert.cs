@@ -6,5 +6,10 @@ namespace ni.utils.math
         {
             return System.Convert.ToInt32(value);
         }
+
+        public static float asFloat(object value)
+        {
+            return System.Convert.ToSingle(value);
+        }
     }
 }

@@ -1,0 +1,8 @@
+using ni.events;
+
+namespace ni.controllers
+{
+    public class ScreenSizeChangedEvent : AbstractEvent
+    {
+    }
+}

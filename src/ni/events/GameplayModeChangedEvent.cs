@@ -1,0 +1,6 @@
+namespace ni.events
+{
+    public class GameplayModeChangedEvent : AbstractEvent
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace ni.game.based.text
+{
+    public enum NITextAlignmentOptions
+    {
+        Center
+    }
+}

@@ -1,0 +1,8 @@
+namespace ni.ui
+{
+    public enum WindowType
+    {
+        Popup,
+        System
+    }
+}

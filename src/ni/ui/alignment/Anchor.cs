@@ -1,0 +1,7 @@
+namespace ni.ui.alignment
+{
+    public enum Anchor
+    {
+        TOP
+    }
+}
