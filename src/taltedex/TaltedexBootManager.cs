@@ -3,25 +3,28 @@ using Affect;
 using Game.Units;
 using Game.Work;
 using ni.camera;
+using ni.controllers;
 using ni.core;
 using ni.game.based;
 using ni.game.gameresources.events;
 using ni.game.logic;
 using ni.game.logic.actions;
-using ni.controllers;
 using ni.ui;
+using taltedex.ai;
 using taltedex.logic.actions;
 using taltedex.ui;
-using taltedex.ai;
 using TweenEditor;
 using UnityEngine;
 
 namespace taltedex
 {
     // the game's start: once the services, the data, the AI, the systems, the player's profile and the main menu; each
-    // frame the screen size, the clock, the clicks, the directors, the systems and the tweens
+    // frame the camera and the windows follow a new screen size, then the clock, the clicks, the directors, the systems
+    // and the tweens
     public class TaltedexBootManager : BaseBootManager
     {
+        private const float cameraHalfHeight = 5.4f;
+
         private static DataModel myDataModel;
 
         private EntitySystem[] mySystems;
@@ -52,7 +55,7 @@ namespace taltedex
             var camera = new GameObject("Main Camera").AddComponent<Camera>();
             camera.transform.position = new Vector3(0f, 0f, -10f);
             camera.gameObject.AddComponent<ColorGrading>();
-            CameraUtils.adjustBetween_21x9_And_4x3(camera, 5.4f);
+            CameraUtils.adjustBetween_21x9_And_4x3(camera, cameraHalfHeight);
             ErrorLog.setMainCamera(camera);
             gameObject.AddComponent<BuildVersionStats>();
             log("services ready");
@@ -78,6 +81,7 @@ namespace taltedex
             ActionBase.registerAction(nameof(OpenFailedMenuAction), new OpenFailedMenuAction());
             listenEvents<ActionEvent>(onAction);
             listenEvents<LevelPreLoadEvent>(evt => myMainMenu?.destroy());
+            addDestroyHandler(() => myMainMenu?.destroy());
             openMainMenu();
         }
 
@@ -109,6 +113,7 @@ namespace taltedex
             {
                 myScreenWidth = Screen.width;
                 myScreenHeight = Screen.height;
+                CameraUtils.adjustBetween_21x9_And_4x3(ErrorLog.getMainCamera(), cameraHalfHeight);
                 ErrorLog.Events.fireEvent(new ScreenSizeChangedEvent());
             }
             ErrorLog.Update();

@@ -11,6 +11,7 @@ using ni.game.logic;
 using ni.tween.ease;
 using ni.utils.str;
 using taltedex;
+using taltedex.ui;
 using TweenEditor;
 using UnityEngine;
 using Xunit;
@@ -71,6 +72,7 @@ namespace Program.Tests
                 Assert.NotNull(Affect.Registry.Lookup(SystemStrings.str_idle));
                 Assert.True(profileLoaded && ErrorLog.player.isLoggedIn());
                 Assert.NotNull(ErrorLog.getMainCamera().GetComponent<ColorGrading>());
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<MainMenuWindow>());
 
                 float value = 0f;
                 var position = new Entity("crate").attach(new BehaviorTree.Composites.PositionComponent());
@@ -92,7 +94,9 @@ namespace Program.Tests
                 // a second start replaces the first boot manager
                 var second = new GameObject("Launcher").AddComponent<Launcher>();
                 Assert.True(bootManager == null);
+                Assert.Single(UnityEngine.Object.FindObjectsOfType<MainMenuWindow>());
                 UnityEngine.Object.Destroy(second.gameObject);
+                Assert.Empty(UnityEngine.Object.FindObjectsOfType<MainMenuWindow>());
             }
             finally
             {

@@ -77,7 +77,7 @@ namespace Program.Tests
 
         private static EELevelObject Load(Type type = null) => (EELevelObject)LevelObject.loadLevel(1, type ?? typeof(EELevelObject));
 
-        private static void Frames(int count, Func<bool> until = null)
+        internal static void Frames(int count, Func<bool> until = null)
         {
             for (var i = 0; i < count && (until == null || !until()); i++)
             {
@@ -86,7 +86,7 @@ namespace Program.Tests
         }
 
         // a click on the screen point where the main camera shows the world point
-        private static void Click(float x, float y)
+        internal static void Click(float x, float y)
         {
             var camera = ErrorLog.getMainCamera();
             var projection = camera.projectionMatrix;

@@ -5,11 +5,11 @@ using ni.events;
 using ni.game.logic;
 using ni.game.units;
 using ni.serialization;
+using ni.ui;
 using ni.utils.str;
 using System.Collections.Generic;
 using taltedex;
 using taltedex.ui;
-using ni.ui;
 using TweenEditor;
 using UnityEngine;
 
