@@ -1,6 +1,7 @@
 using System;
 using ni.animation.mesh;
 using ni.events;
+using ni.serialization;
 using TweenEditor;
 using UnityEngine;
 
@@ -26,7 +27,7 @@ namespace ni.ui
         }
 
         // "animator": the animator of Animators/<name> that the button plays
-        public override void unSerialize(ni.serialization.JsonSerializer data)
+        public override void unSerialize(JsonSerializer data)
         {
             base.unSerialize(data);
             var animator = data.getString("animator", null);

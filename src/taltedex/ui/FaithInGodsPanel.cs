@@ -1,21 +1,17 @@
-using ni.camera;
-using ni.game.based.text;
-using ni.ui;
-using UnityEngine;
+namespace taltedex.ui {
+	using UnityEngine;
+	using ni.ui;
+	using ni.camera;
+	using ni.game.based.text;
 
-namespace taltedex.ui
-{
-    // the level's faith in the gods, in the top right corner
-    public class FaithInGodsPanel : UIWindowBaseObject
-    {
-        public void setPosition()
-        {
-            transform.position = new Vector3(CameraUtils.getMaxX() - 1.5f, CameraUtils.getMaxY() - 0.6f, transform.position.z);
-        }
+	// the level's faith in the gods, in the top right corner
+	public class FaithInGodsPanel : UIWindowBaseObject {
+		public void setPosition() {
+			transform.position = new Vector3( CameraUtils.getMaxX() - 1.5f, CameraUtils.getMaxY() - 0.6f, transform.position.z );
+		}
 
-        public void setFaithInGodsValue(string value)
-        {
-            getChildByName<TextObjectTMP>("FaithValueText").setText(value);
-        }
-    }
+		public void setFaithInGodsValue( string value ) {
+			getChildByName<TextObjectTMP>( "FaithValueText" ).setText( value );
+		}
+	}
 }

@@ -1,13 +1,10 @@
-using ni.ui;
+namespace taltedex.ui {
+	using ni.ui;
 
-namespace taltedex.ui
-{
-    // the main menu's tooltip: one text
-    public class LobbyInfoPopup : InfoPopupBase
-    {
-        public void setTexts(string text)
-        {
-            myTitleHolder.Text.setText(text);
-        }
-    }
+	// the main menu's tooltip: one text
+	public class LobbyInfoPopup : InfoPopupBase {
+		public void setTexts( string text ) {
+			myTitleHolder.Text.setText( text );
+		}
+	}
 }
