@@ -29,6 +29,7 @@ namespace taltedex
 
         private EntitySystem[] mySystems;
         private MainMenuWindow myMainMenu;
+        private MapWindow myMap;
         private int myScreenWidth = Screen.width;
         private int myScreenHeight = Screen.height;
 
@@ -80,8 +81,8 @@ namespace taltedex
 
             ActionBase.registerAction(nameof(OpenFailedMenuAction), new OpenFailedMenuAction());
             listenEvents<ActionEvent>(onAction);
-            listenEvents<LevelPreLoadEvent>(evt => myMainMenu?.destroy());
-            addDestroyHandler(() => myMainMenu?.destroy());
+            listenEvents<LevelPreLoadEvent>(evt => closeWindows());
+            addDestroyHandler(closeWindows);
             openMainMenu();
         }
 
@@ -91,7 +92,14 @@ namespace taltedex
             log("main menu opened");
         }
 
-        // the level's flow: REPLAY_LEVEL loads the current level again, GOTO_MAP leaves it
+        private void closeWindows()
+        {
+            myMainMenu?.destroy();
+            myMap?.destroy();
+        }
+
+        // the game's flow: REPLAY_LEVEL loads the current level again, GOTO_MAP leaves it for the map, the main menu's
+        // play goes to the map and the map's back to the main menu
         private void onAction(ActionEvent evt)
         {
             var level = LevelObject.getLevelObject();
@@ -99,10 +107,17 @@ namespace taltedex
             {
                 LevelObject.loadLevel(level.getLevelNum(), level.GetType());
             }
-            else if (evt.name == "GOTO_MAP")
+            else if (evt.name == "GOTO_MAP" || evt.name == "GOTO_MAP_FROM_LOBBY" || evt.name == "GOTO_EXTRA_MAP_FROM_LOBBY")
             {
                 LevelObject.unloadLevel();
                 GameClock.setPause(false);
+                closeWindows();
+                myMap = ErrorLog.windowMgr.openWindow<MapWindow>(TaltedexStrings.str_MapPath, WindowType.System, null, false);
+                log("map opened");
+            }
+            else if (evt.name == "GOTO_LOBBY")
+            {
+                closeWindows();
                 openMainMenu();
             }
         }

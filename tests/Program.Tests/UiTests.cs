@@ -102,6 +102,10 @@ namespace Program.Tests
                 Assert.Equal(("expert", "Expert"), (Mode(), Text(menu, "GameplayModeText")));
                 Click(4f, -4f);
                 Assert.Equal("expert", Mode());
+
+                // a locked mode button has no tooltip
+                Frames(30);
+                Assert.True(Tooltip() == null);
             }
             finally
             {
@@ -110,7 +114,7 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void MainMenuShowsTooltipsAndPlayDisablesItsButtonsUntilTheProfileLoads()
+        public void MainMenuShowsTooltipsAndGreetsThePlayerWhoSignsIn()
         {
             Click(0f, -2.2f);
             Frames(10);
@@ -126,15 +130,44 @@ namespace Program.Tests
             Frames(20);
             Assert.True(Tooltip() == null);
 
-            Click(0f, 1.5f);
-            Assert.False(LogicHelper.isExtraMode());
-            Click(3f, -2.2f);
-            Assert.Equal("newbie", Mode());
-
             ErrorLog.player.login("ann");
             Assert.Equal("Hello, <color=#16CDEA>ann", Text(Window<MainMenuWindow>(), "UserName"));
             Click(3f, -2.2f);
             Assert.Equal("expert", Mode());
+        }
+
+        private static string PopupTexts(MapInfoPopup popup = null) => string.Join("/", new[] { "myTitleHolder", "myDescriptorHolder", "myBestTime" }.Select(name => Holder(popup ?? Object.FindObjectsOfType<MapInfoPopup>().Single(), name)));
+
+        [Fact]
+        public void PlayOpensTheMapWhoseLevelsTellTheirTextsAndLoadWhenOpenAndBackGoesToTheMainMenu()
+        {
+            ErrorLog.persistentWorld.setState("newbie_PLAY_TIMES_LEVEL_1", 2);
+            ErrorLog.persistentWorld.setState("newbie_BEST_TIME_LEVEL_1", 65000);
+            Click(0f, 1.5f);
+            Assert.Equal(new[] { "GOTO_MAP_FROM_LOBBY" }, actions);
+            Assert.Null(Window<MainMenuWindow>());
+            Window<MapWindow>().getChildByName<NIButtonMesh>("LevelButton1").hover(true);
+            Frames(10);
+            Assert.Equal("Level " + EELevelObject.getLevelTitle(1) + "/Played 2 times/Best time: 01:05", PopupTexts());
+
+            // a locked level tells it and loads nothing
+            Click(-4.5f, 2f);
+            Frames(10);
+            Assert.Equal("Level " + EELevelObject.getLevelTitle(2) + "//", PopupTexts());
+            Assert.Null(LevelObject.getLevelObject());
+
+            Click(-8.5f, -4.6f);
+            Assert.Null(Window<MapWindow>());
+            Click(0f, 1.5f);
+            Click(-7.5f, 2f);
+            Assert.Equal(1, LevelObject.getLevelObject().getLevelNum());
+            Assert.Null(Window<MapWindow>());
+            Assert.NotNull(Window<OlympicVillageUIWindow>());
+
+            // the level's map button
+            Click(-8.5f, -4.6f);
+            Assert.Null(LevelObject.getLevelObject());
+            Assert.NotNull(Window<MapWindow>());
         }
 
         [Fact]
@@ -162,6 +195,9 @@ namespace Program.Tests
             Click(0f, -0.5f);
             Assert.Equal(new[] { "GOTO_EXTRA_MAP_FROM_LOBBY" }, actions);
             Assert.True(LogicHelper.isExtraMode());
+            Window<MapWindow>().getChildByName<NIButtonMesh>("LevelButton1").hover(true);
+            Frames(10);
+            Assert.Equal("Level " + EELevelObject.getLevelTitle(GameModeRules.getMainGameLevelsCount() + 1) + "/Played 0 times/Best time: 00:00", PopupTexts());
 
             // shown once
             ErrorLog.setGameplayMode(TaltedexStrings.str_newbie, true);
@@ -254,25 +290,18 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void MapInfoPopupTellsTheLevelsPlaysAndBestTimeAndWaitsForTheTutorial()
+        public void MapInfoPopupTellsNoBestTimeOutOfStoryModesTakesFreeTextsAndWaitsForTheTutorial()
         {
-            ErrorLog.persistentWorld.setState("newbie_PLAY_TIMES_LEVEL_1", 2);
-            ErrorLog.persistentWorld.setState("newbie_BEST_TIME_LEVEL_1", 65000);
             var popup = BaseObject.createObject<MapInfoPopup>();
             popup.initialize(PopupDefaults.getShowTimeout(), PopupDefaults.getHideTimeout(), 0.25f);
             try
             {
-                Func<string> texts = () => string.Join("/", new[] { "myTitleHolder", "myDescriptorHolder", "myBestTime" }.Select(name => Holder(popup, name)));
-                popup.setTexts(1);
-                Assert.Equal("Level " + EELevelObject.getLevelTitle(1) + "/Played 2 times/Best time: 01:05", texts());
-                popup.setTexts(2);
-                Assert.Equal("Level " + EELevelObject.getLevelTitle(2) + "//", texts());
                 ErrorLog.setGameplayMode(TaltedexStrings.str_relax, false);
                 ErrorLog.persistentWorld.setState("relax_PLAY_TIMES_LEVEL_1", 1);
                 popup.setTexts(1);
-                Assert.Equal("Level " + EELevelObject.getLevelTitle(1) + "/Played 1 times/", texts());
+                Assert.Equal("Level " + EELevelObject.getLevelTitle(1) + "/Played 1 times/", PopupTexts(popup));
                 popup.setTexts("Title", "First");
-                Assert.Equal("Title/First/", texts());
+                Assert.Equal("Title/First/", PopupTexts(popup));
 
                 var tutorial = ErrorLog.logicManager.getVariable(SystemStrings.str_IsTutorialActive);
                 tutorial.setValue(1f);
@@ -323,9 +352,9 @@ namespace Program.Tests
             Assert.Equal(2, ErrorLog.persistentWorld.getStateInt("newbie_PLAY_TIMES_LEVEL_1"));
             Assert.Contains("\"newbie_WAS_LAST_PLAYED_EXTRA_LEVEL_COMPLETED\": false", Saved());
             Click(1.5f, -1f);
-            Assert.Equal(new[] { "REPLAY_LEVEL", "mainMenuWindowCreated", "GOTO_MAP" }, actions);
+            Assert.Equal(new[] { "REPLAY_LEVEL", "GOTO_MAP" }, actions);
             Assert.Null(LevelObject.getLevelObject());
-            Assert.NotNull(Window<MainMenuWindow>());
+            Assert.NotNull(Window<MapWindow>());
             Frames(1);
             Assert.True(GameClock.GetGameDeltaTime() > 0f);
         }

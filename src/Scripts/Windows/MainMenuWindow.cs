@@ -193,6 +193,8 @@ namespace taltedex.ui {
 					LogicHelper.setExtraMode( false );
 
 					setAllButtonsEnabled( false );
+
+					ErrorLog.eventBus.fireEvent( new ActionEvent( "GOTO_MAP_FROM_LOBBY" ) );
 				} );
 
 				ActionCallback onHoverEnter = () => {
@@ -404,7 +406,7 @@ namespace taltedex.ui {
 
 		private void lockAllPlayModeButtons() {
 			for ( int i = 0; i < myPlayModeButtonList.Count; i++ ) {
-				myPlayModeButtonList[ i ].removeOnHoverEnterDelegate( myHoverEnterDelegateList[ i ] );
+				myPlayModeButtonList[ i ].removeOnHoverEnterDelegate( myHoverEnterDelegateList[ myHoverEnterDelegateList.Count - myPlayModeButtonList.Count + i ] );
 				myPlayModeButtonList[ i ].setEnabled( false );
 			}
 		}

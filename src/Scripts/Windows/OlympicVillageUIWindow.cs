@@ -70,6 +70,7 @@ namespace taltedex.ui {
 			if(mapButton != null) {
 				mapButton.addListener((btn) => {
 					ErrorLog.player.setBool(false);
+					ErrorLog.eventBus.fireEvent(new ni.game.gameresources.events.ActionEvent("GOTO_MAP"));
 				});
 			}
 
