@@ -36,7 +36,15 @@ if (tweenEditor)
     foreach (var label in args.Skip(1))
     {
         FrameLoop.RunFrame(1f / 60f);
-        GUILayout.QueueClick(label);
+        var typed = label.Split('=', 2);
+        if (typed.Length == 2)
+        {
+            GUILayout.QueueText(typed[0] + ": ", typed[1]);
+        }
+        else
+        {
+            GUILayout.QueueClick(label);
+        }
         frame++;
     }
     for (; frame < frames; frame++)

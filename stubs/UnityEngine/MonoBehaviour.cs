@@ -1,4 +1,5 @@
-// Stands in for Unity's UnityEngine.MonoBehaviour: a script component; its messages (Awake, Start, Update, OnGUI, OnDestroy) are called by reflection, as Unity does.
+// Stands in for Unity's UnityEngine.MonoBehaviour: a script component; its messages (Awake, Start, Update, OnGUI, OnDestroy) are called by reflection, as Unity does,
+// and an exception thrown by one is logged and the frame goes on.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -37,7 +38,14 @@ namespace UnityEngine
                 var method = type.GetMethod(message, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly, Type.EmptyTypes);
                 if (method != null)
                 {
-                    method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+                    try
+                    {
+                        method.Invoke(this, BindingFlags.DoNotWrapExceptions, null, null, null);
+                    }
+                    catch (Exception exception)
+                    {
+                        Debug.LogError(exception);
+                    }
                     return;
                 }
             }

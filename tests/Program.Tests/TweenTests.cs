@@ -247,6 +247,7 @@ namespace Program.Tests
                 }
 
                 Run(1);
+                Click("Load File");
                 Click("scale", "set X scale");
                 Click("play current tween");
                 Run(4);
@@ -255,17 +256,19 @@ namespace Program.Tests
                 Run(4);
                 Assert.Equal(1f, target.localScale.x);
 
+                GUILayout.QueueText("Name: ", "Hop");
+                GUILayout.QueueText("endValue: ", "30");
                 Click("Save Tween");
-                string file = Path.Combine(root, "Assets", "Resources", "Tweens", "Test.txt");
+                string file = Path.Combine(root, "Assets", "Resources", "Tweens", "Hop.txt");
                 Assert.Contains("Game.Units.ScaleXSetter", File.ReadAllText(file));
                 Click("PribeRex");
                 Click("easeInQuadratic");
                 Run(4);
-                Assert.Equal(-5f, target.localScale.x);
+                Assert.Equal(0f, target.localScale.x);
                 Click("Load File");
                 Click("play current tween");
                 Run(4);
-                Assert.Equal(0f, target.localScale.x);
+                Assert.Equal(10f, target.localScale.x);
 
                 Click("add current to chain");
                 Click("load name to chain");
@@ -274,7 +277,7 @@ namespace Program.Tests
                 Click("Load File");
                 Click("play chain");
                 Run(12);
-                Assert.Equal(0f, target.localScale.x);
+                Assert.Equal(10f, target.localScale.x);
                 Run(4);
                 Assert.Equal(1f, target.localScale.x);
                 Assert.Contains("TweenChain", File.ReadAllText(file));
