@@ -12,7 +12,10 @@ namespace Schema {
         if(stream.CanSeek) {
           stream.Position = 0;
         }
-        return stream;
+        MemoryStream copy = new MemoryStream();
+        stream.CopyTo(copy);
+        copy.Position = 0;
+        return copy;
       }
    }
 }

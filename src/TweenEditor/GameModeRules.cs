@@ -12,7 +12,7 @@ namespace TweenEditor
 
         public static Str getBootManagerClassName() => settings.getStr("bootManagerClassName");
 
-        public static bool sendErrors() => settings.getBool("sendErrors");
+        public static bool sendErrors() => settings != null && settings.getBool("sendErrors");
 
         public static bool isStandalone() => settings.getBool("standalone");
 

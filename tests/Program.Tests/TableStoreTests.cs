@@ -97,14 +97,16 @@ namespace Program.Tests
             Assert.Equal(0, apple.GetInt("Id"));
             Assert.Equal(new DateTime(2020, 1, 1), apple.GetDate("made"));
             Assert.Equal(new byte[] { 1, 2, 3 }, ((MemoryStream)CopyOf(apple.GetStream("photo"))).ToArray());
+            Assert.Equal(new byte[] { 1, 2, 3 }, ((MemoryStream)CopyOf(apple.GetStream("photo"))).ToArray());
             Assert.Null(((IStorage)table.GetAll()[1]).GetValue("photo"));
 
             apple.SetValue("price", 5.0);
             Assert.Equal(5.0, apple.GetDouble("price"));
             apple.Revert();
             Assert.Equal(1.0, apple.GetDouble("price"));
-            apple.SetValue("price", 7.0);
+            apple.SetValue("price", 7);
             apple.Save();
+            Assert.Equal(7.0, apple.GetDouble("price"));
             Assert.Equal(new[] { 0 }, Ids(table.SearchByColumns("name", "apple", "price", 7.0)));
             db.Close();
 
@@ -125,7 +127,10 @@ namespace Program.Tests
         private static Stream CopyOf(Stream stream)
         {
             var copy = new MemoryStream();
-            stream.CopyTo(copy);
+            using (stream)
+            {
+                stream.CopyTo(copy);
+            }
             return copy;
         }
 
@@ -172,6 +177,7 @@ namespace Program.Tests
             TableSchema items = db.Store.GetTable("items");
             Store(table, "apple", 1);
             Store(table, "pear", 2);
+            IStorage pear = table.FindFirst("name", "pear");
 
             items.DropIndex("name");
             Assert.False(items.IsIndexed("name"));
@@ -180,17 +186,21 @@ namespace Program.Tests
             Assert.False(items.HasPairIndex("name", "price"));
             Assert.Equal(new[] { 1 }, Ids(table.SearchByColumns("name", "pear", "price", 2)));
             items.RemoveColumn("alias");
+            Assert.Null(pear.GetValue("alias"));
+            Assert.Empty(Ids(table.SearchColumn("alias", "pear", ComparisonOperator.Equal, MatchMode.Exact)));
             Store(table, "plum", 3);
             Assert.Null(table.FindFirst("name", "plum").GetValue("alias"));
             Assert.Equal(3, items.NextId());
             items.ResetNextId();
             Assert.Equal(0, items.NextId());
             db.Close();
+            Assert.DoesNotContain("alias", File.ReadAllText(Path.Combine(this.folder, "shop.items")));
 
             db = this.Open();
             items = db.Store.GetTable("items");
             Assert.False(items.IsIndexed("name"));
             Assert.False(items.HasPairIndex("name", "price"));
+            Assert.Equal(1, items.NextId());
             table = db.GetTarget("items");
             Assert.Null(table.FindFirst("name", "apple").GetValue("alias"));
             db.Close();
@@ -208,6 +218,7 @@ namespace Program.Tests
             Assert.Throws<ColumnMissingException>(() => items.AddPairIndex("name", "colour"));
             Assert.Throws<ColumnMissingException>(() => table.SetColumnValue("colour", 1));
             Assert.Throws<ColumnMissingException>(() => table.SearchColumn("colour", 1, ComparisonOperator.Equal, MatchMode.Exact));
+            Assert.Throws<ColumnMissingException>(() => table.SearchByColumns("colour", 1, "name", "pear"));
             Assert.Throws<IndexMissingException>(() => items.DropIndex("price"));
             Assert.Throws<ColumnInUseException>(() => items.RemoveColumn("name"));
             Assert.Throws<ColumnInUseException>(() => items.AddPairIndex("name", "price"));

@@ -9,7 +9,8 @@ namespace Game.Work {
       public void Save() {
         if(changed) {
           table.SaveRow(rowId, changedValues);
-          values = changedValues;
+          values = new Affect.ValueMap<string, object>();
+          table.LoadRow(rowId, values);
           changed = false;
         }
       }

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 
 namespace Game.Work {
    internal partial class TableStore {
@@ -46,6 +47,9 @@ namespace Game.Work {
         writer.BaseStream.SetLength(0);
         writer.Seek(0, SeekOrigin.Begin);
         foreach(KeyValuePair<int, Dictionary<string, object>> row in this.Rows) {
+          foreach(string column in row.Value.Keys.Where(this.IsRemoved).ToList()) {
+            row.Value.Remove(column);
+          }
           writer.Write(row.Key);
           writer.Write(row.Value.Count);
           foreach(KeyValuePair<string, object> value in row.Value) {
@@ -129,7 +133,15 @@ namespace Game.Work {
         return indexes;
       }
 
+      internal bool IsRemoved(string column) {
+        Schema.Column found = (Schema.Column)columns.Get(column);
+        return found != null && found.IsRemoved();
+      }
+
       internal void Select(Affect.IdSet ids, string column, Func<object, bool> test) {
+        if(this.IsRemoved(column)) {
+          return;
+        }
         foreach(KeyValuePair<int, Dictionary<string, object>> row in this.Rows) {
           row.Value.TryGetValue(column, out object value);
           if(test(value)) {

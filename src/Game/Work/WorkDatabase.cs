@@ -43,6 +43,7 @@ namespace Game.Work {
       Schema.ITableHost Schema.IDatabase.GetTable(string name, Schema.TableSchema schema) {
         if(!tables.Contains(name)) {
           tables.Add(name, new TableStore(this, schema));
+          ((TableStore)tables[name]).SaveIndexes();
         }
         return (TableStore)tables[name];
       }

@@ -21,6 +21,9 @@ namespace Game.Work {
 
       public object GetValue(string column) {
          object value;
+         if(table.IsRemoved(column)) {
+            return null;
+         }
          if(changed) {
             value = changedValues.Get(column);
          } else {
