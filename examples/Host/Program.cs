@@ -2,11 +2,15 @@
 // Launcher into the scene, and runs frames of 1/60 s until Application.Quit() or the frame count it is given (600 by
 // default). "tween-editor" picks the tween editor's scene instead: the editor and a target with a material, and each further argument
 // is the label of a button clicked in its own frame. "level <n>" loads level n through the level loader after the first
-// frame, as the level-select map would. Each argument "x,y" is a mouse click at that screen point in its own frame. At the end
-// it shows the open windows and their texts.
+// frame, as the level-select map would (a last number is the frame count), and ends with its workers. Each argument
+// "x,y" is a mouse click at that screen point in its own frame. At the end it shows the open windows and their texts.
 using System;
 using System.IO;
 using System.Linq;
+using BehaviorTree.Composites;
+using Game.Units;
+using Game.Work;
+using ni.animation.mesh;
 using ni.core;
 using ni.game.based;
 using ni.game.based.ui;
@@ -51,6 +55,10 @@ else
     FrameLoop.RunFrame(1f / 60f);
     frame++;
     var loaded = level ? (EELevelObject)LevelObject.loadLevel(int.Parse(args[1]), typeof(EELevelObject)) : null;
+    if (level && args.Length > 2 && int.TryParse(args[^1], out var levelFrames))
+    {
+        frames = levelFrames;
+    }
     foreach (var point in args.Where(arg => arg.Contains(',')).TakeWhile(arg => !quit))
     {
         var xy = point.Split(',');
@@ -66,6 +74,17 @@ else
     {
         Console.WriteLine("Level " + loaded.getLevelNum() + ": " + string.Join(", ", Enumerable.Range(0, GameModeRules.layerCount()).Select(i => loaded.getEntities(i).Count + " entities on layer " + i))
             + "; " + loaded.getTasksCount() + " task(s); spot graph of " + loaded.getSpotGraph().getNodesCount() + " spots; clock " + (GameClock.GetGameDeltaTime() > 0f ? "running" : "paused"));
+        Console.WriteLine("Workers: " + string.Join("; ", Object.FindObjectsOfType<MeshAnimator>().Select(animator => animator.getEntity())
+            .Where(entity => entity?.getComponent<WorkerComponent>(WorkerComponent.WorkerComponentTypeId) != null).Select(worker =>
+        {
+            var position = worker.getComponent<PositionComponent>(PositionComponent.PositionComponentTypeId);
+            var work = worker.getComponent<WorkerComponent>(WorkerComponent.WorkerComponentTypeId).CurrentWork;
+            var bar = work == null ? null : UnitWorkNode.GetProgressBar(work.myEntity.getComponent<Blackboard>(Blackboard.BlackboardTypeId));
+            return worker + " at " + position.X.ToString("F1") + "," + position.Y.ToString("F1") + ", "
+                + (worker.getComponent<PathFollowComponent>(PathFollowComponent.PathFollowComponentTypeId).IsFollowing ? "walking" : "standing")
+                + ", playing " + worker.getComponent<MeshComponent>(MeshComponent.MeshComponentTypeId).MeshAnimator.getCurrentSequenceName(false)
+                + (work == null ? ", no work" : ", work at " + work.myEntity + (bar == null ? "" : " " + (bar.getValue() * 100f).ToString("F0") + "% done"));
+        })));
     }
     Console.WriteLine("Windows: " + string.Join(", ", Object.FindObjectsOfType<UIWindowBase>().Select(window => window.name))
         + "; texts: " + string.Join(" | ", Object.FindObjectsOfType<TextMeshPro>().Select(text => text.text).Where(text => text.Length > 0)));

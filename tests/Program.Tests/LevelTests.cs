@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Affect;
 using BehaviorTree.Composites;
 using Game.Units;
@@ -119,7 +120,7 @@ namespace Program.Tests
             var blocked = (ArrayList<SpotNode>)Named(Sawmill).get<Blackboard>(Blackboard.BlackboardTypeId).Variables.Get(SystemStrings.str_blockedSpot);
             Assert.Equal(2f, blocked.get(0).x);
             Assert.Contains(Named(Sawmill), blocked.get(0).getBlockers());
-            Assert.Same(Named(WorkerBase), level.getSpotGraph().getNode(0).getValue().myEntity);
+            Assert.Same(Named(WorkerBase), level.getSpotGraph().getNode(0).getValue().myBoundEntity);
             Assert.NotNull(GameObject.Find("Technical Layer"));
             Assert.Equal(3, Entity.live.Count);
 
@@ -195,12 +196,17 @@ namespace Program.Tests
             Assert.Equal(0, workerBase.get<LayerComponent>(LayerComponent.LayerTypeId).GetLayerNumber());
             level.removeEntity(workerBase);
             Assert.Equal("sawmill", Names(level.getEntities(0)));
+            level.buildGraph();
+            Assert.Equal(6, level.getSpotGraph().getNodesCount());
 
             // a unit moving on its own changes lists through the layer event
             sawmill.get<LayerComponent>(LayerComponent.LayerTypeId).SetLayerNumber(1);
             Assert.Empty(level.getEntities(0));
             Assert.Equal("sawmill", Names(level.getEntities(1)));
 
+            var animator = sawmill.get<MeshAnimatorComponent>(MeshAnimatorComponent.type).getMeshAnimator();
+            animator.setCameraIndex(3);
+            animator.setCurrentSequenceFPS(24);
             var saved = new JsonSerializer();
             level.serialize(saved);
             var objects = saved.getArray("layers").getItem(1).getArray("objects");
@@ -214,6 +220,8 @@ namespace Program.Tests
             try
             {
                 reloaded.unSerialize(saved, false);
+                animator = reloaded.getEntities(1)[0].get<MeshAnimatorComponent>(MeshAnimatorComponent.type).getMeshAnimator();
+                Assert.Equal((3, 24f), (animator.getCameraIndex(), animator.getCurrentSequenceFPS()));
                 var again = new JsonSerializer();
                 reloaded.serialize(again);
                 Assert.Equal(saved.serialize(), again.serialize());
@@ -225,13 +233,44 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void InEditorModeSpotsAreEntitiesWithoutAnUpdateAndTheLevelSavesTheirTypes()
+        {
+            var settings = typeof(GameModeRules).GetField("mySettings", BindingFlags.NonPublic | BindingFlags.Static);
+            var editor = JsonSerializer.createFromTextFile(Str.create("Config/GameModeRules"), false);
+            editor.add("standalone", false);
+            settings.SetValue(null, editor);
+            try
+            {
+                var level = Load();
+                Frames(1);
+                new MeshUpdateSystem().update(1f / 60f);
+                var saved = new JsonSerializer();
+                level.serialize(saved);
+                var objects = saved.getArray("layers").getItem(0).getArray("objects");
+                Assert.Equal("spot 0,spot 0,spot 1", string.Join(",", Enumerable.Range(0, 3).Select(i => objects.getItem(i).getString("type", null) + " " + objects.getItem(i).getInt("t", -1))));
+                level.removeEntity(level.getEntities(0)[0]);
+                level.buildGraph();
+                Assert.Equal(5, level.getSpotGraph().getNodesCount());
+            }
+            finally
+            {
+                settings.SetValue(null, null);
+            }
+        }
+
+        [Fact]
         public void LevelTasksComeFromTheirTriggersAndWeatherTriggersStopTheWeather()
         {
             var level = Load();
             Frames(1);
             Assert.Equal(1, level.getTasksCount());
-            Assert.True(level.getTask(0).isComplete());
+            Assert.False(level.getTask(0).isComplete());
             Assert.Equal(0, level.getTaskIndex(level.getTask(0)));
+            var fired = new List<string>();
+            listeners.Add(ErrorLog.Events.registerListener<TriggerEvent>(e => fired.Add(e.TRIGGER_ACTION)));
+            ErrorLog.logicManager.getVariable(Str.create("planksMade")).setValue(1f);
+            Assert.Equal(new[] { "levelTask.planks" }, fired);
+            Assert.True(level.getTask(0).isComplete());
             Assert.NotNull(GameObject.Find("Weather rain"));
             Assert.NotNull(GameObject.Find("Lightning"));
 
@@ -279,7 +318,7 @@ namespace Program.Tests
             EntityHelper.addEntityWithLabel(label, unboosted);
             Assert.Null(unboosted.get<ClickControllerComponent>(ClickControllerComponent.type).getTween(label));
 
-            level.myWorkerBase = Named(WorkerBase);
+            Assert.Same(Named(WorkerBase), level.myWorkerBase);
             level.Blink();
             Frames(20);
             var selector = GameObject.Find("effectsphere1rotate");
@@ -295,8 +334,9 @@ namespace Program.Tests
                 alphas.Add(material.GetColor("_Color").a);
                 return false;
             });
-            // it fades in, stays 2 s, fades out and blinks again
-            Assert.True(alphas[0] < 0.1f && alphas.Skip(50).Take(120).Min() > 0.99f && alphas[230] < 0.01f && alphas[295] > 0.99f);
+            // it fades in, stays 2 s, fades out and goes
+            Assert.True(alphas[0] < 0.1f && alphas.Skip(50).Take(120).Min() > 0.99f && alphas[230] < 0.01f);
+            Assert.Null(GameObject.Find("effectsphere1rotate"));
         }
 
         [Fact]
@@ -314,13 +354,11 @@ namespace Program.Tests
             Click(-3f, 3f);
             var worker = Entity.live.Find(e => e.ToString() == "worker1");
             var position = worker.getComponent<PositionComponent>(PositionComponent.PositionComponentTypeId);
-            var sawmill = Named(Sawmill);
-            var work = (ActorWorkFeature)sawmill.get<CustomFeaturesComponent>(CustomFeaturesComponent.type).features.getFeature(Str.create("work"));
             var log = new List<string>();
             listeners.Add(ErrorLog.Events.registerListener<StartWorkOnItemEvent>(e => log.Add("start " + position.X.ToString("F1"))));
             listeners.Add(ErrorLog.Events.registerListener<FinishWorkOnItemEvent>(e => log.Add("finish")));
 
-            ErrorLog.Events.fireEvent(new AddEntityToQueueEvent(sawmill, work));
+            Click(2f, 0f);
             Frames(1000, () => log.Count == 2);
             Assert.Equal(new[] { "start 2.0", "finish" }, log);
             Frames(1000, () => position.X == 0f);

@@ -14,6 +14,12 @@ namespace Game.Units
             myMeshAnimator = animator;
         }
 
+        public override void serialize(ni.serialization.JsonSerializer serializer)
+        {
+            serializer.add("fps", (int)myMeshAnimator.getCurrentSequenceFPS());
+            serializer.add("camera", myMeshAnimator.getCameraIndex());
+        }
+
         public override void Reset()
         {
             myMeshAnimator = null;

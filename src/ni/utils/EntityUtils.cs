@@ -4,6 +4,7 @@ using Game.Units;
 using Game.Work;
 using ni.game.logic;
 using ni.game.logic.features;
+using ni.game.spots;
 using ni.serialization;
 using ni.utils.str;
 using UnityEngine;
@@ -60,7 +61,7 @@ namespace ni.utils
             entity.attach(new GraphicComponent());
             if (entity.get<UpdaterComponent>(UpdaterComponent.type) == null)
             {
-                entity.attach(new UpdaterComponent()).setUpdate(entity.attach(new UpdateComponent()));
+                entity.attach(new UpdaterComponent()).setUpdate(entity.attach(new UpdateComponent { IsEnabled = false }));
             }
             entity.attach(new Named()).myEntity = entity;
             entity.attach(new LayerComponent());
@@ -77,6 +78,10 @@ namespace ni.utils
             if (animator != null)
             {
                 serializer.add("sequenceName", animator.getCurrentSequenceName(false));
+            }
+            else
+            {
+                serializer.add("t", SpotManager.getSpot(entity).type);
             }
             var graphic = entity.get<GraphicComponent>(GraphicComponent.type);
             serializer.add("x", graphic.myPositionX);

@@ -102,8 +102,10 @@ namespace ni.game.based
             for (var i = 0; myUnits != null && i < myUnits.size(); i++)
             {
                 var unit = myUnits.getItem(i);
+                var workerBase = Named.getNamedObject(unit.getStr("base"));
                 var worker = UnitsManager.createWorker(unit.getString("name", "worker"), unit.getStr("role"), unit.getString("animator", null),
-                    Named.getNamedObject(unit.getStr("base")), unit.getString("dot", null), unit.getFloat("speed", 0f));
+                    workerBase, unit.getString("dot", null), unit.getFloat("speed", 0f));
+                (this as EELevelObject)?.myWorkerBase = workerBase;
                 GridgroundLayer.addChild(worker.getComponent<PositionComponent>(PositionComponent.PositionComponentTypeId).GetOwner(), Vector3.zero, true);
             }
 

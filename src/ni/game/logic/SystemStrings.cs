@@ -26,6 +26,7 @@ namespace ni.game.logic
         public static readonly Str str_pathFollowing = Str.create("pathFollowing");
         public static readonly Str str_actionsAtPlace = Str.create("actionsAtPlace");
         public static readonly Str str_click = Str.create("click");
+        public static readonly Str str_work = Str.create("work");
         public static readonly Str str_blocker = Str.create("blocker");
         public static readonly Str str_blockedSpot = Str.create("blockedSpot");
         public static readonly Str str_spot = Str.create("spot");

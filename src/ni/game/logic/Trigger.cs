@@ -2,6 +2,7 @@ using ni.serialization;
 using ni.utils.calc;
 using ni.utils.str;
 using SortedSets.Calc;
+using TweenEditor;
 
 namespace ni.game.logic
 {
@@ -26,6 +27,13 @@ namespace ni.game.logic
             if (!Str.isNullOrEmpty(variable))
             {
                 myVariable = CalcVar.getVar(myLogicManager, variable);
+                myVariable.addValueListener((changed, oldValue, newValue) =>
+                {
+                    if (check())
+                    {
+                        ErrorLog.Events.fireEvent(new TriggerEvent(this));
+                    }
+                });
             }
         }
 

@@ -12,7 +12,7 @@ namespace ni.game.spots
             spot = spot ?? SpotManager.findNearestSpot(new UnityEngine.Vector2(graphic.myPositionX, graphic.myPositionY));
             if (spot != null)
             {
-                spot.myEntity = entity;
+                spot.myBoundEntity = entity;
             }
         }
     }

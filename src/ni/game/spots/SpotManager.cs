@@ -38,9 +38,11 @@ namespace ni.game.spots
             return spot.myEntity;
         }
 
+        public static SpotNode getSpot(SystemContext entity) => spots.Find(spot => spot.myEntity == entity);
+
         public static void removeSpot(SystemContext entity)
         {
-            if (spots.RemoveAll(spot => spot.myEntity == entity) > 0)
+            if (spots.Remove(getSpot(entity)))
             {
                 graphValid = false;
             }

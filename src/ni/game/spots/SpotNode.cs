@@ -11,6 +11,7 @@ namespace ni.game.spots
         public readonly int layer;
         public readonly float radius;
         public Entity myEntity;
+        public Entity myBoundEntity;
         private readonly List<Entity> blockers = new List<Entity>();
 
         public SpotNode(int type, float x, float y, int layer, float radius)

@@ -13,6 +13,7 @@ using ni.utils.math;
 using ni.utils.str;
 using ni.game.logic.actions;
 using ni.game.logic.features;
+using ni.game.logic.workqueue;
 using ni.game.spots;
 using ni.ui;
 using ni.utils.draw;
@@ -307,6 +308,12 @@ namespace ni.game.based
 
             listenEvents<EntityClickEvent>(evt =>
             {
+                var work = evt.myEntity.get<CustomFeaturesComponent>(CustomFeaturesComponent.type)?.features.getFeature(SystemStrings.str_work) as ActorWorkFeature;
+                if (work != null)
+                {
+                    ErrorLog.Events.fireEvent(new AddEntityToQueueEvent(evt.myEntity, work));
+                }
+
                 ErrorLog.myLogicDirector.addAction(0, new Runnable(() =>
                 {
                     var clickControllerComponent = evt.myEntity.get<ClickControllerComponent>(ClickControllerComponent.type);
