@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Threading.Tasks;
 using Game.Work;
 using Schema;
 using Xunit;
@@ -184,6 +185,7 @@ namespace Program.Tests
             Assert.Equal(new[] { 1 }, Ids(table.SearchColumn("name", "pear", ComparisonOperator.Equal, MatchMode.Exact)));
             items.RemovePairIndex("name", "price");
             Assert.False(items.HasPairIndex("name", "price"));
+            Assert.Throws<IndexMissingException>(() => ((TableStore)table).FindIndex("price#name", out _));
             Assert.Equal(new[] { 1 }, Ids(table.SearchByColumns("name", "pear", "price", 2)));
             items.RemoveColumn("alias");
             Assert.Null(pear.GetValue("alias"));
@@ -229,6 +231,20 @@ namespace Program.Tests
             db.Store.GetTable("items").AddColumn("thumb", ColumnType.Binary, true);
             Assert.Throws<IntegrityException>(() => db.GetTarget("items"));
             Assert.Equal(0, db.GetTarget("items").Count);
+            db.Close();
+        }
+
+        [Fact]
+        public void AFailedSearchLeavesTheTableFreeForOtherCallers()
+        {
+            WorkDatabase db = this.Open();
+            IActionTarget table = Define(db);
+            Store(table, "apple", 1);
+            Assert.Throws<ColumnMissingException>(() => table.SearchRange("colour", 1, "price", 1, 2));
+            Assert.Throws<ColumnMissingException>(() => table.SearchWithOperator("colour", 1, 2, ComparisonOperator.Equal));
+            Assert.Throws<ColumnMissingException>(() => table.SearchByOperator("colour", ComparisonOperator.Equal));
+            Assert.Throws<ColumnMissingException>(() => table.SearchByColumns("colour", 1, "colour", 1));
+            Assert.True(Task.Run(() => Ids(table.SearchColumn("name", "apple", ComparisonOperator.Equal, MatchMode.Exact))).Wait(5000));
             db.Close();
         }
     }

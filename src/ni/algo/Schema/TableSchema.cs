@@ -155,8 +155,8 @@ namespace Schema {
       public void AddPairIndex(string first, string second) {
         this.RequireColumn(first);
         this.RequireColumn(second);
-        if(pairIndexes.Contains(first) && second.Equals((string)pairIndexes[first])) {
-          throw new ColumnInUseException(first + "#" + second);
+        if(pairIndexes.Contains(first)) {
+          throw new ColumnInUseException(first + "#" + (string)pairIndexes[first]);
         }
         pairIndexes.Add(first, second);
         if(store.GetLayout() != 0) {

@@ -140,6 +140,7 @@ namespace Game.Work {
           return;
         }
         if(pairIndexes.ContainsKey(name)) {
+          reversePairIndexes.Remove(((Schema.IFeatureAccess)pairIndexes.Get(name)).ReverseName());
           pairIndexes.Remove(name);
           return;
         }
@@ -148,10 +149,13 @@ namespace Game.Work {
 
       public void SaveIndexes() {
         AccessGuard.Acquire(this);
-        this.SaveIndexMap(columnIndexes);
-        this.SaveIndexMap(pairIndexes);
-        schema.SetHasErrors(false);
-        AccessGuard.Release(this);
+        try {
+          this.SaveIndexMap(columnIndexes);
+          this.SaveIndexMap(pairIndexes);
+          schema.SetHasErrors(false);
+        } finally {
+          AccessGuard.Release(this);
+        }
       }
 
       internal void AddStream(string column, Stream stream) {
@@ -317,7 +321,12 @@ namespace Game.Work {
         AccessGuard.Acquire(this);
         if(firstColumn == secondColumn) {
           if(firstValue.Equals(secondValue)) {
-            return new SearchResult(this, firstColumn, firstValue, Schema.ComparisonOperator.Equal, Schema.MatchMode.Exact);
+            try {
+              return new SearchResult(this, firstColumn, firstValue, Schema.ComparisonOperator.Equal, Schema.MatchMode.Exact);
+            } catch(Exception) {
+              AccessGuard.Release(this);
+              throw;
+            }
           } else {
             return new SearchResult(this, emptySet);
           }
@@ -350,6 +359,7 @@ namespace Game.Work {
           SearchResult secondResult = new SearchResult(this, secondColumn, secondValue, Schema.ComparisonOperator.Equal, Schema.MatchMode.Exact);
           int secondCount = secondResult.Count;
           if(secondCount == 0) {
+            secondResult.Dispose();
             firstResult.Dispose();
             firstResult = null;
             return new SearchResult(this, emptySet);
@@ -386,7 +396,12 @@ namespace Game.Work {
 
       public Schema.ActionDelegate SearchByOperator(string column, Schema.ComparisonOperator op) {
         AccessGuard.Acquire(this);
-        return new SearchResult(this, column, op);
+        try {
+          return new SearchResult(this, column, op);
+        } catch(Exception) {
+          AccessGuard.Release(this);
+          throw;
+        }
       }
 
       public Schema.ActionDelegate SearchRange(string firstColumn, object firstValue, string secondColumn, object from, object to) {
@@ -423,16 +438,22 @@ namespace Game.Work {
           if(firstResult != null) {
             firstResult.Dispose();
           }
+          AccessGuard.Release(this);
           throw;
         }
       }
 
       public Schema.ActionDelegate SearchWithOperator(string column, object from, object to, Schema.ComparisonOperator op) {
         AccessGuard.Acquire(this);
-        if(from.Equals(to)) {
-          return new SearchResult(this, column, from, op, Schema.MatchMode.Exact);
-        } else {
-          return new SearchResult(this, column, from, to, op);
+        try {
+          if(from.Equals(to)) {
+            return new SearchResult(this, column, from, op, Schema.MatchMode.Exact);
+          } else {
+            return new SearchResult(this, column, from, to, op);
+          }
+        } catch(Exception) {
+          AccessGuard.Release(this);
+          throw;
         }
       }
 
