@@ -25,7 +25,7 @@ namespace BehaviorTree.Composites
 
             if (state != NodeStatus.Running && ctx.activeCondition != m_if)
             {
-                return NodeStatus.Success;
+                return state;
             }
 
             if (ctx.activeCondition == null)
@@ -53,6 +53,7 @@ namespace BehaviorTree.Composites
                     state = m_then.Evaluate(entity, context, NodeStatus.Running);
                     if (state == NodeStatus.Running)
                     {
+                        ctx.activeCondition = m_then;
                         return NodeStatus.Running;
                     }
                     context.PopTask(m_then);
@@ -64,6 +65,7 @@ namespace BehaviorTree.Composites
                     state = m_else.Evaluate(entity, context, NodeStatus.Running);
                     if (state == NodeStatus.Running)
                     {
+                        ctx.activeCondition = m_else;
                         return NodeStatus.Running;
                     }
                     context.PopTask(m_else);
@@ -71,7 +73,7 @@ namespace BehaviorTree.Composites
             }
             
 
-            return NodeStatus.Success;
+            return state;
         }
     }
 }

@@ -21,6 +21,16 @@ namespace BehaviorTree.Nodes
         {
             var ctx = context.GetCurrentState();
 
+            // a resumed child has finished: count it
+            if (state != NodeStatus.Running)
+            {
+                ctx.childIndex++;
+                if (ctx.childIndex == m_count)
+                {
+                    return NodeStatus.Success;
+                }
+            }
+
             context.PushTask(m_child);
 
             // run our child node

@@ -254,6 +254,28 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void RepeaterAndIfThenElseTakeTheResultOfAChildThatRanOverTicks()
+        {
+            var a = Str.create("a");
+            var signals = new List<string>();
+            var entity = new Entity("brain");
+            var runner = new TreeRunner(entity, entity);
+            runner.SetSignalHandler(signals.Add);
+            runner.SetRootTask(new SelectorNode("and", new Node2[]
+            {
+                new SetBoolVarNode(a, true),
+                new RepeaterNode(new CounterNode(1), 2),
+                new IfThenElseNode(new IfBoolVarNode(a), new CounterNode(1), new SignalActorNode("else")),
+                new SignalActorNode("done")
+            }));
+            for (var i = 0; i < 6 && signals.Count == 0; i++)
+            {
+                runner.Tick();
+            }
+            Assert.Equal(new[] { "done" }, signals);
+        }
+
+        [Fact]
         public void SubtreesSwitchThroughTheRegistryAndDelaysWaitForGameTime()
         {
             var name = Str.create("testWait");

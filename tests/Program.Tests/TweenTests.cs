@@ -160,6 +160,21 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void RotationXTweensPastNinetyDegreesKeepYAndZ()
+        {
+            var target = Target();
+            target.localRotation = Quaternion.Euler(0f, 40f, 50f);
+            var tween = new FloatTween(1f, 0f, 180f, LinearEase.EaseNone, new RotationXSetter(target).ApplyValue, false);
+            tween.play();
+            TweenUtils.addTween(tween);
+            Frames(5);
+            var expected = Quaternion.Euler(180f, 40f, 50f).eulerAngles;
+            var euler = target.localRotation.eulerAngles;
+            Assert.Equal(expected.y, euler.y, 2);
+            Assert.Equal(expected.z, euler.z, 2);
+        }
+
+        [Fact]
         public void SavedTweensAndChainsLoadOntoATargetAndPlayTheSame()
         {
             string root = TempRoot();
