@@ -37,7 +37,7 @@ namespace BehaviorTree.Nodes
             var rtn = m_child.Evaluate(entity, context);
 
             // run forever
-            if (m_count == -1)
+            if (m_count == -1 && rtn == NodeStatus.Running)
             {
                 return NodeStatus.Running;
             }

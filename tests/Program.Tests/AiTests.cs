@@ -273,6 +273,14 @@ namespace Program.Tests
                 runner.Tick();
             }
             Assert.Equal(new[] { "done" }, signals);
+
+            signals.Clear();
+            runner.SetRootTask(new RepeaterNode(new SignalActorNode("once a tick"), -1));
+            for (var i = 0; i < 3; i++)
+            {
+                runner.Tick();
+            }
+            Assert.Equal(3, signals.Count);
         }
 
         [Fact]
