@@ -21,13 +21,23 @@ namespace BehaviorTree.Nodes
         {
             var ctx = context.GetCurrentState();
 
+            // a resumed child has finished: count it
+            if (state != NodeStatus.Running)
+            {
+                ctx.childIndex++;
+                if (ctx.childIndex == m_count)
+                {
+                    return NodeStatus.Success;
+                }
+            }
+
             context.PushTask(m_child);
 
             // run our child node
             var rtn = m_child.Evaluate(entity, context);
 
             // run forever
-            if (m_count == -1)
+            if (m_count == -1 && rtn == NodeStatus.Running)
             {
                 return NodeStatus.Running;
             }
