@@ -35,7 +35,7 @@ int frame = 0;
 if (tweenEditor)
 {
     var target = new GameObject("Target").transform;
-    target.gameObject.AddComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+    target.gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
     new GameObject("Tween Editor").AddComponent<TweenEditorBehaviour>().targetTransform = target;
     foreach (var label in args.Skip(1))
     {

@@ -30,8 +30,8 @@ namespace taltedex
         private EntitySystem[] mySystems;
         private MainMenuWindow myMainMenu;
         private MapWindow myMap;
-        private int myScreenWidth = Screen.width;
-        private int myScreenHeight = Screen.height;
+        private int myScreenWidth;
+        private int myScreenHeight;
 
         public static DataModel getDataModel() => myDataModel;
 
@@ -53,6 +53,8 @@ namespace taltedex
 
         private void Awake()
         {
+            myScreenWidth = Screen.width;
+            myScreenHeight = Screen.height;
             var camera = new GameObject("Main Camera").AddComponent<Camera>();
             camera.transform.position = new Vector3(0f, 0f, -10f);
             camera.gameObject.AddComponent<ColorGrading>();

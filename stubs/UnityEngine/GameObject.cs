@@ -1,4 +1,6 @@
-// Stands in for Unity's UnityEngine.GameObject: a named, activatable holder of components, always with a Transform.
+// Stands in for Unity's UnityEngine.GameObject: a named, activatable holder of components, always with a Transform. As in
+// Unity, a component of an abstract type is not added (an error is logged and null returned), and a component's
+// constructor and field initializers may not read the screen size.
 using System;
 using System.Collections.Generic;
 
@@ -39,11 +41,25 @@ namespace UnityEngine
             }
         }
 
-        public T AddComponent<T>() where T : Component, new() => (T)AddComponent(typeof(T));
+        public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
         public Component AddComponent(Type componentType)
         {
-            var component = (Component)Activator.CreateInstance(componentType);
+            if (componentType.IsAbstract)
+            {
+                Debug.LogError("Cannot add component of type '" + componentType.Name + "' because it is abstract. Add component of a type derived from it instead.");
+                return null;
+            }
+            Component component;
+            Screen.inConstructor = true;
+            try
+            {
+                component = (Component)Activator.CreateInstance(componentType);
+            }
+            finally
+            {
+                Screen.inConstructor = false;
+            }
             component.gameObject = this;
             components.Add(component);
             (component as MonoBehaviour)?.added();

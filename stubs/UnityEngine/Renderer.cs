@@ -1,7 +1,8 @@
-// Stands in for Unity's UnityEngine.Renderer: holds its material; nothing is drawn.
+// Stands in for Unity's UnityEngine.Renderer: holds its material; nothing is drawn. As in Unity, it is abstract: a
+// GameObject gets one of its kinds (MeshRenderer).
 namespace UnityEngine
 {
-    public class Renderer : Component
+    public abstract class Renderer : Component
     {
         public Material sharedMaterial { get; set; }
     }

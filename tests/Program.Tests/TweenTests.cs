@@ -33,7 +33,7 @@ namespace Program.Tests
         private static Transform Target()
         {
             var gameObject = new GameObject("Target");
-            gameObject.AddComponent<Renderer>().sharedMaterial = new Material(Shader.Find("Standard"));
+            gameObject.AddComponent<MeshRenderer>().sharedMaterial = new Material(Shader.Find("Standard"));
             gameObject.transform.GetComponent<Renderer>().sharedMaterial.SetColor("_Color", Color.white);
             return gameObject.transform;
         }

@@ -238,6 +238,21 @@ namespace Program.Tests
         }
 
         [Fact]
+        public void WindowMeshesHaveRenderersAndANewWindowStandsInFrontOfTheOpenOnes()
+        {
+            var menu = Window<MainMenuWindow>();
+            Assert.Equal(1f, menu.getChildByName<MeshAnimatorObject>("PlayButtonExtraLocker").GetComponent<Renderer>().sharedMaterial.GetColor("_Color").a);
+            Assert.NotNull(menu.getChildByName<NIButtonMesh>("PlayButtonExtra").myMeshAnimator.GetComponent<Renderer>().sharedMaterial);
+
+            var fog = Str.create("Data/Windows/FogScreen");
+            var first = ErrorLog.windowMgr.openWindow<FogScreen>(fog, WindowType.Popup, null, false);
+            var second = ErrorLog.windowMgr.openWindow<FogScreen>(fog, WindowType.Popup, null, false);
+            first.destroy();
+            var third = ErrorLog.windowMgr.openWindow<FogScreen>(fog, WindowType.Popup, null, false);
+            Assert.True(third.transform.position.z < second.transform.position.z);
+        }
+
+        [Fact]
         public void VillageHudShowsTheUpgradesAndTheFaithAndGoesWithItsLevel()
         {
             ErrorLog.persistentWorld.setState("newbie_sawmill_LEVEL", 2);

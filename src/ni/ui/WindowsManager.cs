@@ -26,7 +26,7 @@ namespace ni.ui
             myWindows.RemoveAll(window => window == null);
             var fog = withFog ? openWindow<FogScreen>(str_fogScreenPath, type, null, false) : null;
             var opened = BaseObject.createObject<T>(path.String);
-            opened.transform.position = new Vector3(0f, 0f, myDepth - myWindows.Count);
+            opened.transform.position = new Vector3(0f, 0f, myWindows.Count == 0 ? myDepth : myWindows[myWindows.Count - 1].transform.position.z - 1f);
             myWindows.Add(opened);
             opened.loadFromFile(path);
             opened.create();

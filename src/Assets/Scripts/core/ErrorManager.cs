@@ -30,7 +30,7 @@ namespace ni.core
                     ;
                 if (!mySentExceptions.Contains(strDescription))
                 {
-                    MailSender.sendExceptionToDevelopers(strDescription);
+                    MailSender.sendExceptionToDevelopers(strDescription + contextMessage);
                     mySentExceptions.Add(strDescription);
                 }
             }

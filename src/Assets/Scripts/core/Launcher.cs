@@ -31,6 +31,7 @@ namespace ni.core
             if (type == null)
             {
                 ErrorLog.getErrorLogger(LogChannels.BUILD_VERSION)?.log("red", "BootManager class cannot be found", Array.Empty<object>());
+                return;
             }
 
             this.myBootManager = (BaseBootManager)bootManager.AddComponent(type);

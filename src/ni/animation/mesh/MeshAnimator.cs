@@ -37,7 +37,7 @@ namespace ni.animation.mesh
         public void load(string animatorName)
         {
             name = animatorName;
-            rendererHolder = new RendererHolder(gameObject.AddComponent<UnityEngine.Renderer>());
+            rendererHolder = new RendererHolder(gameObject.AddComponent<UnityEngine.MeshRenderer>());
             var data = JsonSerializer.createFromTextFile(animatorsFolder, animatorName, false);
             defaultSequence = data.getStr("default");
             camerasCount = data.getInt("cameras", 1);

@@ -29,7 +29,7 @@ namespace ni.animation.mesh
 
         public void setAlpha(float alpha)
         {
-            myRenderer ??= new RendererHolder(gameObject.AddComponent<Renderer>());
+            myRenderer ??= new RendererHolder(gameObject.AddComponent<MeshRenderer>());
             myRenderer.setAlpha(alpha);
             myRenderer.updateShader();
         }

@@ -30,7 +30,7 @@ namespace ni.camera.effects
         protected override void onDestroyEvent()
         {
             base.onDestroyEvent();
-            BaseObject.destroy(material, 0f);
+            BaseObject.destroy(_material, 0f);
         }
 
         public virtual void updateOnAwake()
