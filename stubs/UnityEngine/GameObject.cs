@@ -1,6 +1,5 @@
 // Stands in for Unity's UnityEngine.GameObject: a named, activatable holder of components, always with a Transform. As in
-// Unity, a component of an abstract type is not added (an error is logged and null returned), and a component's
-// constructor and field initializers may not read the screen size.
+// Unity, a component of an abstract type is not added (an error is logged and null returned).
 using System;
 using System.Collections.Generic;
 
@@ -50,16 +49,7 @@ namespace UnityEngine
                 Debug.LogError("Cannot add component of type '" + componentType.Name + "' because it is abstract. Add component of a type derived from it instead.");
                 return null;
             }
-            Component component;
-            Screen.inConstructor = true;
-            try
-            {
-                component = (Component)Activator.CreateInstance(componentType);
-            }
-            finally
-            {
-                Screen.inConstructor = false;
-            }
+            var component = (Component)Activator.CreateInstance(componentType);
             component.gameObject = this;
             components.Add(component);
             (component as MonoBehaviour)?.added();

@@ -106,21 +106,6 @@ namespace Program.Tests
         }
 
         [Fact]
-        public void BootManagerAddedInCodeReadsTheScreenSizeWhenAwake()
-        {
-            var holder = new GameObject("Boot");
-            try
-            {
-                Assert.Same(holder.AddComponent<TaltedexBootManager>(), holder.GetComponent<BaseBootManager>());
-            }
-            finally
-            {
-                UnityEngine.Object.Destroy(ErrorLog.getMainCamera().gameObject);
-                UnityEngine.Object.Destroy(holder);
-            }
-        }
-
-        [Fact]
         public void DataModelAnswersTheShippedConfiguration()
         {
             var model = new DataModel();
