@@ -65,7 +65,7 @@ public class OrderedTree
     }
     public RankNode FindCeiling(System.IComparable key, System.IComparable upper)
     {
-        if (root == sentinel)
+        if (root == sentinel || upper != null && key.CompareTo(upper) > 0)
         {
             return null;
         }
@@ -91,7 +91,7 @@ public class OrderedTree
             }
         }
 
-        if (above == sentinel)
+        if (above == sentinel || upper != null && above.key.CompareTo(upper) > 0)
         {
             return null;
         }

@@ -20,7 +20,7 @@ public static class RadixSort
             int mask = 255 << shift;
             for (int i = 0; i < length; i++)
             {
-                counts[(source[i] & mask) >> shift]++;
+                counts[((source[i] ^ int.MinValue) & mask) >>> shift]++;
             }
             for (int i = 1; i < 256; i++)
             {
@@ -29,7 +29,7 @@ public static class RadixSort
             for (int i = length - 1; i >= 0; i--)
             {
                 int value = source[i];
-                target[--counts[(value & mask) >> shift]] = value;
+                target[--counts[((value ^ int.MinValue) & mask) >>> shift]] = value;
             }
         }
     }

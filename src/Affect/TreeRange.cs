@@ -7,7 +7,7 @@ public class TreeRange
     internal TreeRange(OrderedTree tree, System.IComparable from, System.IComparable to)
     {
         RankNode node = tree.Find(from);
-        tree.RankOfNode(node);
+        size = tree.RankOfNode(tree.Find(to)) - tree.RankOfNode(node) + 1;
     }
     public int Size
     {

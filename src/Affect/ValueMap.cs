@@ -52,6 +52,8 @@ namespace Affect
 
         public void Clear() => this.clear();
 
+        public ICollection<TKey> Keys => this.map.Keys;
+
         public ICollection<TValue> Values => this.map.Values;
     }
 }

@@ -122,7 +122,7 @@ public class SortedObjectSet
     }
     public ValueNode Ceiling(object value, object upper)
     {
-        if (root == sentinel)
+        if (root == sentinel || upper != null && this.Compare(value, upper) > 0)
         {
             return null;
         }
@@ -147,7 +147,7 @@ public class SortedObjectSet
             }
         }
 
-        if (above == sentinel)
+        if (above == sentinel || upper != null && this.Compare(above.data, upper) > 0)
         {
             return null;
         }

@@ -58,6 +58,9 @@ namespace Program.Tests
             Assert.Equal(30, tree.Predecessor(tree.Find(50)).Key);
             Assert.Null(tree.Successor(tree.MaxNode()));
             Assert.Equal(60, tree.FindCeiling(55, 100).Key);
+            Assert.Null(tree.FindCeiling(55, 58));
+            Assert.Null(tree.FindCeiling(60, 58));
+            Assert.Equal(3, new TreeRange(tree, 20, 50).Size);
             Assert.True(tree.TryFind(60, out var existing));
             Assert.Equal(60, existing.Key);
 
@@ -147,6 +150,9 @@ namespace Program.Tests
             Assert.Null(set.Floor(5));
             Assert.Null(set.LowerBound(10));
             Assert.Null(set.Ceiling(25, null));
+            Assert.Null(set.Ceiling(15, 18));
+            Assert.Null(set.Ceiling(20, 15));
+            Assert.Equal(20, set.Ceiling(15, 20).Value);
             Assert.Null(set.Successor(set.MaxNode()));
             Assert.Null(set.Predecessor(set.MinNode()));
 
@@ -171,6 +177,9 @@ namespace Program.Tests
             var ints = new[] { 70000, 3, 255, 256, 0, 16777216, 42, 3 };
             RadixSort.Sort(ints);
             Assert.Equal(new[] { 0, 3, 3, 42, 255, 256, 70000, 16777216 }, ints);
+            var signed = new[] { 5, -1, int.MaxValue, -300, 0, int.MinValue };
+            RadixSort.Sort(signed);
+            Assert.Equal(new[] { int.MinValue, -300, -1, 0, 5, int.MaxValue }, signed);
 
             var uints = new[] { 4000000000u, 1u, 65536u, 0u, 2147483648u };
             RadixSort.Sort(uints);
@@ -252,6 +261,15 @@ namespace Program.Tests
             Assert.Contains("actionEmotion = Pride", log);
             Assert.Contains("emotion = Joy", log);
             Assert.Contains("mood = Exuberant", log);
+
+            var stranger = Character.FromJson(CharacterJson("dan", 0.5));
+            var unknown = new SocialEvent(Str.create("help"), stranger, stranger);
+            unknown.AddStimulus(Str.create("food"));
+            Assert.Contains("emotion = Resentment", Appraise(Character.FromJson(CharacterJson("bob", 0.9)), unknown));
+            var giver = Character.FromJson(CharacterJson("alice", 0.5));
+            var gift = new SocialEvent(Str.create("help"), giver, carl);
+            gift.AddConsequence(Str.create("food"));
+            Assert.Contains("emotion = Joy", Appraise(giver, gift));
         }
 
         [Fact]
@@ -274,7 +292,7 @@ namespace Program.Tests
                 personality.unSerialize(read.getObject("personality"));
                 Assert.Equal(0.3, personality.GetExtraversion(), 6);
                 Assert.Equal(0.5, personality.GetNeuroticism(), 6);
-                Assert.Equal(0.394, personality.GetBasePad().GetPleasure(), 6);
+                Assert.Equal(0.204, personality.GetBasePad().GetPleasure(), 6);
 
                 var relationRead = new Relation();
                 relationRead.unSerialize(read.getObject("relation"));
@@ -284,6 +302,10 @@ namespace Program.Tests
 
                 var characterRead = Character.FromJson(read.getObject("character"));
                 Assert.Same(Str.create("dora"), characterRead.GetName());
+                Assert.Same(Str.create("human"), characterRead.GetRace());
+                var seen = new SocialEvent(Str.create("help"), Character.FromJson(CharacterJson("alice", 0)), Character.FromJson(CharacterJson("carl", 0)));
+                seen.AddStimulus(Str.create("food"));
+                Assert.Equal(Appraise(character, seen), Appraise(characterRead, seen));
             }
             finally
             {
@@ -309,6 +331,9 @@ namespace Program.Tests
             Assert.Equal(2 / Math.PI * Math.Atan(2), sum.GetPleasure(), 9);
             Assert.Equal(0.0, sum.GetDominance(), 9);
             var scaled = new PadVector(1, 2, 3).Scale(0.5);
+            var output = new PadVector(9, 9, 9);
+            Assert.Same(output, scaled.Scale(2, output));
+            Assert.Equal(3.0, output.GetDominance(), 9);
             Assert.Equal(1.5, scaled.GetDominance(), 9);
             Assert.Equal(2.0, scaled.DistanceSquared(new PadVector(-0.5, 0, 1.5)), 9);
             Assert.Equal(Math.Sqrt(2) * Math.Tanh(Math.PI / 4), new PadVector(0.5, -0.5, 0).Norm(), 9);
@@ -395,6 +420,8 @@ namespace Program.Tests
             Assert.Same(sleep, history.PopAction());
             Assert.Null(history.PeekAction());
             Assert.Equal(new[] { "eat", "walk", "sleep" }, runs);
+            history.ReplaceAction(walk);
+            Assert.Same(walk, history.PeekAction());
         }
 
         private static void Near(Vector3 expected, Vector3 actual)
@@ -413,7 +440,7 @@ namespace Program.Tests
 
             Assert.Equal(2f, SteeringMath.ClampedApproach(0, 10, 5, 2));
             Assert.Equal(5f, SteeringMath.ClampedApproach(4, 10, 5, 2));
-            Assert.Equal(1f, SteeringMath.ClampedApproach(4, 1, 5, 2));
+            Assert.Equal(2f, SteeringMath.ClampedApproach(4, 1, 5, 2));
 
             Near(new Vector3(1.2f, 1.6f, 0), SteeringMath.Seek(Vector3.zero, new Vector3(3, 4, 7), 2));
             Near(new Vector3(0.6f, 0.8f, 0), SteeringMath.SteerTowards(Vector3.zero, new Vector3(3, 4, 0), 1, 10, 2));

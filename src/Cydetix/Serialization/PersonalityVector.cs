@@ -60,7 +60,7 @@ namespace BehaviorTree.Nodes
             var agreeableness = this.agreeableness;
             var n = this.neuroticism;
 
-            var p = 0.59 * agreeableness + 0.19 * n + 0.21 * extraversion;
+            var p = 0.59 * agreeableness - 0.19 * n + 0.21 * extraversion;
             var c = 0.57 * n + 0.3 * agreeableness + 0.15 * openness;
             var e = 0.6 * extraversion - 0.32 * agreeableness + 0.25 * openness +
                     0.17 * conscientiousness;

@@ -54,7 +54,36 @@ namespace BehaviorTree.Nodes
         public void serialize(JsonSerializer serializer)
         {
             serializer.add("id", this.id);
+            serializer.add("race", this.race);
+            serializer.add("faction", this.faction);
             this.personality.serialize(serializer.addObject("personality"));
+
+            var actions = serializer.addArray("actions");
+
+            foreach (var tag in this.praiseworthinessMap.Keys)
+            {
+                var a = actions.addItem();
+                a.add("tag", tag);
+                a.add("praiseworthiness", this.praiseworthinessMap.get(tag));
+            }
+
+            var relations = serializer.addArray("relations");
+
+            foreach (var tag in this.relationMap.Keys)
+            {
+                var relationData = relations.addItem();
+                relationData.add("tag", tag);
+                this.relationMap.get(tag).serialize(relationData);
+            }
+
+            var consequences = serializer.addArray("consequences");
+
+            foreach (var tag in this.desirabilityMap.Keys)
+            {
+                var cons = consequences.addItem();
+                cons.add("tag", tag);
+                cons.add("desirability", this.desirabilityMap.get(tag));
+            }
         }
 
 
@@ -122,7 +151,7 @@ namespace BehaviorTree.Nodes
                 value = this.relationMap.get(agent.race);
             }
 
-            return value.GetLiking();
+            return value == null ? 0 : value.GetLiking();
         }
 
         private PadVector computeConsequenceVector(SocialEvent action, double praiseworthiness, out EmotionType actionEmotion)
@@ -245,7 +274,7 @@ namespace BehaviorTree.Nodes
 
             Debug.Log("vecAction = " + actionVector);
 
-            for (int i = 0; i < action.StimulusCount(); i++)
+            for (int i = 0; i < (action.GetActor() == this ? action.ConsequenceCount() : action.StimulusCount()); i++)
             {
                 PadVector consequenceVector;
                 EmotionType consequenceEmotion;

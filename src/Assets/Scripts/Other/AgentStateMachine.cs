@@ -26,7 +26,7 @@ namespace Affect
 
         public ActionDelegate PopAction()
         {
-            return tStack.Pop();
+            return tStack.Count > 0 ? tStack.Pop() : null;
         }
 
         public void PushAction(ActionDelegate s)

@@ -158,9 +158,9 @@ namespace Affect
                 vector = this;
             }
 
-            var x = vector.GetPleasure() * k;
-            var y = vector.GetArousal() * k;
-            var z = vector.GetDominance() * k;
+            var x = this.GetPleasure() * k;
+            var y = this.GetArousal() * k;
+            var z = this.GetDominance() * k;
 
             vector.components.set(x, y, z);
             return vector;

@@ -27,13 +27,13 @@ namespace Affect
 
             float diff = targetSpeed - thisVelocity;
 
-            if (diff <= ChangeRate)
+            if (System.Math.Abs(diff) <= ChangeRate)
             {
                 thisVelocity = targetSpeed;
             }
             else
             {
-                diff = ChangeRate;
+                diff = System.Math.Sign(diff) * ChangeRate;
                 thisVelocity += diff;
             }
 
