@@ -316,6 +316,14 @@ namespace Program.Tests
             Assert.Equal(0.25f, Get<PositionComponent>(fast, PositionComponent.PositionComponentTypeId).X);
             Assert.Equal(0f, Get<PositionComponent>(stopped, PositionComponent.PositionComponentTypeId).X);
             Assert.False(Get<PathFollowComponent>(stopped, PathFollowComponent.PathFollowComponentTypeId).IsFollowing);
+
+            // a walker without a layer walks all the same
+            var layerless = Place("layerless", 0f, 0f);
+            layerless.attach(new PathFollowComponent { IsFollowing = true }).Path.Add(new Vector3(1f, 0f, 1f));
+            layerless.attach(new SpeedComponent()).Speed = 0.1f;
+            layerless.attach(new MovementSettings());
+            system.update(1f / 60f);
+            Assert.Equal(0.1f, Get<PositionComponent>(layerless, PositionComponent.PositionComponentTypeId).X, 3);
         }
 
         [Fact]
@@ -410,6 +418,7 @@ namespace Program.Tests
             loaded.StopAnimation(() => stopped++);
             loaded.update(0f, 0.6f);
             Assert.False(loaded.IsFinalizing());
+            Assert.True(loaded.CanAnimate());
             Assert.Equal(0, stopped);
             loaded.StopAnimation(() => stopped++);
             Assert.Equal(1, stopped);

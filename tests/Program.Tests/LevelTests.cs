@@ -311,6 +311,14 @@ namespace Program.Tests
             Assert.Equal("idle", later.get<MeshAnimatorComponent>(MeshAnimatorComponent.type).getMeshAnimator().getCurrentSequenceName(false).String);
             EntityHelper.addEntityWithLabel(label, later);
             Assert.NotNull(later.get<ClickControllerComponent>(ClickControllerComponent.type).getTween(label));
+            // a second producer labelled while the first is boosted is boosted too
+            var json = new JsonSerializer();
+            EntityUtils.serialize(sawmill, json);
+            var second = new Entity("second");
+            second.attach(new GraphicComponent());
+            EntityUtils.unSerialize(second, json);
+            EntityHelper.addEntityWithLabel(label, second);
+            Assert.Equal(2f, second.get<CustomFeaturesComponent>(CustomFeaturesComponent.type).features.getFeature(SystemStrings.str_itemProduction).timerCoeff);
             level.Boost(1f, label);
             Assert.Equal(1f, production.timerCoeff);
             Assert.Null(clicks.getTween(label));
@@ -337,6 +345,20 @@ namespace Program.Tests
             // it fades in, stays 2 s, fades out and goes
             Assert.True(alphas[0] < 0.1f && alphas.Skip(50).Take(120).Min() > 0.99f && alphas[230] < 0.01f);
             Assert.Null(GameObject.Find("effectsphere1rotate"));
+        }
+
+        [Fact]
+        public void ChildrenAreFoundAtAnyDepthThroughPlainObjects()
+        {
+            var root = BaseObject.createObject<BaseObject>("root");
+            var group = new GameObject("group");
+            group.transform.SetParent(root.transform);
+            BaseObject.createObject<BaseObject>("deep").transform.SetParent(group.transform);
+            var visited = new List<string>();
+            root.forEachChildren<BaseObject>(child => { visited.Add(child.name); return true; }, true);
+            Assert.Equal(new[] { "deep" }, visited);
+            Assert.Equal("deep", root.getChildByName<BaseObject>("deep")?.name);
+            root.destroy();
         }
 
         [Fact]

@@ -29,6 +29,11 @@ namespace Game.Units
 
         public override void Reset()
         {
+            foreach (var tween in myTweens.Values)
+            {
+                tween.destroy();
+                TweenUtils.removeTween(tween);
+            }
             myTweens.clear();
         }
 

@@ -62,36 +62,45 @@ namespace ni.game.based
         // the first object of that name among the children, at any depth
         public T getChildByName<T>(string name) where T : BaseObject
         {
-            for (var i = 0; i < transform.childCount; i++)
+            return find(transform);
+
+            T find(Transform parent)
             {
-                var child = transform.GetChild(i);
-                var found = child.name == name ? child.GetComponent<T>() : null;
-                if ((found ??= child.GetComponent<BaseObject>()?.getChildByName<T>(name)) != null)
+                for (var i = 0; i < parent.childCount; i++)
                 {
-                    return found;
+                    var child = parent.GetChild(i);
+                    var found = child.name == name ? child.GetComponent<T>() : null;
+                    if ((found ??= find(child)) != null)
+                    {
+                        return found;
+                    }
                 }
+                return null;
             }
-            return null;
         }
 
         // the children of that type, at any depth when recursive, until the callback returns false
         public bool forEachChildren<T>(System.Func<BaseObject, bool> callback, bool recursive) where T : BaseObject
         {
-            for (var i = 0; i < transform.childCount; i++)
+            return visit(transform);
+
+            bool visit(Transform parent)
             {
-                var child = transform.GetChild(i);
-                var obj = child.GetComponent<T>();
-                if (obj != null && !callback(obj))
+                for (var i = 0; i < parent.childCount; i++)
                 {
-                    return false;
+                    var child = parent.GetChild(i);
+                    var obj = child.GetComponent<T>();
+                    if (obj != null && !callback(obj))
+                    {
+                        return false;
+                    }
+                    if (recursive && !visit(child))
+                    {
+                        return false;
+                    }
                 }
-                var inner = child.GetComponent<BaseObject>();
-                if (recursive && inner != null && !inner.forEachChildren<T>(callback, true))
-                {
-                    return false;
-                }
+                return true;
             }
-            return true;
         }
 
         public Entity getEntity() => myEntity;

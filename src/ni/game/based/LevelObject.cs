@@ -105,7 +105,10 @@ namespace ni.game.based
                 var workerBase = Named.getNamedObject(unit.getStr("base"));
                 var worker = UnitsManager.createWorker(unit.getString("name", "worker"), unit.getStr("role"), unit.getString("animator", null),
                     workerBase, unit.getString("dot", null), unit.getFloat("speed", 0f));
-                (this as EELevelObject)?.myWorkerBase = workerBase;
+                if (this is EELevelObject level)
+                {
+                    level.myWorkerBase = workerBase;
+                }
                 GridgroundLayer.addChild(worker.getComponent<PositionComponent>(PositionComponent.PositionComponentTypeId).GetOwner(), Vector3.zero, true);
             }
 

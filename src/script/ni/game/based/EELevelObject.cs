@@ -560,6 +560,7 @@ namespace ni.game.based
                     {
                         myTasks[i] = myTasks[i + 1];
                         myTasks[i + 1] = task;
+                        i = -1;
                     }
                 }
             }
@@ -848,14 +849,11 @@ namespace ni.game.based
                         if(evt.label == label)
                         {
                             addBounceScaleEffect(evt.entity, coeff, label);
-                            if(featuresUnderBoost.Count == 0)
+                            applyProductionSpeedEffect(evt.entity, coeff, label, featuresUnderBoost);
+                            //It needs because we need set tiemrCoeff value and store it in list with underBoost features
+                            for (var i = 0; i < featuresUnderBoost.Count; i++)
                             {
-                                applyProductionSpeedEffect(evt.entity, coeff, label, featuresUnderBoost);
-                                //It needs because we need set tiemrCoeff value and store it in list with underBoost features
-                                for (var i = 0; i < featuresUnderBoost.Count; i++)
-                                {
-                                    featuresUnderBoost[i].timerCoeff = coeff;
-                                }
+                                featuresUnderBoost[i].timerCoeff = coeff;
                             }
                         }
                     });
@@ -873,6 +871,7 @@ namespace ni.game.based
                 if (addLabelListener != null)
                 {
                     addLabelListener.unlisten();
+                    myAddLabelListeners.Remove(label);
                 }
             }
 

@@ -80,7 +80,7 @@ namespace Game.Units {
 
         void OnStopFinalized() {
             this.finalizing = false;
-            this.idle = false;
+            this.idle = true;
             if(this.onStopped != null) {
                 this.onStopped();
             }

@@ -77,14 +77,14 @@ namespace Game.Units {
                     q.X = newX;
                     q.Y = newY;
 
-                    l.SetLayerNumber((int) targetPos.z);
+                    l?.SetLayerNumber((int) targetPos.z);
                 } else { // переходим на последнюю ноду
                     var targetPos = (Vector3) path[path.Count - 1];
 
                     q.X = targetPos.x;
                     q.Y = targetPos.y;
 
-                    l.SetLayerNumber((int) targetPos.z);
+                    l?.SetLayerNumber((int) targetPos.z);
                 }
             }
         }
