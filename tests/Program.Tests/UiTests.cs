@@ -250,6 +250,8 @@ namespace Program.Tests
             first.destroy();
             var third = ErrorLog.windowMgr.openWindow<FogScreen>(fog, WindowType.Popup, null, false);
             Assert.True(third.transform.position.z < second.transform.position.z);
+            second.destroy();
+            third.destroy();
         }
 
         [Fact]
