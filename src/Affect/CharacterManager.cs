@@ -15,8 +15,8 @@ namespace Affect
         {
             for (int i = this.emotionalSimulations.Count - 1; i >= 0; i--)
             {
-                var bust = this.emotionalSimulations[i];
-                bust.update(deltaTime, gameplayDeltaTime);
+                var character = this.emotionalSimulations[i];
+                character.update(deltaTime, gameplayDeltaTime);
             }
         }
 
