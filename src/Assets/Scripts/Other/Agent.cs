@@ -62,9 +62,9 @@ namespace BehaviorTree.Nodes
 
             foreach (var tag in this.praiseworthinessMap.Keys)
             {
-                var a = actions.addItem();
-                a.add("tag", tag);
-                a.add("praiseworthiness", this.praiseworthinessMap.get(tag));
+                var actionData = actions.addItem();
+                actionData.add("tag", tag);
+                actionData.add("praiseworthiness", this.praiseworthinessMap.get(tag));
             }
 
             var relations = serializer.addArray("relations");
@@ -100,8 +100,8 @@ namespace BehaviorTree.Nodes
             {
                 for (int i = 0; i < actions.size(); ++i)
                 {
-                    var a = actions.getItem(i);
-                    this.praiseworthinessMap.put(a.getStr("tag"), a.getFloat("praiseworthiness", 0f));
+                    var actionData = actions.getItem(i);
+                    this.praiseworthinessMap.put(actionData.getStr("tag"), actionData.getFloat("praiseworthiness", 0f));
                 }
             }
 
