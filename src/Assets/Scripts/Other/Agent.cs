@@ -154,7 +154,7 @@ namespace BehaviorTree.Nodes
             return value == null ? 0 : value.GetLiking();
         }
 
-        private PadVector computeConsequenceVector(SocialEvent action, double praiseworthiness, out EmotionType actionEmotion)
+        private PadVector computeActionVector(SocialEvent action, double praiseworthiness, out EmotionType actionEmotion)
         {
             if (action.GetActor() == this)
             {
@@ -185,7 +185,7 @@ namespace BehaviorTree.Nodes
             return actionEmotion.GetPad().Scale(praiseworthiness).Scale(affinity);
         }
 
-        private PadVector computeConsequenceVector(EmotionType actionEmotion, EmotionType consequenceEmotion)
+        private PadVector computeCompoundVector(EmotionType actionEmotion, EmotionType consequenceEmotion)
         {
             if (actionEmotion == EmotionType.Pride && consequenceEmotion == EmotionType.Joy)
             {
@@ -266,7 +266,7 @@ namespace BehaviorTree.Nodes
             Debug.Log("*******************************");
 
             double praiseworthiness = this.praiseworthinessMap.get(action.GetName());
-            var actionVector = this.computeConsequenceVector(action, praiseworthiness, out EmotionType actionEmotion);
+            var actionVector = this.computeActionVector(action, praiseworthiness, out EmotionType actionEmotion);
             Debug.Log("actionEmotion = " + actionEmotion);
 
             var result = actionVector;
@@ -298,12 +298,12 @@ namespace BehaviorTree.Nodes
 
                 Debug.Log("consequenceNorm = " + consequenceEmotionNorm);
 
-                var xPlus = this.computeConsequenceVector(actionEmotion, consequenceEmotion).Scale(actionEmotionNorm)
+                var compoundVector = this.computeCompoundVector(actionEmotion, consequenceEmotion).Scale(actionEmotionNorm)
                     .Scale(consequenceEmotionNorm);
 
                 result = result.Add(consequenceVector, result);
 
-                result = result.Add(xPlus, result);
+                result = result.Add(compoundVector, result);
             }
 
             Debug.Log("result = " + result);
