@@ -5,52 +5,52 @@ namespace Affect
     public class ActionHistory
     {
 
-        private Stack<ActionDelegate> tStack;
+        private Stack<ActionDelegate> actionStack;
 
         public ActionHistory()
         {
-            tStack = new Stack<ActionDelegate>();
+            actionStack = new Stack<ActionDelegate>();
         }
 
         public void update()
         {
 
-            ActionDelegate t = this.PeekAction();
+            ActionDelegate action = this.PeekAction();
 
-            if (t != null)
+            if (action != null)
             {
-                t();
+                action();
             }
 
         }
 
         public ActionDelegate PopAction()
         {
-            return tStack.Count > 0 ? tStack.Pop() : null;
+            return actionStack.Count > 0 ? actionStack.Pop() : null;
         }
 
-        public void PushAction(ActionDelegate s)
+        public void PushAction(ActionDelegate action)
         {
-            if (this.PeekAction() != s)
+            if (this.PeekAction() != action)
             {
-                tStack.Push(s);
+                actionStack.Push(action);
             }
         }
 
         public ActionDelegate PeekAction()
         {
-            if (tStack.Count > 0)
+            if (actionStack.Count > 0)
             {
-                return tStack.Peek();
+                return actionStack.Peek();
             }
 
             return null;
         }
 
-        public void ReplaceAction(ActionDelegate s)
+        public void ReplaceAction(ActionDelegate action)
         {
             this.PopAction();
-            this.PushAction(s);
+            this.PushAction(action);
         }
 
         public delegate void ActionDelegate();
