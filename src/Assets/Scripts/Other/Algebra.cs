@@ -6,20 +6,20 @@ namespace Affect
     {
         public static double SquashedSquare(double x)
         {
-            double a = Math.Tanh(x * Math.PI * 0.5);
-            return a * a;
+            double squashed = Math.Tanh(x * Math.PI * 0.5);
+            return squashed * squashed;
         }
 
         public static double SquashedNorm(params double[] values)
         {
-            double a = 0.0;
+            double sum = 0.0;
 
             for (int i = 0; i < values.Length; i++)
             {
-                a += SquashedSquare(values[i]);
+                sum += SquashedSquare(values[i]);
             }
 
-            return Math.Sqrt(a);
+            return Math.Sqrt(sum);
         }
 
     }
