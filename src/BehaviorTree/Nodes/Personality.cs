@@ -58,14 +58,14 @@ namespace BehaviorTree.Nodes
             var conscientiousness = this.conscientiousness;
             var extraversion = this.extraversion;
             var agreeableness = this.agreeableness;
-            var n = this.neuroticism;
+            var neuroticism = this.neuroticism;
 
-            var p = 0.59 * agreeableness - 0.19 * n + 0.21 * extraversion;
-            var c = 0.57 * n + 0.3 * agreeableness + 0.15 * openness;
-            var e = 0.6 * extraversion - 0.32 * agreeableness + 0.25 * openness +
+            var pleasure = 0.59 * agreeableness - 0.19 * neuroticism + 0.21 * extraversion;
+            var arousal = 0.57 * neuroticism + 0.3 * agreeableness + 0.15 * openness;
+            var dominance = 0.6 * extraversion - 0.32 * agreeableness + 0.25 * openness +
                     0.17 * conscientiousness;
 
-            return new PadVector(p, c, e);
+            return new PadVector(pleasure, arousal, dominance);
         }
 
         public PadVector GetBasePad(PadVector result = null)
