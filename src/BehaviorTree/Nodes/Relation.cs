@@ -60,22 +60,22 @@ namespace BehaviorTree.Nodes
             this.trust = value;
         }
 
-        public void serialize(JsonSerializer s)
+        public void serialize(JsonSerializer serializer)
         {
-            s.add("l", this.liking);
-            s.add("d", this.desire);
-            s.add("f", this.fear);
-            s.add("s", this.sadness);
-            s.add("t", this.trust);
+            serializer.add("l", this.liking);
+            serializer.add("d", this.desire);
+            serializer.add("f", this.fear);
+            serializer.add("s", this.sadness);
+            serializer.add("t", this.trust);
         }
 
-        public void unSerialize(JsonSerializer s)
+        public void unSerialize(JsonSerializer serializer)
         {
-            this.liking = s.getFloat("l", 0f);
-            this.desire = s.getFloat("d", 0f);
-            this.fear = s.getFloat("f", 0f);
-            this.sadness = s.getFloat("s", 0f);
-            this.trust = s.getFloat("t", 0f);
+            this.liking = serializer.getFloat("l", 0f);
+            this.desire = serializer.getFloat("d", 0f);
+            this.fear = serializer.getFloat("f", 0f);
+            this.sadness = serializer.getFloat("s", 0f);
+            this.trust = serializer.getFloat("t", 0f);
         }
     }
 }
