@@ -118,8 +118,7 @@ public class OrderedTree
     }
     public int RankOfKey(System.IComparable key)
     {
-        RankNode node = this.Find(key);
-        return this.RankOfNode(node);
+        return this.RankOfNode(this.Find(key));
     }
     public object KeyAt(int index)
     {

@@ -6,8 +6,7 @@ public class TreeRange
 {
     internal TreeRange(OrderedTree tree, System.IComparable from, System.IComparable to)
     {
-        RankNode node = tree.Find(from);
-        size = tree.RankOfNode(tree.Find(to)) - tree.RankOfNode(node) + 1;
+        size = tree.RankOfNode(tree.Find(to)) - tree.RankOfNode(tree.Find(from)) + 1;
     }
     public int Size
     {
