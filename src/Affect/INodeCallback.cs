@@ -2,5 +2,5 @@ namespace Affect;
 
 public interface INodeCallback
 {
-    void A(RankNode node);
+    void Visit(RankNode node);
 }

@@ -678,7 +678,7 @@ public class OrderedTree
     }
     private void VisitAll(INodeCallback callback, RankNode node)
     {
-        callback.A(node);
+        callback.Visit(node);
         if (node.left != sentinel)
         {
             this.VisitAll(callback, node.left);

@@ -4,5 +4,5 @@ using global::Affect;
 
 public interface INodeVisitor
 {
-    void A(ValueNode node);
+    void Visit(ValueNode node);
 }

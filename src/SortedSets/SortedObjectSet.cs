@@ -626,7 +626,7 @@ public class SortedObjectSet
     }
     private void VisitAll(INodeVisitor visitor, ValueNode node)
     {
-        visitor.A(node);
+        visitor.Visit(node);
         if (node.left != sentinel)
         {
             this.VisitAll(visitor, node.left);

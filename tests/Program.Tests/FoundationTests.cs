@@ -19,9 +19,9 @@ namespace Program.Tests
         {
             public readonly List<object> Seen = new List<object>();
 
-            public void A(RankNode node) => this.Seen.Add(node.Key);
+            public void Visit(RankNode node) => this.Seen.Add(node.Key);
 
-            public void A(ValueNode node) => this.Seen.Add(node.Value);
+            public void Visit(ValueNode node) => this.Seen.Add(node.Value);
         }
 
         private class TwoPartEmotion : ActiveEmotion
