@@ -14,7 +14,7 @@ namespace Affect
         }
 
         public virtual NodeStatus Evaluate(GameContext entity, TreeRunner context, NodeStatus state = NodeStatus.Running) { return Run((Entity)entity, context, state); }
-        public virtual NodeStatus Run(Entity entity, TreeRunner dt, NodeStatus previousState = NodeStatus.Running) { return NodeStatus.Failure; }
+        public virtual NodeStatus Run(Entity entity, TreeRunner context, NodeStatus previousState = NodeStatus.Running) { return NodeStatus.Failure; }
 
         public string GetName()
         {
