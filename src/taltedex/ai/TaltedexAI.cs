@@ -55,7 +55,7 @@ namespace taltedex.ai
                 new SetRandomAnimationNode(idleAnimations)
             });
 
-            Node2 rotateBandit = new SelectorNode("rotateBandit", new Node2[] {
+            Node2 doWork = new SelectorNode("rotateBandit", new Node2[] {
                  new UnitWorkNode(),
                  new AfterWorkNode(),
                  playIdleAnimation,
@@ -65,12 +65,12 @@ namespace taltedex.ai
 
             Node2 workingNow = new SelectorNode("workingNow", new Node2[] {
                                                                         runToWork,
-                                                                        rotateBandit,
+                                                                        doWork,
                                                                         new SetSubtreeNode(Registry.Store,
                                                                                                  SystemStrings.str_returnToBaseSwitch)
                                                                         });
 
-            Node2 sel = new SequenceNode("selector", new Node2[] { returnToBase, workingNow });
+            Node2 runToWorkTree = new SequenceNode("selector", new Node2[] { returnToBase, workingNow });
 
 
 
@@ -84,12 +84,12 @@ namespace taltedex.ai
                                                                     new ParkAtBaseNode(),
                                                                     new SetSubtreeNode(Registry.Store,
                                                                                             SystemStrings.str_idle)});
-            Node2 selr = new SequenceNode("sel", new Node2[] { lookForWork, runToBase });
+            Node2 runToBaseTree = new SequenceNode("sel", new Node2[] { lookForWork, runToBase });
 
 
             Registry.Register(SystemStrings.str_returnToBaseSwitch, returnToBaseSwitch);
-            Registry.Register(SystemStrings.str_runToWork, sel);
-            Registry.Register(SystemStrings.str_runToBase, selr);
+            Registry.Register(SystemStrings.str_runToWork, runToWorkTree);
+            Registry.Register(SystemStrings.str_runToBase, runToBaseTree);
             Registry.Register(SystemStrings.str_idle, lookForWork);
             Registry.Register(SystemStrings.str_emptyBrain, new EmptyNode());
             Node2 goFollowing = new SelectorNode("pathFollowing", new Node2[] {
