@@ -21,7 +21,7 @@ namespace BehaviorTree.Nodes
         public override NodeStatus Evaluate(GameContext entity, TreeRunner context, NodeStatus state = NodeStatus.Running)
         {
             var node = m_lookupNode.Lookup(m_name);
-            Guard.NullLocalVariable(node, "Cannot find B3: " + m_name);
+            Guard.NullLocalVariable(node, "Cannot find subtree: " + m_name);
 
             context.SetRootTask(node);
 
