@@ -19,7 +19,7 @@ namespace BehaviorTree.Nodes
         {
             var role = entity.GetFeature<RoleHolder>(RoleHolder.RoleHolderTypeId).RoleInfo.getRole();
 
-            if ((object)role == (object)m_role)
+            if (role == m_role)
             {
                 return NodeStatus.Success;
             }
