@@ -40,12 +40,12 @@ namespace BehaviorTree.Composites
                 ctx.childIndex++;
             }
 
-            var c = ctx.childTasks;
+            var children = ctx.childTasks;
             {
-                for (var i = ctx.childIndex; i < c.Count; ++i)
+                for (var i = ctx.childIndex; i < children.Count; ++i)
                 {
                     ctx.childIndex = i;
-                    var child = c[i];
+                    var child = children[i];
 
                     context.PushTask(child);
 
