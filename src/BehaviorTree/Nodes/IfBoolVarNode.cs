@@ -16,9 +16,7 @@ namespace BehaviorTree.Nodes
 
         public override NodeStatus Evaluate(GameContext entity, TreeRunner context, NodeStatus state = NodeStatus.Running)
         {
-            var val = context.GetBoolVariable(m_name);
-
-            if (val == true)
+            if (context.GetBoolVariable(m_name) == true)
             {
                 return NodeStatus.Success;
             }
