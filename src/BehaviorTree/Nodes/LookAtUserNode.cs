@@ -39,41 +39,41 @@ namespace BehaviorTree.Nodes
             }
 
             var heading = entity.GetFeature<HeadingComponent>(HeadingComponent.HeadingComponentTypeId);
-            var a0 = heading.GetHeading();
+            var angle = heading.GetHeading();
 
-            if (a0 < 0)
+            if (angle < 0)
             {
-                a0 += 2.0f * Mathf.PI;
+                angle += 2.0f * Mathf.PI;
             }
 
-            var a1 = TargetAngle;
+            var target = TargetAngle;
             
-            if (NIMathUtils.equal(a1, a0))
+            if (NIMathUtils.equal(target, angle))
             {
                 return NodeStatus.Success;
             }
             else
             {
-                if (a1 - a0 > 0)
+                if (target - angle > 0)
                 {
-                    a0 += AngleStep;
+                    angle += AngleStep;
 
-                    if (a0 > a1)
+                    if (angle > target)
                     {
-                        a0 = a1;
+                        angle = target;
                     }
                 }
                 else
                 {
-                    a0 -= AngleStep;
+                    angle -= AngleStep;
 
-                    if (a0 < a1)
+                    if (angle < target)
                     {
-                        a0 = a1;
+                        angle = target;
                     }
                 }
 
-                heading.SetHeading(a0);
+                heading.SetHeading(angle);
             }
 
             ctx.timer = GameClock.GetTime(true) + m_delay;
