@@ -7,7 +7,7 @@ namespace Game.Work {
 
         public GetWorkNode() : base("GetWork") { }
 
-        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
 
             Str actorRole = entity.getComponent<ActorComponent>(ActorComponent.ActorComponentTypeId).Actor.getRole();

@@ -4,7 +4,7 @@ namespace Game.Work {
     public class IfThereIsWorkNode : global::Affect.Node2 {
         public IfThereIsWorkNode() : base("IfThereIsWork") { }
 
-        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             ActorComponent actorComponent = entity.getComponent<ActorComponent>(ActorComponent.ActorComponentTypeId);
 
             if(actorComponent != null && ni.game.logic.workqueue.UnitWorkQueue.isThereWork(actorComponent.Actor.getRole())) {

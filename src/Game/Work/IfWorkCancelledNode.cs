@@ -3,7 +3,7 @@ namespace Game.Work {
         public IfWorkCancelledNode() : base("IfWorkCancelled") {
         }
 
-        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
 
             if(wt.IsCancelled == true) {

@@ -8,7 +8,7 @@ namespace Game.Work {
             expectedResult = aResult;
         }
 
-        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
             Str ActorRole = entity.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId).Actor.getRole();
 

@@ -2,7 +2,7 @@ namespace Game.Work {
     public class ReturnToBaseNode : global::Affect.Node2 {
         public ReturnToBaseNode() : base("ReturnToBaseNode") { }
 
-        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
 
             if(wt != null) {

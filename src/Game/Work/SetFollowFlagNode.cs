@@ -6,7 +6,7 @@ namespace Game.Work {
             followFlag = aFollow;
         }
 
-        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             entity.getComponent<global::Game.Units.PathFollowComponent>(global::Game.Units.PathFollowComponent.PathFollowComponentTypeId).IsFollowing = followFlag;
 
             return global::Hashing.NodeStatus.Success;

@@ -8,9 +8,9 @@ namespace Game.Work {
         public UnitWorkNode() : base("UnitWorkNode") {
         }
 
-        private global::Hashing.NodeStatus RunActorWork(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        private global::Hashing.NodeStatus RunActorWork(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             WorkContext myData = new WorkContext();
-            global::Affect.TreeRunner.NodeState state = dt.GetCurrentState();
+            global::Affect.TreeRunner.NodeState state = context.GetCurrentState();
 
             myData.workerBlackboard = entity.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
 
@@ -114,8 +114,8 @@ namespace Game.Work {
 
                 ni.utils.EntityUtils.processRotation(entity, myData.Target, actorData_.myOrientationCamera, actorData_.myRotateTargetToActor, actorData_.myRotateActorToTargetDot, actorData_.myRotateTargetToActorDot);
 
-                dt.SetStringVariable(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData_.myActorSequenceOnFinish.String);
-                dt.SetBoolVariable(ni.game.logic.SystemStrings.str_actorBagOnFinish, (actorData_.myResult == ni.game.logic.SystemStrings.str_bagResult));
+                context.SetStringVariable(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData_.myActorSequenceOnFinish.String);
+                context.SetBoolVariable(ni.game.logic.SystemStrings.str_actorBagOnFinish, (actorData_.myResult == ni.game.logic.SystemStrings.str_bagResult));
 
                 if(!String.IsNullOrEmpty(actorWorkFeature.soundPath))
                 {
@@ -250,9 +250,9 @@ namespace Game.Work {
             return global::Hashing.NodeStatus.Running;
         }
 
-        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner dt, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
+        public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
             if(entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId).CurrentWork.myIsActorWorkFeature) {
-                return RunActorWork(entity, dt, previousState);
+                return RunActorWork(entity, context, previousState);
             }
 
             return RunSimpleWork(entity);
