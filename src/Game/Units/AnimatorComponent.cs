@@ -10,25 +10,25 @@ namespace Game.Units {
         private bool stopAnimationOnExit;
         private global::SortedSets.ActionCallback onStopped;
 
-        public void Initialize(global::Game.Systems.AnimationHandle dock, bool entity) {
-            this.animator = dock;
-            this.enabled = entity;
+        public void Initialize(global::Game.Systems.AnimationHandle animator, bool enabled) {
+            this.animator = animator;
+            this.enabled = enabled;
         }
 
         public bool GetEnabled() {
             return this.enabled;
         }
 
-        public void SetEnabled(bool playerPosition) {
-            this.enabled = playerPosition;
+        public void SetEnabled(bool value) {
+            this.enabled = value;
         }
 
         public bool GetHalted() {
             return this.halted;
         }
 
-        public void SetHalted(bool event_) {
-            this.halted = event_;
+        public void SetHalted(bool value) {
+            this.halted = value;
         }
 
         public global::Game.Systems.AnimationHandle GetAnimator() {
@@ -47,8 +47,8 @@ namespace Game.Units {
             return this.stopAnimationOnExit;
         }
 
-        public void SetStopAnimationOnExit(bool stopInStartSequence) {
-            this.stopAnimationOnExit = stopInStartSequence;
+        public void SetStopAnimationOnExit(bool value) {
+            this.stopAnimationOnExit = value;
         }
 
         public bool CanAnimate() {
@@ -67,12 +67,12 @@ namespace Game.Units {
             this.SetIdle(true);
         }
 
-        public void StopAnimation(global::SortedSets.ActionCallback v = null, ni.animation.mesh.SequenceSwitchType msg = ni.animation.mesh.SequenceSwitchType.Normal) {
+        public void StopAnimation(global::SortedSets.ActionCallback onStopped = null, ni.animation.mesh.SequenceSwitchType switchType = ni.animation.mesh.SequenceSwitchType.Normal) {
             if(this.finalizing) { // avoid multiple calls
                 return;
             }
-            this.onStopped = v;
-            if(!this.animator._sys_stopFinalization(new global::SortedSets.ActionCallback(this.OnStopFinalized), msg)) {
+            this.onStopped = onStopped;
+            if(!this.animator._sys_stopFinalization(new global::SortedSets.ActionCallback(this.OnStopFinalized), switchType)) {
                 this.finalizing = true;
                 this.idle = true;
             }
@@ -113,23 +113,23 @@ namespace Game.Units {
             this.stopAnimationOnExit = false;
         }
 
-        public override void serialize(ni.serialization.JsonSerializer h) {
-            base.serialize(h);
+        public override void serialize(ni.serialization.JsonSerializer serializer) {
+            base.serialize(serializer);
 
             if(!this.GetEnabledAtRuntime()) {
-                h.add("enableAtRuntime", false);
+                serializer.add("enableAtRuntime", false);
             }
 
             if(this.GetStopAnimationOnExit()) {
-                h.add("stopAnimation", true);
+                serializer.add("stopAnimation", true);
             }
         }
 
-        public override void unSerialize(ni.serialization.JsonSerializer h) {
-            base.unSerialize(h);
+        public override void unSerialize(ni.serialization.JsonSerializer serializer) {
+            base.unSerialize(serializer);
 
-            this.SetEnabledAtRuntime(h.getBool("enableAtRuntime", true));
-            this.SetStopAnimationOnExit(h.getBool("stopAnimation", false));
+            this.SetEnabledAtRuntime(serializer.getBool("enableAtRuntime", true));
+            this.SetStopAnimationOnExit(serializer.getBool("stopAnimation", false));
             if(this.GetStopAnimationOnExit() == true) {
                 this.StopAnimation(null);
             }
