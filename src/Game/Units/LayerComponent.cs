@@ -6,13 +6,13 @@ namespace Game.Units
         {
             return this.layerNumber;
         }
-        public void SetLayerNumber(int q)
+        public void SetLayerNumber(int value)
         {
-            if (this.layerNumber != q)
+            if (this.layerNumber != value)
             {
-                global::TweenEditor.ErrorLog.Events.fireEvent<global::Game.Work.LayerChangedEvent>(new global::Game.Work.LayerChangedEvent(this.Owner, this.layerNumber, q));
+                global::TweenEditor.ErrorLog.Events.fireEvent<global::Game.Work.LayerChangedEvent>(new global::Game.Work.LayerChangedEvent(this.Owner, this.layerNumber, value));
             }
-            this.layerNumber = q;
+            this.layerNumber = value;
         }
         public ni.game.based.BaseObject Owner;
         public override void Reset()
@@ -20,15 +20,15 @@ namespace Game.Units
             this.layerNumber = -1;
             this.Owner = null;
         }
-        public override void serialize(ni.serialization.JsonSerializer q)
+        public override void serialize(ni.serialization.JsonSerializer serializer)
         {
-            base.serialize(q);
-            q.add("layerNumber", this.layerNumber);
+            base.serialize(serializer);
+            serializer.add("layerNumber", this.layerNumber);
         }
-        public override void unSerialize(ni.serialization.JsonSerializer q)
+        public override void unSerialize(ni.serialization.JsonSerializer serializer)
         {
-            base.unSerialize(q);
-            this.layerNumber = q.getInt("layerNumber", -1);
+            base.unSerialize(serializer);
+            this.layerNumber = serializer.getInt("layerNumber", -1);
         }
         private int layerNumber = -1;
         public static readonly int LayerTypeId = global::Game.Systems.TypeRegistry.Register(typeof(LayerComponent)).GetId();

@@ -3,8 +3,8 @@ using ni.game.based;
 
 namespace Game.Work {
     public class LayerChangedEvent : AbstractEvent {
-        public LayerChangedEvent(BaseObject aCentralObject, int aOldValue, int aNewValue) {
-            this.Owner = aCentralObject;
+        public LayerChangedEvent(BaseObject aOwner, int aOldValue, int aNewValue) {
+            this.Owner = aOwner;
             this.OldLayer = aOldValue;
             this.NewLayer = aNewValue;
         }
