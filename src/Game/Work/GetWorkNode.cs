@@ -8,13 +8,13 @@ namespace Game.Work {
         public GetWorkNode() : base("GetWork") { }
 
         public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
-            global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+            global::BehaviorTree.Composites.WorkerComponent worker = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
 
             Str actorRole = entity.getComponent<ActorComponent>(ActorComponent.ActorComponentTypeId).Actor.getRole();
 
             // check if we are have cached work
-            if(wt.CurrentWork != null && wt.IsCancelled == false) {
-                if((Str)wt.CurrentWork.getActorData(actorRole, 0).myResult == ni.game.logic.SystemStrings.str_bagResult) {
+            if(worker.CurrentWork != null && worker.IsCancelled == false) {
+                if((Str)worker.CurrentWork.getActorData(actorRole, 0).myResult == ni.game.logic.SystemStrings.str_bagResult) {
                     return global::Hashing.NodeStatus.Failure;
                 }
             }

@@ -4,9 +4,9 @@ namespace Game.Work {
         }
 
         public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
-            global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+            global::BehaviorTree.Composites.WorkerComponent worker = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
 
-            if(wt.IsCancelled == true) {
+            if(worker.IsCancelled == true) {
                 return global::Hashing.NodeStatus.Success;
             }
 

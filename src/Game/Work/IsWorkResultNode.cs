@@ -9,10 +9,10 @@ namespace Game.Work {
         }
 
         public override global::Hashing.NodeStatus Run(Entity entity, global::Affect.TreeRunner context, global::Hashing.NodeStatus previousState = global::Hashing.NodeStatus.Running) {
-            global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+            global::BehaviorTree.Composites.WorkerComponent worker = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
             Str ActorRole = entity.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId).Actor.getRole();
 
-            if(wt.CurrentWork != null && (Str)wt.CurrentWork.getActorData(ActorRole, 0).myResult == expectedResult) {
+            if(worker.CurrentWork != null && (Str)worker.CurrentWork.getActorData(ActorRole, 0).myResult == expectedResult) {
                 return global::Hashing.NodeStatus.Success;
             }
 

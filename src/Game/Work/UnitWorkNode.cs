@@ -14,9 +14,9 @@ namespace Game.Work {
 
             myData.workerBlackboard = entity.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
 
-            global::BehaviorTree.Composites.WorkerComponent wt = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+            global::BehaviorTree.Composites.WorkerComponent worker = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
 
-            ni.game.logic.workqueue.AddEntityToQueueEvent work = wt.CurrentWork;
+            ni.game.logic.workqueue.AddEntityToQueueEvent work = worker.CurrentWork;
 
             myData.Target = work.myEntity;
             if(!myData.Target.isAlive())
@@ -42,7 +42,7 @@ namespace Game.Work {
                 sequenceDuration = myData.animator.getSequenceDuration(actorWorkFeature.getActorData(myData.role, 0).myActorSequence) + myData.animator.getSequenceDuration(Str.create(actorWorkFeature.getActorData(myData.role, 0).myActorSequence + "In")) - 0.05f;
             }
 
-            float windowAnimationDuration = sequenceDuration * global::TweenEditor.ErrorLog.GetConfig().getWorkTimeCoeff(myData.Target) * wt.GetWorkTimeScale();
+            float windowAnimationDuration = sequenceDuration * global::TweenEditor.ErrorLog.GetConfig().getWorkTimeCoeff(myData.Target) * worker.GetWorkTimeScale();
             if(state.childIndex == 0) { // first worker
                 if(myData.targetBlackboard.Variables.Get(myData.role) == null) {
                     myData.targetBlackboard.Variables.Set(myData.role, 0);
@@ -107,7 +107,7 @@ namespace Game.Work {
 
                 float oldFPS = myData.animator.getCurrentSequenceFPS();
 
-                myData.animator.setCurrentSequenceFPS((int)(oldFPS / wt.GetWorkTimeScale()));
+                myData.animator.setCurrentSequenceFPS((int)(oldFPS / worker.GetWorkTimeScale()));
 
                 myData.workerBlackboard.Variables.Remove(ni.game.logic.SystemStrings.str_workingProcess);
                 myData.workerBlackboard.Variables.Set(OriginalWorkFpsKey, oldFPS);
