@@ -14,7 +14,7 @@ namespace Game.Work {
 
             // check if we are have cached work
             if(worker.CurrentWork != null && worker.IsCancelled == false) {
-                if((Str)worker.CurrentWork.getActorData(actorRole, 0).myResult == ni.game.logic.SystemStrings.str_bagResult) {
+                if(worker.CurrentWork.getActorData(actorRole, 0).myResult == ni.game.logic.SystemStrings.str_bagResult) {
                     return global::Hashing.NodeStatus.Failure;
                 }
             }

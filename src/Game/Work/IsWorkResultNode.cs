@@ -12,7 +12,7 @@ namespace Game.Work {
             global::BehaviorTree.Composites.WorkerComponent worker = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
             Str ActorRole = entity.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId).Actor.getRole();
 
-            if(worker.CurrentWork != null && (Str)worker.CurrentWork.getActorData(ActorRole, 0).myResult == expectedResult) {
+            if(worker.CurrentWork != null && worker.CurrentWork.getActorData(ActorRole, 0).myResult == expectedResult) {
                 return global::Hashing.NodeStatus.Success;
             }
 
