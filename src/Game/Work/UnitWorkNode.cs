@@ -29,12 +29,12 @@ namespace Game.Work {
             System.Collections.Generic.List<Str> actorRoles = actorWorkFeature.getActorRoles();
 
             myData.targetBlackboard = myData.Target.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
-            global::Game.Units.MeshComponent mainLayer = entity.getComponent<global::Game.Units.MeshComponent>(global::Game.Units.MeshComponent.MeshComponentTypeId);
-            myData.animator = mainLayer.GetMeshAnimator();
-            global::Game.Units.ActorComponent actorData = entity.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId);
-            myData.role = actorData.Actor.getRole();
+            global::Game.Units.MeshComponent meshComponent = entity.getComponent<global::Game.Units.MeshComponent>(global::Game.Units.MeshComponent.MeshComponentTypeId);
+            myData.animator = meshComponent.GetMeshAnimator();
+            global::Game.Units.ActorComponent actorComponent = entity.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId);
+            myData.role = actorComponent.Actor.getRole();
 
-            global::Game.Units.ActorComponent taskData = myData.Target.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId);
+            global::Game.Units.ActorComponent targetActorComponent = myData.Target.getComponent<global::Game.Units.ActorComponent>(global::Game.Units.ActorComponent.ActorComponentTypeId);
 
             float sequenceDuration = actorWorkFeature.getWorkTime() / 1000f;
 
@@ -42,13 +42,13 @@ namespace Game.Work {
                 sequenceDuration = myData.animator.getSequenceDuration(actorWorkFeature.getActorData(myData.role, 0).myActorSequence) + myData.animator.getSequenceDuration(Str.create(actorWorkFeature.getActorData(myData.role, 0).myActorSequence + "In")) - 0.05f;
             }
 
-            float windowAnimationDuration = sequenceDuration * global::TweenEditor.ErrorLog.GetConfig().getWorkTimeCoeff(myData.Target) * worker.GetWorkTimeScale();
+            float workDuration = sequenceDuration * global::TweenEditor.ErrorLog.GetConfig().getWorkTimeCoeff(myData.Target) * worker.GetWorkTimeScale();
             if(state.childIndex == 0) { // first worker
                 if(myData.targetBlackboard.Variables.Get(myData.role) == null) {
                     myData.targetBlackboard.Variables.Set(myData.role, 0);
                 }
 
-                ni.game.logic.features.ActorData actorData_ = actorWorkFeature.getActorData(myData.role, (int)myData.targetBlackboard.Variables.Get(myData.role));
+                ni.game.logic.features.ActorData actorData = actorWorkFeature.getActorData(myData.role, (int)myData.targetBlackboard.Variables.Get(myData.role));
                 myData.targetBlackboard.Variables.Set(myData.role, (int)myData.targetBlackboard.Variables.Get(myData.role) + 1);
 
                 state.childIndex = ++work.myWorkersAtWorkPlace;
@@ -78,12 +78,12 @@ namespace Game.Work {
 
                     if(!actorWorkFeature.isUnbindBlocked())
                     {
-                        taskData.Actor.unbind(myData.Target);
+                        targetActorComponent.Actor.unbind(myData.Target);
                     }
 
                     actorWorkFeature.doActionsBeforeWorkTarget(myData.Target, null);
 
-                    if((windowAnimationDuration > 0) && actorWorkFeature.isProgressBarVisible())
+                    if((workDuration > 0) && actorWorkFeature.isProgressBarVisible())
                     {
                         if(actorWorkFeature.isProgressBarOverTarget())
                         {
@@ -100,10 +100,10 @@ namespace Game.Work {
 
                 }
 
-                myData.animator.setSequence(actorData_.myActorSequence, ni.animation.mesh.SequenceSwitchType.Normal);
+                myData.animator.setSequence(actorData.myActorSequence, ni.animation.mesh.SequenceSwitchType.Normal);
 
-                myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_actorSequenceOnWork, actorData_.myActorSequence);
-                myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData_.myActorSequenceOnFinish);
+                myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_actorSequenceOnWork, actorData.myActorSequence);
+                myData.workerBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData.myActorSequenceOnFinish);
 
                 float oldFPS = myData.animator.getCurrentSequenceFPS();
 
@@ -112,10 +112,10 @@ namespace Game.Work {
                 myData.workerBlackboard.Variables.Remove(ni.game.logic.SystemStrings.str_workingProcess);
                 myData.workerBlackboard.Variables.Set(OriginalWorkFpsKey, oldFPS);
 
-                ni.utils.EntityUtils.processRotation(entity, myData.Target, actorData_.myOrientationCamera, actorData_.myRotateTargetToActor, actorData_.myRotateActorToTargetDot, actorData_.myRotateTargetToActorDot);
+                ni.utils.EntityUtils.processRotation(entity, myData.Target, actorData.myOrientationCamera, actorData.myRotateTargetToActor, actorData.myRotateActorToTargetDot, actorData.myRotateTargetToActorDot);
 
-                context.SetStringVariable(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData_.myActorSequenceOnFinish.String);
-                context.SetBoolVariable(ni.game.logic.SystemStrings.str_actorBagOnFinish, (actorData_.myResult == ni.game.logic.SystemStrings.str_bagResult));
+                context.SetStringVariable(ni.game.logic.SystemStrings.str_actorSequenceOnFinish, actorData.myActorSequenceOnFinish.String);
+                context.SetBoolVariable(ni.game.logic.SystemStrings.str_actorBagOnFinish, (actorData.myResult == ni.game.logic.SystemStrings.str_bagResult));
 
                 if(!String.IsNullOrEmpty(actorWorkFeature.soundPath))
                 {
@@ -134,10 +134,10 @@ namespace Game.Work {
                 return global::Hashing.NodeStatus.Running;
             }
 
-            Str str = myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_workingProcess) as Str;
+            Str workingProcess = myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_workingProcess) as Str;
 
-            if((Str)str == ni.game.logic.SystemStrings.str_stopping) {
-                if((Str)myData.animator.getCurrentSequenceName(true) != myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_actorSequenceOnWork)) {
+            if(workingProcess == ni.game.logic.SystemStrings.str_stopping) {
+                if(myData.animator.getCurrentSequenceName(true) != myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_actorSequenceOnWork)) {
                     global::TweenEditor.ErrorLog.GetLogger(null)?.Log("worker" + myData.animator.getName() + " was working in sequence " + myData.animator.getCurrentSequenceName(true) + " expected sequence: " + myData.workerBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_actorSequenceOnWork));
                     if(myData.workerBlackboard.Variables.Contains(OriginalWorkFpsKey)) {
                         myData.targetBlackboard.Variables.Set(myData.role, null);
@@ -151,7 +151,7 @@ namespace Game.Work {
 
                 return global::Hashing.NodeStatus.Running;
             }
-            else if(str == ni.game.logic.SystemStrings.str_stopped) {
+            else if(workingProcess == ni.game.logic.SystemStrings.str_stopped) {
                 if(state.childIndex != actorWorkFeature.getTotalActorsCount()) {
                     return global::Hashing.NodeStatus.Success;
                 }
@@ -163,7 +163,7 @@ namespace Game.Work {
                 ni.game.logic.features.FeatureBase workCompletedFeature = actorWorkFeature.getWorkCompletedFeature();
 
                 if(workCompletedFeature == null) {
-                    workCompletedFeature = taskData.Actor.getFeature(ni.game.logic.SystemStrings.str_workCompleted);
+                    workCompletedFeature = targetActorComponent.Actor.getFeature(ni.game.logic.SystemStrings.str_workCompleted);
                 }
 
                 for(int k = 0; k < actorWorkFeature.getActorRoles().Count; k++)
@@ -186,7 +186,7 @@ namespace Game.Work {
                 ni.game.logic.features.FeatureBase returnedToBaseFeature = actorWorkFeature.getReturnedToBaseFeature();
 
                 if(returnedToBaseFeature == null) {
-                    returnedToBaseFeature = taskData.Actor.getFeature(ni.game.logic.SystemStrings.str_returnedToBase);
+                    returnedToBaseFeature = targetActorComponent.Actor.getFeature(ni.game.logic.SystemStrings.str_returnedToBase);
                 }
 
                 if(returnedToBaseFeature != null) {
@@ -200,17 +200,17 @@ namespace Game.Work {
                 return global::Hashing.NodeStatus.Success;
             }
 
-            object cpWorkingProcess1 = myData.targetBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_workPercentage);
-            object msWorkingAnimationValue3 = myData.targetBlackboard.Variables.Get(LastTimeSnapshotKey);
-            float percentage = (cpWorkingProcess1 == null) ? 0f : (float)cpWorkingProcess1;
+            object storedPercentage = myData.targetBlackboard.Variables.Get(ni.game.logic.SystemStrings.str_workPercentage);
+            object lastTimeSnapshot = myData.targetBlackboard.Variables.Get(LastTimeSnapshotKey);
+            float percentage = (storedPercentage == null) ? 0f : (float)storedPercentage;
             float tNow = global::TweenEditor.GameClock.GetGameTime(true);
-            float aMPE = windowAnimationDuration * (1f - percentage) - (tNow - (float)msWorkingAnimationValue3);
+            float remainingTime = workDuration * (1f - percentage) - (tNow - (float)lastTimeSnapshot);
 
-            if(aMPE > 0)
+            if(remainingTime > 0)
             {
                 if(state.childIndex == actorWorkFeature.getTotalActorsCount())
                 {
-                    float newPercentage = 1f - aMPE / windowAnimationDuration;
+                    float newPercentage = 1f - remainingTime / workDuration;
 
                     myData.targetBlackboard.Variables.Set(ni.game.logic.SystemStrings.str_workPercentage, newPercentage);
                     myData.targetBlackboard.Variables.Set(LastTimeSnapshotKey, tNow);
@@ -232,19 +232,19 @@ namespace Game.Work {
             return global::Hashing.NodeStatus.Running;
         }
 
-        private global::Hashing.NodeStatus RunSimpleWork(Entity q)
+        private global::Hashing.NodeStatus RunSimpleWork(Entity entity)
         {
-            global::Game.Units.Blackboard v = q.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
-            global::BehaviorTree.Composites.WorkerComponent x = q.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
-            Entity w = x.CurrentWork.myEntity;
-            if ((Str)v.Variables.Get(ni.game.logic.SystemStrings.str_workingProcess) != ni.game.logic.SystemStrings.str_arrived)
+            global::Game.Units.Blackboard blackboard = entity.getComponent<global::Game.Units.Blackboard>(global::Game.Units.Blackboard.BlackboardTypeId);
+            global::BehaviorTree.Composites.WorkerComponent worker = entity.getComponent<global::BehaviorTree.Composites.WorkerComponent>(global::BehaviorTree.Composites.WorkerComponent.WorkerComponentTypeId);
+            Entity target = worker.CurrentWork.myEntity;
+            if ((Str)blackboard.Variables.Get(ni.game.logic.SystemStrings.str_workingProcess) != ni.game.logic.SystemStrings.str_arrived)
             {
-                global::TweenEditor.ErrorLog.Events.fireEvent<ni.game.logic.workqueue.WorkerArrivedEvent>(new ni.game.logic.workqueue.WorkerArrivedEvent(q, w));
-                v.Variables.Set(ni.game.logic.SystemStrings.str_workingProcess, ni.game.logic.SystemStrings.str_arrived);
+                global::TweenEditor.ErrorLog.Events.fireEvent<ni.game.logic.workqueue.WorkerArrivedEvent>(new ni.game.logic.workqueue.WorkerArrivedEvent(entity, target));
+                blackboard.Variables.Set(ni.game.logic.SystemStrings.str_workingProcess, ni.game.logic.SystemStrings.str_arrived);
             }
-            if (x.IsCancelled)
+            if (worker.IsCancelled)
             {
-                v.Variables.Remove(ni.game.logic.SystemStrings.str_workingProcess);
+                blackboard.Variables.Remove(ni.game.logic.SystemStrings.str_workingProcess);
                 return global::Hashing.NodeStatus.Success;
             }
             return global::Hashing.NodeStatus.Running;
@@ -258,50 +258,50 @@ namespace Game.Work {
             return RunSimpleWork(entity);
         }
 
-        private static void RemoveProgressBar(global::Game.Units.Blackboard q)
+        private static void RemoveProgressBar(global::Game.Units.Blackboard blackboard)
         {
-            ni.ui.ProgressBarControl a = UnitWorkNode.GetProgressBar(q);
-            if (a != null)
-            {
-                UnitWorkNode.activeProgressBars.Remove(a);
-                a.setActive(false);
-                ni.ui.ProgressBarControl.pushToPool(a);
-                q.Variables.Remove(UnitWorkNode.ProgressBarKey);
-            }
-        }
-
-        public static ni.ui.ProgressBarControl GetProgressBar(global::Game.Units.Blackboard q)
-        {
-            return q.Variables.Get(UnitWorkNode.ProgressBarKey) as ni.ui.ProgressBarControl;
-        }
-
-        private static void SetProgress(global::Game.Units.Blackboard q, float a)
-        {
-            ni.ui.ProgressBarControl progressBar = UnitWorkNode.GetProgressBar(q);
+            ni.ui.ProgressBarControl progressBar = UnitWorkNode.GetProgressBar(blackboard);
             if (progressBar != null)
             {
-                progressBar.setValue(a, false);
+                UnitWorkNode.activeProgressBars.Remove(progressBar);
+                progressBar.setActive(false);
+                ni.ui.ProgressBarControl.pushToPool(progressBar);
+                blackboard.Variables.Remove(UnitWorkNode.ProgressBarKey);
             }
         }
 
-        private static void AddProgressBar(Entity q, global::Game.Units.Blackboard a, Str w, bool x = true)
+        public static ni.ui.ProgressBarControl GetProgressBar(global::Game.Units.Blackboard blackboard)
         {
-            global::Game.Units.MeshComponent y = q.getComponent<global::Game.Units.MeshComponent>(global::Game.Units.MeshComponent.MeshComponentTypeId);
-            ni.ui.ProgressBarControl z = ni.ui.ProgressBarControl.getFromPool(w);
-            UnitWorkNode.activeProgressBars.Add(z);
-            z.setActive(true);
-            a.Variables.Set(UnitWorkNode.ProgressBarKey, z);
-            global::BehaviorTree.Composites.PositionComponent aa = q.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
-            float ab = y.GetMeshAnimator().getBoundsMaxY(aa) + 0.08f;
-            if (x)
+            return blackboard.Variables.Get(UnitWorkNode.ProgressBarKey) as ni.ui.ProgressBarControl;
+        }
+
+        private static void SetProgress(global::Game.Units.Blackboard blackboard, float value)
+        {
+            ni.ui.ProgressBarControl progressBar = UnitWorkNode.GetProgressBar(blackboard);
+            if (progressBar != null)
             {
-                ab = y.GetMeshAnimator().getBoundsMaxY(aa) + 0.08f;
+                progressBar.setValue(value, false);
+            }
+        }
+
+        private static void AddProgressBar(Entity entity, global::Game.Units.Blackboard blackboard, Str resourceName, bool aboveMesh = true)
+        {
+            global::Game.Units.MeshComponent meshComponent = entity.getComponent<global::Game.Units.MeshComponent>(global::Game.Units.MeshComponent.MeshComponentTypeId);
+            ni.ui.ProgressBarControl progressBar = ni.ui.ProgressBarControl.getFromPool(resourceName);
+            UnitWorkNode.activeProgressBars.Add(progressBar);
+            progressBar.setActive(true);
+            blackboard.Variables.Set(UnitWorkNode.ProgressBarKey, progressBar);
+            global::BehaviorTree.Composites.PositionComponent position = entity.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
+            float offsetY = meshComponent.GetMeshAnimator().getBoundsMaxY(position) + 0.08f;
+            if (aboveMesh)
+            {
+                offsetY = meshComponent.GetMeshAnimator().getBoundsMaxY(position) + 0.08f;
             }
             else
             {
-                ab = 0f;
+                offsetY = 0f;
             }
-            aa.GetOwner().addChild(z, new UnityEngine.Vector3(0f, ab, ni.ui.ProgressBarControl.PROGRESSBAR_Z - aa.Z), false);
+            position.GetOwner().addChild(progressBar, new UnityEngine.Vector3(0f, offsetY, ni.ui.ProgressBarControl.PROGRESSBAR_Z - position.Z), false);
         }
 
         private static ListenerRegistry listeners = new ListenerRegistry();
@@ -328,15 +328,15 @@ namespace Game.Work {
                 UnitWorkNode.activeProgressBars.Clear();
             }
 
-            private void OnTriggerCompleted(ni.game.logic.TriggerCompletedEvent q)
+            private void OnTriggerCompleted(ni.game.logic.TriggerCompletedEvent evt)
             {
-                if (q.TRIGGER_ACTION == "levelCompleted")
+                if (evt.TRIGGER_ACTION == "levelCompleted")
                 {
                     this.ReleaseAll();
                 }
             }
 
-            private void OnLevelUnloaded(ni.game.based.LevelUnLoadedEvent q)
+            private void OnLevelUnloaded(ni.game.based.LevelUnLoadedEvent evt)
             {
                 this.ReleaseAll();
             }
@@ -354,10 +354,10 @@ namespace Game.Work {
             public void SpawnCompletionEffect()
             {
                 global::BehaviorTree.Composites.PositionComponent position = this.Target.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
-                global::Game.Units.ParticlesComponent x = this.Target.getComponent<global::Game.Units.ParticlesComponent>(global::Game.Units.ParticlesComponent.ParticlesComponentTypeId);
-                if (x != null)
+                global::Game.Units.ParticlesComponent particles = this.Target.getComponent<global::Game.Units.ParticlesComponent>(global::Game.Units.ParticlesComponent.ParticlesComponentTypeId);
+                if (particles != null)
                 {
-                    ni.game.based.ParticlesObject particlesObject = x.GetParticles(ni.game.logic.SystemStrings.str_workCompleted);
+                    ni.game.based.ParticlesObject particlesObject = particles.GetParticles(ni.game.logic.SystemStrings.str_workCompleted);
                     if (particlesObject == null)
                     {
                         particlesObject = ni.game.based.ParticlesEffects.upwardSpray(global::TweenEditor.ErrorLog.GetConfig().particleTexture, global::TweenEditor.ErrorLog.GetConfig().particleSequence);
