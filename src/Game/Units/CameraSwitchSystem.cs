@@ -5,12 +5,12 @@ namespace Game.Units {
         public CameraSwitchSystem() : base(global::TweenEditor.ErrorLog.Filters.Filter(new System.Type[]{typeof(DirectionComponent), typeof(MeshComponent)}).compile(), 0) {
         }
         protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx) {
-            MeshComponent comp = (MeshComponent) entities.getComponent<MeshComponent>(MeshComponent.MeshComponentTypeId);
+            MeshComponent comp = entities.getComponent<MeshComponent>(MeshComponent.MeshComponentTypeId);
 
             if(comp.IsEnabled == true) {
                 var meshAnimator = comp.GetMeshAnimator();
                 if(meshAnimator != null && meshAnimator.isActiveDeeply() == true) {
-                    DirectionComponent dirComp = (DirectionComponent) entities.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
+                    DirectionComponent dirComp = entities.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
                     if(dirComp != null) {
                         int cameraCount = meshAnimator.getCamerasCount();
 

@@ -9,7 +9,7 @@ namespace Game.Units{
         }
         protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx)
         {
-            global::BehaviorTree.Composites.UpdateComponent component = (global::BehaviorTree.Composites.UpdateComponent)entities.getComponent<global::BehaviorTree.Composites.UpdateComponent>(global::BehaviorTree.Composites.UpdateComponent.UpdateComponentTypeId);
+            global::BehaviorTree.Composites.UpdateComponent component = entities.getComponent<global::BehaviorTree.Composites.UpdateComponent>(global::BehaviorTree.Composites.UpdateComponent.UpdateComponentTypeId);
             if (component.IsEnabled && component.Target.isActiveDeeply())
             {
                 component.Target._update(); 

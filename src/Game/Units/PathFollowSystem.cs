@@ -5,10 +5,10 @@ namespace Game.Units {
         public PathFollowSystem() : base(global::TweenEditor.ErrorLog.Filters.Filter(new System.Type[]{typeof(PathFollowComponent), typeof(global::BehaviorTree.Composites.PositionComponent), typeof(SpeedComponent), typeof(global::BehaviorTree.Composites.MovementSettings)}).compile(), 0) {
         }
         protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx) {
-            if (((global::BehaviorTree.Composites.MovementSettings) entities.getComponent<global::BehaviorTree.Composites.MovementSettings>(global::BehaviorTree.Composites.MovementSettings.MovementSettingsTypeId)).UseRealTime == true) {
+            if (entities.getComponent<global::BehaviorTree.Composites.MovementSettings>(global::BehaviorTree.Composites.MovementSettings.MovementSettingsTypeId).UseRealTime == true) {
                 dx = global::TweenEditor.GameClock.GetRealDeltaTime();
             }
-            PathFollowComponent comp = (PathFollowComponent) entities.getComponent<PathFollowComponent>(PathFollowComponent.PathFollowComponentTypeId);
+            PathFollowComponent comp = entities.getComponent<PathFollowComponent>(PathFollowComponent.PathFollowComponentTypeId);
             if(comp.IsFollowing == true) {
                 var path = comp.Path;
 
@@ -23,12 +23,12 @@ namespace Game.Units {
                     return;
                 }
                 
-                LayerComponent l = (LayerComponent) entities.getComponent<LayerComponent>(LayerComponent.LayerTypeId);
-                global::BehaviorTree.Composites.PositionComponent q = (global::BehaviorTree.Composites.PositionComponent) entities.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
+                LayerComponent layer = entities.getComponent<LayerComponent>(LayerComponent.LayerTypeId);
+                global::BehaviorTree.Composites.PositionComponent position = entities.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
 
-                Vector2 startPos = q.GetPosition();
+                Vector2 startPos = position.GetPosition();
 
-                float minimalMoveStep = ((SpeedComponent) entities.getComponent<SpeedComponent>(SpeedComponent.SpeedComponentTypeId)).GetSpeed() * dx * 60f;
+                float minimalMoveStep = entities.getComponent<SpeedComponent>(SpeedComponent.SpeedComponentTypeId).GetSpeed() * dx * 60f;
 
                 if(minimalMoveStep > 0.25f) {
                     minimalMoveStep = 0.25f;
@@ -54,12 +54,12 @@ namespace Game.Units {
                 comp.CurrentNode = targetNode;
 
                 if(targetNodeFound == true) {
-                    var targetPos = (Vector3)path[targetNode];
+                    var targetPos = path[targetNode];
                     diff = new Vector2(targetPos.x - startPos.x, targetPos.y - startPos.y);
 
                     Vector2 diffWithMoveSize = diff.normalized * minimalMoveStep;
 
-                    DirectionComponent dirComp = (DirectionComponent) entities.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
+                    DirectionComponent dirComp = entities.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
                     if(dirComp != null) {
                         Vector2 zoomWithoutNormalized = new Vector2(targetPos.x - startPos.x, (targetPos.y - startPos.y) * 2f);
                         dirComp.Angle = global::Affect.SteeringMath.GetAngle(zoomWithoutNormalized);
@@ -74,17 +74,17 @@ namespace Game.Units {
                     float newX = startPos.x + diffWithMoveSize.x;
                     float newY = startPos.y + diffWithMoveSize.y;
 
-                    q.X = newX;
-                    q.Y = newY;
+                    position.X = newX;
+                    position.Y = newY;
 
-                    l?.SetLayerNumber((int) targetPos.z);
+                    layer?.SetLayerNumber((int) targetPos.z);
                 } else { // переходим на последнюю ноду
-                    var targetPos = (Vector3) path[path.Count - 1];
+                    var targetPos = path[path.Count - 1];
 
-                    q.X = targetPos.x;
-                    q.Y = targetPos.y;
+                    position.X = targetPos.x;
+                    position.Y = targetPos.y;
 
-                    l?.SetLayerNumber((int) targetPos.z);
+                    layer?.SetLayerNumber((int) targetPos.z);
                 }
             }
         }

@@ -3,7 +3,7 @@ namespace Game.Units {
         public TransformUpdateSystem() : base(global::TweenEditor.ErrorLog.Filters.Filter(new System.Type[]{typeof(global::BehaviorTree.Composites.PositionComponent)}).compile(), 0) {
         }
         protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx) {
-            global::BehaviorTree.Composites.PositionComponent comp = (global::BehaviorTree.Composites.PositionComponent)entities.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
+            global::BehaviorTree.Composites.PositionComponent comp = entities.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
 
             if(comp.NeedsTransformUpdate == true) {
                 try {
