@@ -121,11 +121,11 @@ namespace ni.game.based
                             continue;
                         }
 
-                        var sNode = DrawUtils.createLine(
+                        var line = DrawUtils.createLine(
                             firstSpot.getGameObject()._sys_transform
                                 .position + new Vector3(0, 0, -1), 
                             secondSpot.getGameObject()._sys_transform.position  + new Vector3(0, 0, -1), 0.025f, 0.025f);
-                        sNode.transform.SetParent(myTechnicalObject.transform);
+                        line.transform.SetParent(myTechnicalObject.transform);
                     }
                 }
             }
@@ -252,8 +252,8 @@ namespace ni.game.based
             for (int i = 0; i < blockers.size(); i++)
             {
                 Entity blockerEntity = (Entity)blockers.get(i).getOwner();
-                var blockerSpotComponent = blockerEntity.get<CustomFeaturesComponent>(CustomFeaturesComponent.type);
-                if (blockerSpotComponent.features != null && blockerSpotComponent.features.isSpotBlocker())
+                var featuresComponent = blockerEntity.get<CustomFeaturesComponent>(CustomFeaturesComponent.type);
+                if (featuresComponent.features != null && featuresComponent.features.isSpotBlocker())
                 {
                     blockSpotsForEntity(blockerEntity);
                 }
@@ -279,13 +279,13 @@ namespace ni.game.based
 
                         if (objectTypeAndActionArray[0] == "weather")
                         {
-                            Trigger t = triggers[i];
+                            Trigger trigger = triggers[i];
 
                             if (objectTypeAndActionArray[1] == "stop")
                             {
                                 listenEvents<TriggerEvent>(evt =>
                                 {
-                                    if (evt.TRIGGER_ACTION == t.getAction() && evt.TRIGGER_CONDITION.check())
+                                    if (evt.TRIGGER_ACTION == trigger.getAction() && evt.TRIGGER_CONDITION.check())
                                     {
                                         stopWeather();
                                     }
@@ -295,7 +295,7 @@ namespace ni.game.based
                             {
                                 listenEvents<TriggerEvent>(evt =>
                                 {
-                                    if (evt.TRIGGER_ACTION == t.getAction() && evt.TRIGGER_CONDITION.check())
+                                    if (evt.TRIGGER_ACTION == trigger.getAction() && evt.TRIGGER_CONDITION.check())
                                     {
                                         stopLightning();
                                     }
@@ -469,10 +469,10 @@ namespace ni.game.based
                     continue;
                 }
 
-                var getPositionComponent = entity.get<LayerComponent>(LayerComponent.LayerTypeId);
-                if (getPositionComponent != null && graphicComponent.getGameObject() != null)
+                var buildLayerComponent = entity.get<LayerComponent>(LayerComponent.LayerTypeId);
+                if (buildLayerComponent != null && graphicComponent.getGameObject() != null)
                 {
-                    graphicComponent.getGameObject().updateUpPartsPosition(getPositionComponent.GetLayerNumber(), graphicComponent.myPositionY);
+                    graphicComponent.getGameObject().updateUpPartsPosition(buildLayerComponent.GetLayerNumber(), graphicComponent.myPositionY);
                 }
             }
         }
@@ -776,9 +776,9 @@ namespace ni.game.based
 
         public static Entity createEntity(JsonSerializer entityJson, int layer)
         {
-            var t = entityJson.getStr("type");
+            var type = entityJson.getStr("type");
             Entity entity = null;
-            if (t == SystemStrings.str_meshAnimator || t == SystemStrings.str_splineAnimator || t == SystemStrings.str_spineAnimator)
+            if (type == SystemStrings.str_meshAnimator || type == SystemStrings.str_splineAnimator || type == SystemStrings.str_spineAnimator)
             {
                 entity = createEntityForAnimator(entityJson.getStr("name"), entityJson.getStr("sequenceName"), entityJson, SequenceSwitchType.Force);
 
@@ -789,7 +789,7 @@ namespace ni.game.based
                 }
 
             }
-            else if (t == SystemStrings.str_spot)
+            else if (type == SystemStrings.str_spot)
             {
                 var x = entityJson.getFloat("x", 0);
                 var y = entityJson.getFloat("y", 0);
@@ -944,10 +944,10 @@ namespace ni.game.based
 
         private static void updateCoeffForRemainingTime(float coeff, Entity entity, FeatureBase feature)
         {
-            var timerTriggerComponented = entity.get<Blackboard>(Blackboard.BlackboardTypeId);
-            if (timerTriggerComponented != null)
+            var blackboard = entity.get<Blackboard>(Blackboard.BlackboardTypeId);
+            if (blackboard != null)
             {
-                var timerTween = FeatureBase.getTimerTweenForFeature(timerTriggerComponented, feature.id);
+                var timerTween = FeatureBase.getTimerTweenForFeature(blackboard, feature.id);
                 if (timerTween != null)
                 {
                     timerTween.setCoeffForRemainingTime(feature.timerCoeff / coeff);                    
@@ -961,19 +961,19 @@ namespace ni.game.based
             if(mySpecialSelector != null)
             {
                 ErrorLog.removeGameObject(mySpecialSelector);
-                var uC = mySpecialSelector.getEntity().get<UpdaterComponent>(UpdaterComponent.type);
-                if (uC != null)
+                var updaterComponent = mySpecialSelector.getEntity().get<UpdaterComponent>(UpdaterComponent.type);
+                if (updaterComponent != null)
                 {
-                    uC.needUpdate = false;
+                    updaterComponent.needUpdate = false;
                 }
                 else
                 {
                     ErrorLog.getLog(CoreLogType.CORE)?.log("red", "Missing UpdaterComponent for SpecialSelector");
                 }
-                var uC2 = mySpecialSelector.getEntity().get<AnimatorComponent>(AnimatorComponent.AnimatorComponentTypeId);
-                if(uC2 != null)
+                var animatorComponent = mySpecialSelector.getEntity().get<AnimatorComponent>(AnimatorComponent.AnimatorComponentTypeId);
+                if(animatorComponent != null)
                 {
-                    uC2.SetEnabled(false);
+                    animatorComponent.SetEnabled(false);
                 }
                 else
                 {
