@@ -727,20 +727,20 @@ namespace ni.game.based
                 meshAnimatorObject.rendererHolder.useAlphaWithCollider = useAlphaWithCollider;
             }
 
-            var updaterControllerComponent = entity.get<AnimatorComponent>(AnimatorComponent.AnimatorComponentTypeId);
-            if (updaterControllerComponent != null)
+            var animatorComponent = entity.get<AnimatorComponent>(AnimatorComponent.AnimatorComponentTypeId);
+            if (animatorComponent != null)
             {
-                updaterControllerComponent.SetEnabledAtRuntime(enableAtRuntime);
+                animatorComponent.SetEnabledAtRuntime(enableAtRuntime);
                 meshAnimatorObject.setEnabled(ErrorLog.isServerAuthoritative() ? true : enableAtRuntime);
 
-                updaterControllerComponent.SetStopAnimationOnExit(isAnimationStopped);
+                animatorComponent.SetStopAnimationOnExit(isAnimationStopped);
                 if(isAnimationStopped)
                 {
-                    updaterControllerComponent.StopAnimation(null, SequenceSwitchType.Normal);
+                    animatorComponent.StopAnimation(null, SequenceSwitchType.Normal);
                 }
                 else
                 {
-                    updaterControllerComponent.MarkIdle();
+                    animatorComponent.MarkIdle();
                 }
             }
 
@@ -1024,8 +1024,8 @@ namespace ni.game.based
                     }
                 }));
             }
-            var updaterControllerComponent = mySpecialSelector.getEntity().get<AnimatorComponent>(AnimatorComponent.AnimatorComponentTypeId);
-            updaterControllerComponent.MarkIdle();
+            var animatorComponent = mySpecialSelector.getEntity().get<AnimatorComponent>(AnimatorComponent.AnimatorComponentTypeId);
+            animatorComponent.MarkIdle();
             GridgroundLayer.addChild(mySpecialSelector, new Vector3(0, 0, 0), false);
             GraphicComponent graphicComponent = targetEntity.get<GraphicComponent>(GraphicComponent.type);
             mySpecialSelector.transform.localPosition = new Vector3(graphicComponent.myPositionX, graphicComponent.myPositionY, graphicComponent.myZCoord + 0.1f);
@@ -1033,7 +1033,7 @@ namespace ni.game.based
             mySpecialSelector.rendererHolder.updateShader();
             mySpecialSelector.setActive(true);
             mySpecialSelector.getEntity().get<UpdaterComponent>(UpdaterComponent.type).needUpdate = true;
-            updaterControllerComponent.SetEnabled(true);
+            animatorComponent.SetEnabled(true);
         }
     }
 
