@@ -745,9 +745,7 @@ namespace ni.game.based
             }
 
             var cfg = GraphicComponent.getConfig(meshAnimatorObjectName);
-            var width = cfg.myWidth;
-            var height = cfg.myHeight;
-            graphicComponent.setWidth(width); graphicComponent.setHeight(height);
+            graphicComponent.setWidth(cfg.myWidth); graphicComponent.setHeight(cfg.myHeight);
 
             graphicComponent.setScale9Grid(cfg.myScale9GridRect);
             graphicComponent.setAnchor(cfg.myAnchor);
