@@ -184,7 +184,7 @@ namespace Game.Work {
         }
       }
 
-      internal void Close2() {
+      internal void Close() {
         lock(this) {
           this.FlushRows();
           this.SaveIndexes();

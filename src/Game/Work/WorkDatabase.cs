@@ -27,7 +27,7 @@ namespace Game.Work {
 
       public void Close() {
         foreach(TableStore table in tables.Values) {
-          table.Close2();
+          table.Close();
         }
         tables.Clear();
         store.Save();
