@@ -11,14 +11,14 @@ internal class IntersectList: ResourceList {
     using(new RelationScope(first, second)) {
       if(ResourceList.SameBinding(first, second)) {
         idSet = Affect.IdSet.Intersect(first.GetIds(), second.GetIds(), first.GetBinding());
-        binding = (ResourceList.ColumnBinding)first.GetBinding();
+        binding = first.GetBinding();
       } else {
         idSet = IntersectCopies(first.GetIds(), second.GetIds());
       }
     }
     foreach(ResourceList operand in operands) {
-      ((IChangeNotifier)operand).AddListener(new ChangeHandler(this.OnOperandChanged));
-      ((IChangeNotifier)operand).AddStructureListener(new ChangeHandler(this.OnOperandRemoved));
+      operand.AddListener(new ChangeHandler(this.OnOperandChanged));
+      operand.AddStructureListener(new ChangeHandler(this.OnOperandRemoved));
     }
    }
 

@@ -33,7 +33,7 @@ namespace BehaviorTree.Composites {
             }
           }
         }
-        binding = new ResourceList.ColumnBinding((ResourceList)this, "ID", true);
+        binding = new ResourceList.ColumnBinding(this, "ID", true);
       }
 
       public override void Dispose() {
