@@ -159,7 +159,7 @@ namespace Schema {
           throw new ColumnInUseException(first + "#" + (string)pairIndexes[first]);
         }
         pairIndexes.Add(first, second);
-        if(store.GetLayout() != 0) {
+        if(store.GetLayout() != RecordFormat.Default) {
           this.SetHasErrors(true);
         }
       }
