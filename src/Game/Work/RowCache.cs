@@ -341,8 +341,7 @@ namespace Game.Work {
           searchState.Second.Assign(secondValue);
           RowQuery hit = index.Find(query);
           if(hit != null) {
-            Affect.IdSet ids = new Affect.IdSet(hit.Results());
-            return new SearchResult(this, ids);
+            return new SearchResult(this, new Affect.IdSet(hit.Results()));
           } else {
             return new SearchResult(this, emptySet);
           }
@@ -380,8 +379,7 @@ namespace Game.Work {
 
       public Schema.ActionDelegate FromIdList(System.Collections.ArrayList ids) {
         AccessGuard.Acquire(this);
-        Affect.IdSet set = new Affect.IdSet(ids);
-        return new SearchResult(this, set);
+        return new SearchResult(this, new Affect.IdSet(ids));
       }
 
       public Schema.ActionDelegate SearchColumn(string column, object value, Schema.ComparisonOperator op, Schema.MatchMode mode) {
