@@ -8,7 +8,7 @@ namespace Hashing
     {
         protected Object target;
 
-        public abstract void ApplyValue(System.Object p0);
+        public abstract void ApplyValue(System.Object value);
 
         public virtual void unSerialize(ni.serialization.JsonSerializer j)
         {
@@ -19,9 +19,9 @@ namespace Hashing
             j.@add("tweenSetterType", this.GetType().ToString());
         }
 
-        public virtual TweenSetter SetTarget(System.Object j)
+        public virtual TweenSetter SetTarget(System.Object target)
         {
-            this.target = j;
+            this.target = target;
             return this;
         }
     }

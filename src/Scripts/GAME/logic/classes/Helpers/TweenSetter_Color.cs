@@ -23,27 +23,27 @@ namespace Game.Units
         public override void unSerialize(JsonSerializer j)
         {
             base.unSerialize(j);
-            this._target = TweenValueHelpers.UIntToColor((uint)Convert.ToUInt32(j.getString("targetColor", ""), 10));
+            this._target = TweenValueHelpers.UIntToColor(Convert.ToUInt32(j.getString("targetColor", ""), 10));
             this._difference = this._target - this._startValue;
         }
 
-        public override TweenSetter SetTarget(System.Object j)
+        public override TweenSetter SetTarget(System.Object target)
         {
-            if (j is Material)
+            if (target is Material)
             {
-                this.target = j;
+                this.target = target;
             }
-            else if (j is GameObject)
+            else if (target is GameObject)
             {
-                this.target = (j as GameObject).GetComponent<Renderer>().sharedMaterial;
+                this.target = (target as GameObject).GetComponent<Renderer>().sharedMaterial;
             }
-            else if (j is Transform)
+            else if (target is Transform)
             {
-                this.target = (j as Transform).GetComponent<Renderer>().sharedMaterial;
+                this.target = (target as Transform).GetComponent<Renderer>().sharedMaterial;
             }
-            else if (j is Renderer)
+            else if (target is Renderer)
             {
-                this.target = (j as Renderer).sharedMaterial;
+                this.target = (target as Renderer).sharedMaterial;
             }
             this._startValue = (this.target as Material).GetColor("_Color");
 
