@@ -10,32 +10,32 @@ namespace TweenEditor
 {
     public static class TweenSerializer
     {
-        public static ITween LoadTween(string folderPath, object target, bool isCycle = false)
+        public static ITween LoadTween(string path, object target, bool isCycle = false)
         {
-            var _json = JsonSerializer.createFromTextFile(null, folderPath, true);
+            var _json = JsonSerializer.createFromTextFile(null, path, true);
             return TweenSerializer.ReadTween(_json, target, isCycle);
         }
 
-        public static void SaveTween(ITween tween, string sourceName)
+        public static void SaveTween(ITween tween, string tweenName)
         {
             var _json = new JsonSerializer();
             TweenSerializer.WriteTween(_json, tween);
-            FileWriter _sw = new FileWriter("Assets/Resources/Tweens/" + sourceName + ".txt");
-            _sw.Write(_json.serialize());
+            FileWriter _writer = new FileWriter("Assets/Resources/Tweens/" + tweenName + ".txt");
+            _writer.Write(_json.serialize());
         }
 
         private static ITween ReadTween(JsonSerializer json, object target, bool isCycle)
         {
             json.getString("class", "");
-            var _key = json.getString("class", "");
-            if (_key != null)
+            var _className = json.getString("class", "");
+            if (_className != null)
             {
-                if (_key == "Tween")
+                if (_className == "Tween")
                 {
                     return TweenSerializer.ReadSingleTween(json, target, isCycle);
                 }
 
-                if (_key == "TweenChain")
+                if (_className == "TweenChain")
                 {
                     return TweenSerializer.ReadChain(json, target, isCycle);
                 }
@@ -55,23 +55,22 @@ namespace TweenEditor
             TweenSetter _tweenSetter = (TweenSetter)Activator.CreateInstance(Type.GetType(json.getString("tweenSetterType", "")));
             _tweenSetter.SetTarget(target);
             _tweenSetter.unSerialize(json);
-            var _commonTween = new FloatTween(_duration, _startValue, _finishValue, _tweenEaseFunction, new TweenCallback(_tweenSetter.ApplyValue), isCycle);
-            return _commonTween;
+            return new FloatTween(_duration, _startValue, _finishValue, _tweenEaseFunction, new TweenCallback(_tweenSetter.ApplyValue), isCycle);
         }
 
         private static TweenChain ReadChain(JsonSerializer json, object target, bool isCycle)
         {
-            TweenChain _commonChain = new TweenChain(false);
+            TweenChain _chain = new TweenChain(false);
             JsonSerializer.Array _children = json.getArray("children");
             if (_children != null)
             {
                 for (int i = 0; i < _children.size(); i++)
                 {
                     var _item = _children.getItem(i);
-                    _commonChain.Add(TweenSerializer.ReadTween(_item, target, isCycle));
+                    _chain.Add(TweenSerializer.ReadTween(_item, target, isCycle));
                 }
             }
-            return _commonChain;
+            return _chain;
         }
 
         private static void WriteTween(JsonSerializer json, ITween tween)
@@ -79,15 +78,13 @@ namespace TweenEditor
             if (tween is FloatTween)
             {
                 json.add("class", "Tween");
-                var _commonTween = tween as FloatTween;
-                TweenSerializer.WriteFloatTween(json, _commonTween);
+                TweenSerializer.WriteFloatTween(json, tween as FloatTween);
                 return;
             }
             if (tween is TweenChain)
             {
                 json.add("class", "TweenChain");
-                var _commonChain = tween as TweenChain;
-                TweenSerializer.WriteChain(json, _commonChain);
+                TweenSerializer.WriteChain(json, tween as TweenChain);
             }
         }
 
