@@ -9,14 +9,14 @@ namespace TweenEditor
 {
     public static class EaseRegistry
     {
-        private static List<Type> FindTypesInNamespace(Str folderPath)
+        private static List<Type> FindTypesInNamespace(Str namespaceName)
         {
             Type[] _types = Assembly.GetExecutingAssembly().GetTypes();
 
             List<Type> _result = new List<Type>();
             foreach (var t in _types)
             {
-                if (String.Equals(t.Namespace, folderPath.String, StringComparison.Ordinal))
+                if (String.Equals(t.Namespace, namespaceName.String, StringComparison.Ordinal))
                 {
                     _result.Add(t);
                 }
@@ -38,9 +38,9 @@ namespace TweenEditor
             });
         }
 
-        public static Color LerpColor(Color valueA, Color valueB, float t)
+        public static Color LerpColor(Color startValue, Color difference, float t)
         {
-            return new Color(valueA.r + valueB.r * t, valueA.g + valueB.g * t, valueA.b + valueB.b * t, valueA.a + valueB.a * t);
+            return new Color(startValue.r + difference.r * t, startValue.g + difference.g * t, startValue.b + difference.b * t, startValue.a + difference.a * t);
         }
 
         private static List<Type> CreateSetterTypeList()
