@@ -237,14 +237,14 @@ namespace TweenEditor
             {
                 
             });
-            foreach (var item_0 in this._currentEaseGroup.GetMethods())
+            foreach (var method in this._currentEaseGroup.GetMethods())
             {
-                if (item_0.IsStatic && GUILayout.Button(item_0.Name, new GUILayoutOption[]
+                if (method.IsStatic && GUILayout.Button(method.Name, new GUILayoutOption[]
                 {
                     
                 }))
                 {
-                    this._currentEaseFunction = (EaseFunction)global::System.Delegate.CreateDelegate(typeof(EaseFunction), item_0);
+                    this._currentEaseFunction = (EaseFunction)global::System.Delegate.CreateDelegate(typeof(EaseFunction), method);
                     this.PlayCurrentTween();
                 }
             }
@@ -281,10 +281,10 @@ namespace TweenEditor
             }
             GUILayout.EndArea();
             GUILayout.BeginArea(new Rect((float)(Screen.width - 375), 0f, 100f, (float)Screen.height));
-            var _target = this._currentPropertyBeingTween;
-            if (_target != null)
+            var _property = this._currentPropertyBeingTween;
+            if (_property != null)
             {
-                switch (_target)
+                switch (_property)
                 {
                     case "position":
                         if (GUILayout.Button("set X position", new GUILayoutOption[]
