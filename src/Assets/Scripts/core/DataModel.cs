@@ -95,15 +95,15 @@ namespace ni.core
                 str = textAsset.text;
             }
 
-            string[] strArray = str.Split(new string[1]
+            string[] lines = str.Split(new string[1]
             {
                 "\r\n"
             }, StringSplitOptions.None);
-            this.myResourcesOrder = new Str[strArray.Length];
-            for (int index = 0; index < strArray.Length; ++index)
+            this.myResourcesOrder = new Str[lines.Length];
+            for (int index = 0; index < lines.Length; ++index)
             {
-                string[] strArray2 = strArray[index].Split(new char[1] { '\t' });
-                myResourcesOrder[index] = Str.create(strArray2[0].Trim());
+                string[] columns = lines[index].Split(new char[1] { '\t' });
+                myResourcesOrder[index] = Str.create(columns[0].Trim());
             }
         }
 
@@ -236,12 +236,12 @@ namespace ni.core
             {
                 int levelNum = Convert.ToInt32(triggers.getItem(arrayIndex).getInt("level", 0));
 
-                var levelDialogs = this.myLevelTriggers.getValue(levelNum);
+                var levelTriggers = this.myLevelTriggers.getValue(levelNum);
 
-                if (levelDialogs == null)
+                if (levelTriggers == null)
                 {
-                    levelDialogs = new List<Trigger>();
-                    this.myLevelTriggers.put(levelNum, levelDialogs);
+                    levelTriggers = new List<Trigger>();
+                    this.myLevelTriggers.put(levelNum, levelTriggers);
                 }
 
                 var trigger = triggers.getItem(arrayIndex).getArray("triggers");
@@ -256,7 +256,7 @@ namespace ni.core
                         ErrorLog.errorManager.addException(e, "Trigger cannot be created: " + newTrigger.getAction(),
                             "Нужно поправить переменную " + e.myVarName + " для триггера " + newTrigger.getAction() + " в файле уровня");
                     }
-                    levelDialogs.Add(newTrigger);
+                    levelTriggers.Add(newTrigger);
                 }                
             }
         }
@@ -286,11 +286,11 @@ namespace ni.core
             foreach (string current_str in arr_str)
             {
                 string[] arr_data = current_str.Split(new char[] { '\t' });
-                int trigger_id;
-                if (arr_data.Length >= 2 && int.TryParse(arr_data[0], out trigger_id))
+                int levelNum;
+                if (arr_data.Length >= 2 && int.TryParse(arr_data[0], out levelNum))
                 {
-                    ValueMap<Str, Str> triggersStrings = new ValueMap<Str, Str>();
-                    myLevelStrings.put(trigger_id, triggersStrings);
+                    ValueMap<Str, Str> levelStrings = new ValueMap<Str, Str>();
+                    myLevelStrings.put(levelNum, levelStrings);
 
                     for (int i = 1; i < arr_data.Length; ++i)
                     {
@@ -303,7 +303,7 @@ namespace ni.core
                             if (i >= arr_data.Length)
                                 break;
 
-                            triggersStrings.put(Str.create(key), Str.create(arr_data[i].Trim()));
+                            levelStrings.put(Str.create(key), Str.create(arr_data[i].Trim()));
                         }
                     }
                 }
@@ -471,16 +471,16 @@ namespace ni.core
             serializer = JsonSerializer.createFromTextFile(str_pathToManualDescriptors, false);
             if (serializer != null)
             {
-                var calcvars = serializer.getArray("gameObjectsDescriptors");
+                var descriptorFiles = serializer.getArray("gameObjectsDescriptors");
 
-                if (calcvars != null)
+                if (descriptorFiles != null)
                 {
-                    for (int index = 0; index < calcvars.size(); ++index)
+                    for (int index = 0; index < descriptorFiles.size(); ++index)
                     {
-                        var variable = calcvars.getItem(index);
+                        var descriptorFile = descriptorFiles.getItem(index);
 
                       
-                        this.loadGameObjectsDescriptor(variable.getString("file", ""));
+                        this.loadGameObjectsDescriptor(descriptorFile.getString("file", ""));
                     }
                 }
             }
@@ -488,13 +488,13 @@ namespace ni.core
             serializer = JsonSerializer.createFromTextFile(str_pathToAutoDescriptors, false);
             if (serializer != null)
             {
-                var calcvars = serializer.getArray("autoGameObjectsDescriptors");
-                if (calcvars != null)
+                var descriptorFiles = serializer.getArray("autoGameObjectsDescriptors");
+                if (descriptorFiles != null)
                 {
-                    for (int index = 0; index < calcvars.size(); ++index)
+                    for (int index = 0; index < descriptorFiles.size(); ++index)
                     {
-                        var variable = calcvars.getItem(index);
-                        this.loadGameObjectsDescriptor(variable.getString("file", ""));
+                        var descriptorFile = descriptorFiles.getItem(index);
+                        this.loadGameObjectsDescriptor(descriptorFile.getString("file", ""));
                     }
                 }
             }
