@@ -201,7 +201,7 @@ namespace ni.core
 
             for (int arrayIndex = 0; arrayIndex < levels.size(); ++arrayIndex)
             {
-                int levelNum = Convert.ToInt32(levels.getItem(arrayIndex).getInt("level", 0));
+                int levelNum = levels.getItem(arrayIndex).getInt("level", 0);
 
                 var levelDialogs = this.myLevelDialogs.getValue(levelNum);
 
@@ -234,7 +234,7 @@ namespace ni.core
 
             for (int arrayIndex = 0; arrayIndex < triggers.size(); ++arrayIndex)
             {
-                int levelNum = Convert.ToInt32(triggers.getItem(arrayIndex).getInt("level", 0));
+                int levelNum = triggers.getItem(arrayIndex).getInt("level", 0);
 
                 var levelTriggers = this.myLevelTriggers.getValue(levelNum);
 
