@@ -14,18 +14,18 @@ namespace ni.core
 
         private void Awake()
         {
-            GameObject gameObject = GameObject.Find("BOOT_MANAGER_HOLDER");
-            if (gameObject != null)
+            GameObject oldBootManagerHolder = GameObject.Find("BOOT_MANAGER_HOLDER");
+            if (oldBootManagerHolder != null)
             {
-                ni.game.based.BaseObject.destroy(gameObject, 0.0f);
+                ni.game.based.BaseObject.destroy(oldBootManagerHolder, 0.0f);
             }
 
             ErrorLog.getLogger(LogChannels.BUILD_VERSION)?.log(ErrorLog.getBuildInfo(), Array.Empty<object>());
             UnityEngine.Object.DontDestroyOnLoad(this.gameObject);
          
             ErrorLog.getLogger(LogChannels.BUILD_VERSION)?.log("blue", "Launcher.Awake", Array.Empty<object>());
-            GameObject bootManager = new GameObject("BOOT_MANAGER_HOLDER");
-            bootManager.transform.SetParent(this.transform);
+            GameObject bootManagerHolder = new GameObject("BOOT_MANAGER_HOLDER");
+            bootManagerHolder.transform.SetParent(this.transform);
             Type type = Type.GetType(GameModeRules.getBootManagerClassName().String);
          
             if (type == null)
@@ -34,7 +34,7 @@ namespace ni.core
                 return;
             }
 
-            this.myBootManager = (BaseBootManager)bootManager.AddComponent(type);
+            this.myBootManager = (BaseBootManager)bootManagerHolder.AddComponent(type);
         }
 
         public BaseBootManager getBootManager() => this.myBootManager;
