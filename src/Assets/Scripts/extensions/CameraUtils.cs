@@ -214,10 +214,10 @@ namespace ni.camera
         // таким образом можно получить размер камеры
         public static Bounds getViewportBounds(Camera camera, Vector3 screenPosition1, Vector3 screenPosition2)
         {
-            Vector3 v1 = camera.ScreenToViewportPoint(screenPosition1);
-            Vector3 v2 = camera.ScreenToViewportPoint(screenPosition2);
-            Vector3 min = Vector3.Min(v1, v2);
-            Vector3 max = Vector3.Max(v1, v2);
+            Vector3 viewportPosition1 = camera.ScreenToViewportPoint(screenPosition1);
+            Vector3 viewportPosition2 = camera.ScreenToViewportPoint(screenPosition2);
+            Vector3 min = Vector3.Min(viewportPosition1, viewportPosition2);
+            Vector3 max = Vector3.Max(viewportPosition1, viewportPosition2);
             min.z = camera.nearClipPlane;
             max.z = camera.farClipPlane;
 
