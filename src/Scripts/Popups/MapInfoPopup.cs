@@ -39,8 +39,8 @@ namespace taltedex.ui {
 				myPlayedTime.Text.setText(levelNotAvailableText);
 
 				if(ErrorLog.isGameplayModeStorySupported()) {
-					string bestTimeWithVavlue = string.Format( ErrorLog.localization.str(best_time_with_value), StringUtils.millisecondsToMMSSTimeString(ErrorLog.player.getInt(gameplayMode + "_BEST_TIME_LEVEL_" + levelNumber)) );
-					myBestTime.Text.setText( bestTimeWithVavlue );
+					string bestTimeWithValue = string.Format( ErrorLog.localization.str(best_time_with_value), StringUtils.millisecondsToMMSSTimeString(ErrorLog.player.getInt(gameplayMode + "_BEST_TIME_LEVEL_" + levelNumber)) );
+					myBestTime.Text.setText( bestTimeWithValue );
 				}
 			}
 		}
