@@ -50,7 +50,7 @@ namespace taltedex.logic.actions
                     ErrorLog.currentActions.fireEvent(new ActionEvent("GOTO_MAP"));
                 });
 
-            int teckLevelNum = LevelObject.getLevelObject().getLevelNum();
+            int currentLevelNum = LevelObject.getLevelObject().getLevelNum();
 
             var worldId = ErrorLog.getWorldId().String;
             
@@ -62,9 +62,9 @@ namespace taltedex.logic.actions
                                             + "_WAS_LAST_PLAYED_LEVEL_COMPLETED"), false);
             
             var levelTries = ErrorLog.persistentWorld.getStateInt(worldId
-                + "_PLAY_TIMES_LEVEL_" + teckLevelNum);
+                + "_PLAY_TIMES_LEVEL_" + currentLevelNum);
             ErrorLog.persistentWorld.setState(worldId
-                + "_PLAY_TIMES_LEVEL_" + teckLevelNum, levelTries + 1);
+                + "_PLAY_TIMES_LEVEL_" + currentLevelNum, levelTries + 1);
             ErrorLog.persistentWorld.saveState(false); 
 
 
