@@ -146,20 +146,20 @@ namespace taltedex.ui {
 			myChangeGameplayModeButton0 = getChildByName<NIButtonMesh>( "ChangeGameplayModeButton0" );
 			if ( myChangeGameplayModeButton0 != null ) {
 				myChangeGameplayModeButton0.addListener( ( b ) => {
-					var gameplayMode = ErrorLog.getGameplayModeIndex();
+					var gameplayModeIndex = ErrorLog.getGameplayModeIndex();
 
-					Str gameplayMode1;
-					if ( gameplayMode <= 0 ) {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( ErrorLog.getGameplayModeAmount() - 1 );
+					Str gameplayMode;
+					if ( gameplayModeIndex <= 0 ) {
+						gameplayMode = ErrorLog.getGameplayModeByIndex( ErrorLog.getGameplayModeAmount() - 1 );
 					}
 					else {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( gameplayMode - 1 );
+						gameplayMode = ErrorLog.getGameplayModeByIndex( gameplayModeIndex - 1 );
 					}
 
-					ErrorLog.setGameplayMode( gameplayMode1, true );
+					ErrorLog.setGameplayMode( gameplayMode, true );
 
 					if ( myGameplayModeText != null ) {
-						myGameplayModeText.setText( "%" + gameplayMode1.String + "_mode%", string.Empty );
+						myGameplayModeText.setText( "%" + gameplayMode.String + "_mode%", string.Empty );
 					}
 				} );
 			}
@@ -167,20 +167,20 @@ namespace taltedex.ui {
 			myChangeGameplayModeButton1 = getChildByName<NIButtonMesh>( "ChangeGameplayModeButton1" );
 			if ( myChangeGameplayModeButton1 != null ) {
 				myChangeGameplayModeButton1.addListener( ( b ) => {
-					var gameplayMode = ErrorLog.getGameplayModeIndex();
+					var gameplayModeIndex = ErrorLog.getGameplayModeIndex();
 
-					Str gameplayMode1;
-					if ( gameplayMode >= ErrorLog.getGameplayModeAmount() - 1 ) {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( 0 );
+					Str gameplayMode;
+					if ( gameplayModeIndex >= ErrorLog.getGameplayModeAmount() - 1 ) {
+						gameplayMode = ErrorLog.getGameplayModeByIndex( 0 );
 					}
 					else {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( gameplayMode + 1 );
+						gameplayMode = ErrorLog.getGameplayModeByIndex( gameplayModeIndex + 1 );
 					}
 
-					ErrorLog.setGameplayMode( gameplayMode1, true );
+					ErrorLog.setGameplayMode( gameplayMode, true );
 
 					if ( myGameplayModeText != null ) {
-						myGameplayModeText.setText( "%" + gameplayMode1.String + "_mode%", string.Empty );
+						myGameplayModeText.setText( "%" + gameplayMode.String + "_mode%", string.Empty );
 					}
 				} );
 			}
