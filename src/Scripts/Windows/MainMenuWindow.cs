@@ -336,7 +336,7 @@ namespace taltedex.ui {
 								TweenUtils.addTween( myExtraUnlockingTween1 );
 
 								if ( myExtraUnlockingTween2 == null ) {
-									myExtraUnlockingTween2 = TweenFactory.getScaleTweenUICamera( myPlayButtonExtraLocker.transform, 1f, 1.3f, false, 3f );
+									myExtraUnlockingTween2 = TweenFactory.getScaleTweenUICamera( myPlayButtonExtraLocker.transform, 1f, 1.3f, false, removeLockerTweensDuration );
 									addDestroyHandler( () => {
 										if ( myExtraUnlockingTween2 != null ) {
 											TweenUtils.removeTween( myExtraUnlockingTween2 );
