@@ -292,7 +292,7 @@ namespace taltedex.ui {
 
 							isShowingLockAnimation = true;
 
-							ActionCallback onTweenDone = () => {
+							ActionCallback onLikeTutorialClosed = () => {
 								if ( myExtraUnlockingTween1 == null ) {
 									myExtraUnlockingTween1 = TweenFactory.getUIAlphaTween( myPlayButtonExtraLocker, false, 1f, 0f, removeLockerTweensDuration );
 									myExtraUnlockingTween1.setOnComplete( () => {
@@ -355,7 +355,7 @@ namespace taltedex.ui {
 
 							var windowLikeTutorial = ErrorLog.windowMgr.openWindow<AnyClickWindow>( Str.create( "Data/Windows/LikeTutorialBox" ), WindowType.System, null, false );
 							windowLikeTutorial.setText( "%tutorial_map_0_3%" );
-							windowLikeTutorial.myClosedDelegate = onTweenDone;
+							windowLikeTutorial.myClosedDelegate = onLikeTutorialClosed;
 							return;
 						}
 					}
