@@ -85,8 +85,7 @@ namespace taltedex.ui {
 
 
 			listenEvents<ProfileLoadedEvent>( ( evt ) => {
-				var data = ErrorLog.player.getUserData();
-				setUserName( data );
+				setUserName( ErrorLog.player.getUserData() );
 
 				myUserName.setActive( true );
 				myUserName.getTextMesh().fontSharedMaterial.SetFloat( "_Stencil", 0 );
