@@ -85,8 +85,7 @@ namespace taltedex.ui {
 
 
 			listenEvents<ProfileLoadedEvent>( ( evt ) => {
-				var data = ErrorLog.player.getUserData();
-				setUserName( data );
+				setUserName( ErrorLog.player.getUserData() );
 
 				myUserName.setActive( true );
 				myUserName.getTextMesh().fontSharedMaterial.SetFloat( "_Stencil", 0 );
@@ -146,20 +145,20 @@ namespace taltedex.ui {
 			myChangeGameplayModeButton0 = getChildByName<NIButtonMesh>( "ChangeGameplayModeButton0" );
 			if ( myChangeGameplayModeButton0 != null ) {
 				myChangeGameplayModeButton0.addListener( ( b ) => {
-					var gameplayMode = ErrorLog.getGameplayModeIndex();
+					var gameplayModeIndex = ErrorLog.getGameplayModeIndex();
 
-					Str gameplayMode1;
-					if ( gameplayMode <= 0 ) {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( ErrorLog.getGameplayModeAmount() - 1 );
+					Str gameplayMode;
+					if ( gameplayModeIndex <= 0 ) {
+						gameplayMode = ErrorLog.getGameplayModeByIndex( ErrorLog.getGameplayModeAmount() - 1 );
 					}
 					else {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( gameplayMode - 1 );
+						gameplayMode = ErrorLog.getGameplayModeByIndex( gameplayModeIndex - 1 );
 					}
 
-					ErrorLog.setGameplayMode( gameplayMode1, true );
+					ErrorLog.setGameplayMode( gameplayMode, true );
 
 					if ( myGameplayModeText != null ) {
-						myGameplayModeText.setText( "%" + gameplayMode1.String + "_mode%", string.Empty );
+						myGameplayModeText.setText( "%" + gameplayMode.String + "_mode%", string.Empty );
 					}
 				} );
 			}
@@ -167,20 +166,20 @@ namespace taltedex.ui {
 			myChangeGameplayModeButton1 = getChildByName<NIButtonMesh>( "ChangeGameplayModeButton1" );
 			if ( myChangeGameplayModeButton1 != null ) {
 				myChangeGameplayModeButton1.addListener( ( b ) => {
-					var gameplayMode = ErrorLog.getGameplayModeIndex();
+					var gameplayModeIndex = ErrorLog.getGameplayModeIndex();
 
-					Str gameplayMode1;
-					if ( gameplayMode >= ErrorLog.getGameplayModeAmount() - 1 ) {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( 0 );
+					Str gameplayMode;
+					if ( gameplayModeIndex >= ErrorLog.getGameplayModeAmount() - 1 ) {
+						gameplayMode = ErrorLog.getGameplayModeByIndex( 0 );
 					}
 					else {
-						gameplayMode1 = ErrorLog.getGameplayModeByIndex( gameplayMode + 1 );
+						gameplayMode = ErrorLog.getGameplayModeByIndex( gameplayModeIndex + 1 );
 					}
 
-					ErrorLog.setGameplayMode( gameplayMode1, true );
+					ErrorLog.setGameplayMode( gameplayMode, true );
 
 					if ( myGameplayModeText != null ) {
-						myGameplayModeText.setText( "%" + gameplayMode1.String + "_mode%", string.Empty );
+						myGameplayModeText.setText( "%" + gameplayMode.String + "_mode%", string.Empty );
 					}
 				} );
 			}
@@ -292,7 +291,7 @@ namespace taltedex.ui {
 
 							isShowingLockAnimation = true;
 
-							ActionCallback onTweenDone = () => {
+							ActionCallback onLikeTutorialClosed = () => {
 								if ( myExtraUnlockingTween1 == null ) {
 									myExtraUnlockingTween1 = TweenFactory.getUIAlphaTween( myPlayButtonExtraLocker, false, 1f, 0f, removeLockerTweensDuration );
 									myExtraUnlockingTween1.setOnComplete( () => {
@@ -336,7 +335,7 @@ namespace taltedex.ui {
 								TweenUtils.addTween( myExtraUnlockingTween1 );
 
 								if ( myExtraUnlockingTween2 == null ) {
-									myExtraUnlockingTween2 = TweenFactory.getScaleTweenUICamera( myPlayButtonExtraLocker.transform, 1f, 1.3f, false, 3f );
+									myExtraUnlockingTween2 = TweenFactory.getScaleTweenUICamera( myPlayButtonExtraLocker.transform, 1f, 1.3f, false, removeLockerTweensDuration );
 									addDestroyHandler( () => {
 										if ( myExtraUnlockingTween2 != null ) {
 											TweenUtils.removeTween( myExtraUnlockingTween2 );
@@ -350,12 +349,12 @@ namespace taltedex.ui {
 								TweenUtils.addTween( myExtraUnlockingTween2 );
 
 								ErrorLog.player.setBool( ErrorLog.getGameplayMode() + "_EXTRA_UNLOCKING_SHOWN", true );
-								ErrorLog.player.setBool( false );
+								ErrorLog.player.save( false );
 							};
 
 							var windowLikeTutorial = ErrorLog.windowMgr.openWindow<AnyClickWindow>( Str.create( "Data/Windows/LikeTutorialBox" ), WindowType.System, null, false );
 							windowLikeTutorial.setText( "%tutorial_map_0_3%" );
-							windowLikeTutorial.myClosedDelegate = onTweenDone;
+							windowLikeTutorial.myClosedDelegate = onLikeTutorialClosed;
 							return;
 						}
 					}
