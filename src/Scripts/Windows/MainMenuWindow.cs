@@ -349,7 +349,7 @@ namespace taltedex.ui {
 								TweenUtils.addTween( myExtraUnlockingTween2 );
 
 								ErrorLog.player.setBool( ErrorLog.getGameplayMode() + "_EXTRA_UNLOCKING_SHOWN", true );
-								ErrorLog.player.save( false );
+								ErrorLog.player.setBool( false );
 							};
 
 							var windowLikeTutorial = ErrorLog.windowMgr.openWindow<AnyClickWindow>( Str.create( "Data/Windows/LikeTutorialBox" ), WindowType.System, null, false );

@@ -69,7 +69,7 @@ namespace taltedex.ui {
 			var mapButton = getChildByName<NIButtonMesh>( "MapButton" );
 			if(mapButton != null) {
 				mapButton.addListener((btn) => {
-					ErrorLog.player.save(false);
+					ErrorLog.player.setBool(false);
 					ErrorLog.eventBus.fireEvent(new ni.game.gameresources.events.ActionEvent("GOTO_MAP"));
 				});
 			}

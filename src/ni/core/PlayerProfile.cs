@@ -34,7 +34,7 @@ namespace ni.core
         public int getInt(string key) => myValues.getInt(key, 0);
 
         // saves the profile; the flag is the sign-in service's
-        public void save(bool flag)
+        public void setBool(bool flag)
         {
             new FileWriter(getPath()).Write(myValues.serialize());
         }
@@ -48,7 +48,7 @@ namespace ni.core
 
         public int getStateInt(string key) => getInt(key);
 
-        public void saveState(bool flag) => save(flag);
+        public void saveState(bool flag) => setBool(flag);
 
         private string getPath() => Path.Combine(Application.persistentDataPath, myUserName + ".json");
     }
