@@ -33,9 +33,9 @@ namespace Schema
     {
         void SetColumnValue(string column, object value);
         ActionDelegate SearchColumn(string column, object value, ComparisonOperator op, MatchMode mode);
-        ActionDelegate SearchBetween(string column, object from, object to, ComparisonOperator op);
+        ActionDelegate SearchWithOperator(string column, object value, object other, ComparisonOperator op);
         ActionDelegate SearchRange(string column, object value, string otherColumn, object from, object to);
-        ActionDelegate SearchNull(string column, ComparisonOperator op);
+        ActionDelegate SearchByOperator(string column, ComparisonOperator op);
         ActionDelegate SearchByColumns(string column, object value, string otherColumn, object otherValue);
         ArrayList GetAll();
         int Count { get; }

@@ -160,13 +160,13 @@ namespace Program.Tests
             Assert.Equal(new[] { 0, 1 }, Ids(table.SearchRange("name", "apple", "price", 1, 2)));
             Assert.Equal(new[] { 0, 1 }, Ids(table.SearchRange("alias", "apple", "price", 1, 2)));
             Assert.Equal(new[] { 1, 2 }, Ids(table.SearchRange("name", "apple", "price", 1.5, 3)));
-            Assert.Equal(new[] { 1, 2, 3 }, Ids(table.SearchBetween("price", 2, 3, ComparisonOperator.Equal)));
-            Assert.Equal(new[] { 0 }, Ids(table.SearchBetween("price", 2, 3, ComparisonOperator.NotEqual)));
+            Assert.Equal(new[] { 1, 2, 3 }, Ids(table.SearchWithOperator("price", 2, 3, ComparisonOperator.Equal)));
+            Assert.Equal(new[] { 0 }, Ids(table.SearchWithOperator("price", 2, 3, ComparisonOperator.NotEqual)));
 
             Assert.Equal(2.0, table.FindFirst("name", "pear").GetDouble("price"));
             Assert.Null(table.FindFirst("alias", "plum"));
-            Assert.Empty(Ids(table.SearchNull("photo", ComparisonOperator.NotEqual)));
-            Assert.Equal(4, Ids(table.SearchNull("photo", ComparisonOperator.Equal)).Length);
+            Assert.Empty(Ids(table.SearchByOperator("photo", ComparisonOperator.NotEqual)));
+            Assert.Equal(4, Ids(table.SearchByOperator("photo", ComparisonOperator.Equal)).Length);
             db.Close();
         }
 
@@ -241,8 +241,8 @@ namespace Program.Tests
             IActionTarget table = Define(db);
             Store(table, "apple", 1);
             Assert.Throws<ColumnMissingException>(() => table.SearchRange("colour", 1, "price", 1, 2));
-            Assert.Throws<ColumnMissingException>(() => table.SearchBetween("colour", 1, 2, ComparisonOperator.Equal));
-            Assert.Throws<ColumnMissingException>(() => table.SearchNull("colour", ComparisonOperator.Equal));
+            Assert.Throws<ColumnMissingException>(() => table.SearchWithOperator("colour", 1, 2, ComparisonOperator.Equal));
+            Assert.Throws<ColumnMissingException>(() => table.SearchByOperator("colour", ComparisonOperator.Equal));
             Assert.Throws<ColumnMissingException>(() => table.SearchByColumns("colour", 1, "colour", 1));
             Assert.True(Task.Run(() => Ids(table.SearchColumn("name", "apple", ComparisonOperator.Equal, MatchMode.Exact))).Wait(5000));
             db.Close();

@@ -392,7 +392,7 @@ namespace Game.Work {
         }
       }
 
-      public Schema.ActionDelegate SearchNull(string column, Schema.ComparisonOperator op) {
+      public Schema.ActionDelegate SearchByOperator(string column, Schema.ComparisonOperator op) {
         AccessGuard.Acquire(this);
         try {
           return new SearchResult(this, column, op);
@@ -441,7 +441,7 @@ namespace Game.Work {
         }
       }
 
-      public Schema.ActionDelegate SearchBetween(string column, object from, object to, Schema.ComparisonOperator op) {
+      public Schema.ActionDelegate SearchWithOperator(string column, object from, object to, Schema.ComparisonOperator op) {
         AccessGuard.Acquire(this);
         try {
           if(from.Equals(to)) {
