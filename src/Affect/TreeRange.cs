@@ -6,7 +6,8 @@ public class TreeRange
 {
     internal TreeRange(OrderedTree tree, System.IComparable from, System.IComparable to)
     {
-        size = tree.RankOfNode(tree.Find(to)) - tree.RankOfNode(tree.Find(from)) + 1;
+        RankNode node = tree.Find(from);
+        size = tree.RankOfNode(tree.Find(to)) - tree.RankOfNode(node) + 1;
     }
     public int Size
     {
