@@ -26,7 +26,7 @@ namespace TweenEditor
 
         public static readonly Str EaseNamespace = Str.create("ni.tween.ease");
 
-        public static List<Type> DefaultEaseList = CreateSetterTypeList();
+        public static List<Type> DefaultSetterList = CreateSetterTypeList();
 
         public static readonly List<Type> EaseTypes = FindTypesInNamespace(EaseNamespace);
 
