@@ -394,7 +394,7 @@ namespace Program.Tests
             {
             }
 
-            protected override void ProcessEntity(Game.Systems.SystemContext entities, float dx) => Calls++;
+            protected override void ProcessEntity(Game.Systems.SystemContext entity, float deltaTime) => Calls++;
         }
 
         [Fact]

@@ -4,13 +4,13 @@ namespace Game.Units {
 
         public CameraSwitchSystem() : base(global::TweenEditor.ErrorLog.Filters.Filter(new System.Type[]{typeof(DirectionComponent), typeof(MeshComponent)}).compile(), 0) {
         }
-        protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx) {
-            MeshComponent comp = entities.getComponent<MeshComponent>(MeshComponent.MeshComponentTypeId);
+        protected override void ProcessEntity(global::Game.Systems.SystemContext entity, float deltaTime) {
+            MeshComponent comp = entity.getComponent<MeshComponent>(MeshComponent.MeshComponentTypeId);
 
             if(comp.IsEnabled == true) {
                 var meshAnimator = comp.GetMeshAnimator();
                 if(meshAnimator != null && meshAnimator.isActiveDeeply() == true) {
-                    DirectionComponent dirComp = entities.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
+                    DirectionComponent dirComp = entity.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
                     if(dirComp != null) {
                         int cameraCount = meshAnimator.getCamerasCount();
 

@@ -6,9 +6,9 @@ namespace Game.Units
         {
         }
 
-        protected override void ProcessEntity(Game.Systems.SystemContext entities, float dx)
+        protected override void ProcessEntity(Game.Systems.SystemContext entity, float deltaTime)
         {
-            entities.getComponent<ExecutionComponent>(ExecutionComponent.ExecutionComponentTypeId).Execution?.Tick();
+            entity.getComponent<ExecutionComponent>(ExecutionComponent.ExecutionComponentTypeId).Execution?.Tick();
         }
     }
 }

@@ -7,9 +7,9 @@ namespace Game.Units{
         }).compile(), 0)
         {
         }
-        protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx)
+        protected override void ProcessEntity(global::Game.Systems.SystemContext entity, float deltaTime)
         {
-            global::BehaviorTree.Composites.UpdateComponent component = entities.getComponent<global::BehaviorTree.Composites.UpdateComponent>(global::BehaviorTree.Composites.UpdateComponent.UpdateComponentTypeId);
+            global::BehaviorTree.Composites.UpdateComponent component = entity.getComponent<global::BehaviorTree.Composites.UpdateComponent>(global::BehaviorTree.Composites.UpdateComponent.UpdateComponentTypeId);
             if (component.IsEnabled && component.Target.isActiveDeeply())
             {
                 component.Target._update(); 

@@ -3,7 +3,7 @@ namespace Game.Units {
         public NoOpSystem() : base(global::TweenEditor.ErrorLog.Filters.Filter(new System.Type[]{typeof(FixedDirectionComponent)}).compile(), 0) {
         }
 
-        protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx) {
+        protected override void ProcessEntity(global::Game.Systems.SystemContext entity, float deltaTime) {
         }
     }
 }

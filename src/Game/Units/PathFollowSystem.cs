@@ -4,11 +4,11 @@ namespace Game.Units {
     public class PathFollowSystem : global::Game.Work.EntitySystem {
         public PathFollowSystem() : base(global::TweenEditor.ErrorLog.Filters.Filter(new System.Type[]{typeof(PathFollowComponent), typeof(global::BehaviorTree.Composites.PositionComponent), typeof(SpeedComponent), typeof(global::BehaviorTree.Composites.MovementSettings)}).compile(), 0) {
         }
-        protected override void ProcessEntity(global::Game.Systems.SystemContext entities, float dx) {
-            if (entities.getComponent<global::BehaviorTree.Composites.MovementSettings>(global::BehaviorTree.Composites.MovementSettings.MovementSettingsTypeId).UseRealTime == true) {
-                dx = global::TweenEditor.GameClock.GetRealDeltaTime();
+        protected override void ProcessEntity(global::Game.Systems.SystemContext entity, float deltaTime) {
+            if (entity.getComponent<global::BehaviorTree.Composites.MovementSettings>(global::BehaviorTree.Composites.MovementSettings.MovementSettingsTypeId).UseRealTime == true) {
+                deltaTime = global::TweenEditor.GameClock.GetRealDeltaTime();
             }
-            PathFollowComponent comp = entities.getComponent<PathFollowComponent>(PathFollowComponent.PathFollowComponentTypeId);
+            PathFollowComponent comp = entity.getComponent<PathFollowComponent>(PathFollowComponent.PathFollowComponentTypeId);
             if(comp.IsFollowing == true) {
                 var path = comp.Path;
 
@@ -23,12 +23,12 @@ namespace Game.Units {
                     return;
                 }
                 
-                LayerComponent layer = entities.getComponent<LayerComponent>(LayerComponent.LayerTypeId);
-                global::BehaviorTree.Composites.PositionComponent position = entities.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
+                LayerComponent layer = entity.getComponent<LayerComponent>(LayerComponent.LayerTypeId);
+                global::BehaviorTree.Composites.PositionComponent position = entity.getComponent<global::BehaviorTree.Composites.PositionComponent>(global::BehaviorTree.Composites.PositionComponent.PositionComponentTypeId);
 
                 Vector2 startPos = position.GetPosition();
 
-                float minimalMoveStep = entities.getComponent<SpeedComponent>(SpeedComponent.SpeedComponentTypeId).GetSpeed() * dx * 60f;
+                float minimalMoveStep = entity.getComponent<SpeedComponent>(SpeedComponent.SpeedComponentTypeId).GetSpeed() * deltaTime * 60f;
 
                 if(minimalMoveStep > 0.25f) {
                     minimalMoveStep = 0.25f;
@@ -59,7 +59,7 @@ namespace Game.Units {
 
                     Vector2 diffWithMoveSize = diff.normalized * minimalMoveStep;
 
-                    DirectionComponent dirComp = entities.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
+                    DirectionComponent dirComp = entity.getComponent<DirectionComponent>(DirectionComponent.DirectionComponentTypeId);
                     if(dirComp != null) {
                         Vector2 zoomWithoutNormalized = new Vector2(targetPos.x - startPos.x, (targetPos.y - startPos.y) * 2f);
                         dirComp.Angle = global::Affect.SteeringMath.GetAngle(zoomWithoutNormalized);

@@ -37,6 +37,6 @@ namespace Game.Work
             active = value;
         }
 
-        protected abstract void ProcessEntity(SystemContext entities, float dx);
+        protected abstract void ProcessEntity(SystemContext entity, float deltaTime);
     }
 }
